@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ScreenTweenHandler : MonoBehaviour {
+
+    public int TotalActiveTweens { get; private set; }
+    public List<UIAnchorAdjustPositionTween> TweenObjects = new List<UIAnchorAdjustPositionTween>();
+
+    EventDelegate TweenFinishCallback;
+
+    public List<UIPanel> TempStaticPanels = new List<UIPanel>();
+
+    public void TweenIn() {
+        foreach (UIPanel Panel in TempStaticPanels) {
+            Panel.widgetsAreStatic = true;
+        }
+
+        TotalActiveTweens = TweenObjects.Count;
+
+        TweenFinishCallback = new EventDelegate(() => {
+            OnTweenFinished();
+        });
+
+        foreach (UIAnchorAdjustPositionTween Obj in TweenObjects) {
+            if (Obj.isActiveAndEnabled) {
+                Obj.PlayTween(true);
+                Obj.SelfPosTween.AddOnFinished(TweenFinishCallback);
+            }
+            else {
+                TotalActiveTweens--;
+            }
+        }
+    }
+
+    public void TweenOut(GameObject CallbackScreen) {
+        foreach (UIPanel Panel in TempStaticPanels) {
+            Panel.widgetsAreStatic = true;
+        }
+
+        TotalActiveTweens = TweenObjects.Count;
+
+        TweenFinishCallback = new EventDelegate(() => {
+            OnTweenFinished(CallbackScreen);
+        });
+
+        foreach (UIAnchorAdjustPositionTween Obj in TweenObjects) {
+            if (Obj.isActiveAndEnabled) {
+                Obj.PlayTween(false);
+                Obj.SelfPosTween.AddOnFinished(TweenFinishCallback);
+            }
+            else {
+                TotalActiveTweens--;
+            }
+        }
+    }
+
+    void OnTweenFinished(GameObject CallbackScreen = null) {
+        TotalActiveTweens--;
+
+        if (UITweener.current.onFinished.Count >= 0)
+            UITweener.current.RemoveOnFinished(TweenFinishCallback);
+
+        if (TotalActiveTweens <= 0) {
+            if (TempStaticPanels.Count > 0) {
+                foreach (UIPanel Panel in TempStaticPanels) {
+                    Panel.widgetsAreStatic = false;
+                }
+            }
+
+            if (CallbackScreen != null) {
+                MenuScreenManager.Instance.TweenCloseScreenFinish(CallbackScreen);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+/*
+ * Shows or hides one banner object by activating it; the instance is whichever object woke last.
+ */
+using UnityEngine;
+
+public class VirtualBannerManager : MonoBehaviour
+{
+	public static VirtualBannerManager Instance;
+
+	public GameObject VirtualBanner;
+	// Use this for initialization
+	void Awake ()
+	{
+		Instance = this;
+	}
+
+	public void ShowBanner ()
+	{
+		VirtualBanner.SetActive (true);
+	}
+
+	public void HideBanner ()
+	{
+		VirtualBanner.SetActive (false);
+	}
+}
