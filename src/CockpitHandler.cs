@@ -437,7 +437,7 @@ public class CockpitHandler : MonoBehaviour
                 break;
 
             case CockpitManager.CockpitActionRefs.Door:
-                if (((FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].PlaneSpeed <= 10f && FlightManager.Instance.IsOnGround && Lever_3DNGUI.Instance.PercentMovement.y <= 0f) || WasChangedByScript) || (int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID)  == (int)PlaneManager.CockpitReferences.CargoPlane) //cargo door can be opened while the plane is moving
+                if (((FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].PlaneSpeed <= 10f && FlightManager.Instance.IsOnGround && Lever_3DNGUI.Instance.PercentMovement.y <= 0f) || WasChangedByScript) || (int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID)  == (int)PlaneManager.CockpitReferences.Beluga) //cargo door can be opened while the plane is moving
                 {
                     //Lights for both
                     SetLightState(SwitchRef, State, false, 1f);
@@ -447,7 +447,7 @@ public class CockpitHandler : MonoBehaviour
 
                     if (!WasChangedByScript)
                     {
-                        if ((int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == (int)PlaneManager.CockpitReferences.CargoPlane)
+                        if ((int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == (int)PlaneManager.CockpitReferences.Beluga)
                         {
                             IngameNotificationsManager.Instance.DisplayMessage("Cargo door " + (State ? "closed" : "opened"), IngameNotificationsManager.MessagePosition.Bottom, 3f, 3);
                         }

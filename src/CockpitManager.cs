@@ -146,7 +146,7 @@ public class CockpitManager : MonoBehaviour
         }
     }
 
-    public void SetLightState(CockpitActionRefs LightRef, bool State, bool IsFlashing = false, float FlashInterval = 1f)
+    public void SetLightState(CockpitActionRefs LightRef, bool State = false, bool IsFlashing = false, float FlashInterval = 1f)
     {
         CockpitHandler ActiveHandler = GetActiveCockpitHandler();
 

@@ -16,11 +16,11 @@ public class DisplayPassengerFeedback : MonoBehaviour
 
         if (CockpitManager.Instance.Cockpits[CockpitManager.Instance.ActiveCockpitID].HasPassengers == true)
         {
-            SelfUILabel.text += "Co-pilot feedback:\n[c]";
+            SelfUILabel.text += "Passenger comments:\n[c]";
         }
         else
         {
-            SelfUILabel.text += "Passenger comments:\n[c]";
+            SelfUILabel.text += "Co-pilot feedback:\n[c]";
         }
 
         if (ScoreJudgement.Instance != null && ScoreJudgement.Instance.PassengerFeedback != null)

@@ -468,7 +468,7 @@ public class FlightHandler : MonoBehaviour
             else
             {
                 float ModifierValue = FM.GetPublicAltitude() >= FM.PlaneSettings.MinLimitAltitude ? Mathf.Clamp(FM.PlaneSettings.MinLimitAltitude / FM.GetPublicAltitude(), 0.2f, 1) : 1;
-                bool valid = (PlaneRoll > -90 && PlaneRoll <= 90 && PlaneIsPitchingUp || (PlaneRoll <= -90 && PlaneRoll > 90 && PlaneIsPitchingDown)); //Malfunction-Hint
+                bool valid = (PlaneRoll > -90 && PlaneRoll <= 90 && PlaneIsPitchingUp || ((PlaneRoll <= -90 || PlaneRoll > 90) && PlaneIsPitchingDown)); //Malfunction-Hint
                 AngularRotate += Quaternion.identity * ((transform.right * PitchSpeedFinal * (Axis.y + RandomFactor / 3)) *
                     (valid ? 1 : Percent * ModifierValue) * (valid || MaxPitch == 360 ? 1 : 1 - (Mathf.Abs(PlanePitch) / MaxPitch)));
             }
@@ -525,7 +525,7 @@ public class FlightHandler : MonoBehaviour
             if (EngineTarget >= EnginePercent)
                 EnginePercent = CalculateEnginePercent(FM.IsOnGround ? FM.GetActivePlaneConfig().AccelSpeedUpMidLowGrounded : FM.GetActivePlaneConfig().AccelSpeedUpMidLow);
             else
-                EnginePercent = CalculateEnginePercent(FM.IsOnGround ? FM.GetActivePlaneConfig().AccelSpeedUpMidLowGrounded : FM.GetActivePlaneConfig().AccelSpeedUpMidLow, !FM.IsOnGround);
+                EnginePercent = CalculateEnginePercent(FM.IsOnGround ? FM.GetActivePlaneConfig().AccelSlowDownMidLowGrounded : FM.GetActivePlaneConfig().AccelSlowDownMidLow, !FM.IsOnGround);
         }
         else if (EngineTarget < 0.1f)
         {

@@ -606,18 +606,18 @@ public class FlightManager : MonoBehaviour
 
             // The orbit radius is five times the plane's ZoomDistance. For example, a ZoomDistance
             // of 10 gives a radius of 50 on the X/Z plane.
-            var X = Mathf.Cos(Angle) * (PlaneManager.Instance.Planes[PlaneManager.Instance.SelectedPlaneID].ZoomDistance * 5.0f);
-            var Y = Mathf.Sin(Angle) * (PlaneManager.Instance.Planes[PlaneManager.Instance.SelectedPlaneID].ZoomDistance * 5.0f);
-            Vector3 NewPos = FlightHandlerList[PlaneManager.Instance.SelectedPlaneID].transform.position;
+            var X = Mathf.Cos(Angle) * (PlaneManager.Instance.Planes[PlaneManager.Instance.CurrentPlane].ZoomDistance * 5.0f);
+            var Y = Mathf.Sin(Angle) * (PlaneManager.Instance.Planes[PlaneManager.Instance.CurrentPlane].ZoomDistance * 5.0f);
+            Vector3 NewPos = FlightHandlerList[PlaneManager.Instance.CurrentPlane].transform.position;
             NewPos += Vector3.right * X;
             NewPos += Vector3.forward * Y;
             // The height is the radius divided by 2.33, so the radius of 50 above puts the camera
             // about 21.5 units over the plane.
-            NewPos += Vector3.up * (PlaneManager.Instance.Planes[PlaneManager.Instance.SelectedPlaneID].ZoomDistance * 5.0f / 2.33f);
+            NewPos += Vector3.up * (PlaneManager.Instance.Planes[PlaneManager.Instance.CurrentPlane].ZoomDistance * 5.0f / 2.33f);
             // The lerp uses unscaled time so the camera moves at full speed during the slow-motion
             // crash, easing toward the orbit point instead of jumping to it.
             PlaneFollowCamera.transform.position = Vector3.Lerp(PlaneFollowCamera.transform.position, NewPos, 10 * Time.unscaledDeltaTime);
-            PlaneFollowCamera.transform.LookAt(FlightHandlerList[PlaneManager.Instance.SelectedPlaneID].transform);
+            PlaneFollowCamera.transform.LookAt(FlightHandlerList[PlaneManager.Instance.CurrentPlane].transform);
         }
     }
 
@@ -714,19 +714,19 @@ public class FlightManager : MonoBehaviour
                 break;
         }
 
+        FlightHandlerList[PlaneManager.Instance.CurrentPlane].StartLevel();
+
         // Default here so we always have a number to start with.
         if (DistanceFromDest.Instance != null)
         {
-            // Runs after the destination is chosen, so the value it computes reflects the new
-            // target.
+            // Runs after the destination is chosen and the plane is at its spawn point, so the
+            // value it computes reflects the new target.
             DistanceFromDest.Instance.RecalculateFuel();
         }
 
-        FlightHandlerList[PlaneManager.Instance.CurrentPlane].StartLevel();
-
-        if (CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == PlaneManager.CockpitReferences.StandardCockpit1)
+        if (CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == PlaneManager.CockpitReferences.Beluga)
         {
-            // A jeep is spawned only when the active cockpit is StandardCockpit1.
+            // A jeep is spawned only when the active cockpit is the Beluga cargo cockpit.
             JeepDropManager.Instance.SpawnJeep();
         }
     }
@@ -923,7 +923,7 @@ public class FlightManager : MonoBehaviour
         switch (CrashReason)
         {
             case CrashTypes.Other:
-                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Crash1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Crash3));
+                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3));
                 break;
 
             case CrashTypes.OutOfTime:
@@ -935,7 +935,7 @@ public class FlightManager : MonoBehaviour
                 break;
 
             case CrashTypes.ShotDown:
-                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Crash1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Crash3));
+                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3));
                 break;
         }
 
@@ -1013,7 +1013,7 @@ public class FlightManager : MonoBehaviour
         // below depend on the gear position at impact.
         IsOnGround = true;
 
-        SoundManager.Instance.PlaySound(IsLandingGearDown ? SoundManager.SoundList.Touchdown : SoundManager.SoundList.GroundScrape);
+        SoundManager.Instance.PlaySound(IsLandingGearDown ? SoundManager.SoundList.Touch : SoundManager.SoundList.ScrapeGround);
         
         if (!IsLandingGearDown)
         {
@@ -1085,7 +1085,7 @@ public class FlightManager : MonoBehaviour
 
         if (Manual)
         {
-            SoundManager.Instance.PlaySound(State ? SoundManager.SoundList.LandingGearUp : SoundManager.SoundList.LandingGearDown);
+            SoundManager.Instance.PlaySound(State ? SoundManager.SoundList.GearDown : SoundManager.SoundList.GearUp);
         }
 
         // Set internal state

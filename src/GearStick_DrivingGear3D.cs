@@ -32,7 +32,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
         ResetPosition();
     }
 
-    private void NotifyGearChange()
+    protected virtual void NotifyGearChange()
     {
         switch (MovementDirection)
         {
@@ -45,7 +45,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
         }
     }
 
-    void OnPress(bool state)
+    protected virtual void OnPress(bool state)
     {
         if (FlightManager.Instance.IsOnGround || LeverObject == null)
             return;
@@ -64,7 +64,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
     void OnClick()
     {
-        if (!FlightManager.Instance.IsOnGround || LeverObject == null || TouchCooldown > 0f)
+        if (!CanMove() || LeverObject == null || TouchCooldown > 0f)
             return;
         
         // Toggle it
@@ -83,7 +83,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
     void OnDrag(Vector2 Movement)
     {
-        if (!FlightManager.Instance.IsOnGround || LeverObject == null || TouchCooldown > 0f) 
+        if (!CanMove() || LeverObject == null || TouchCooldown > 0f) 
             return;
         
         switch (MovementDirection)
@@ -109,7 +109,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
     void OnDragEnd()
     {
-        if (!FlightManager.Instance.IsOnGround || LeverObject == null || TouchCooldown > 0f) 
+        if (!CanMove() || LeverObject == null || TouchCooldown > 0f) 
             return;
 
         switch (MovementDirection)
@@ -143,6 +143,11 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
         
         // Lever changed - Notify it
         NotifyGearChange();
+    }
+
+    protected virtual bool CanMove()
+    {
+        return FlightManager.Instance.IsOnGround;
     }
 
     public void ResetPosition()

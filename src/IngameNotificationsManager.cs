@@ -666,6 +666,7 @@ public class IngameNotificationsManager : MonoBehaviour
         CurMessageData.DoAutoHide = AutoHideTime > 0 ? true : false;
         CurMessageData.AutoHideTime = AutoHideTime;
         CurMessageData.IsTimescalePaused = PauseTimeScale;
+        CurMessageData.ActivePriorityLevel = PriorityLevel;
 
         TutorialManager.Instance.OnNotificationStarted(Position);
     }

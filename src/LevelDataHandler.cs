@@ -84,14 +84,12 @@ public class LevelDataHandler : MonoBehaviour {
 
 	public void WaypointHit(WaypointHandler WaypointData){
 		int WaypointID = GetWaypointID(WaypointData);
-		// The count rises before the active check, so every reported hit adds to the total that
-		// HasCollectedAllWaypoints compares.
-		TotalWaypointsCollected++;
 
 		if(Waypoints[WaypointID].WaypointState == WaypointHandler.WaypointStates.Active){
+			TotalWaypointsCollected++;
 			// The second argument grows with progress. For example, with 4 waypoints and 2 hits,
-			// InverseLerp gives 0.5, and 0.5 * 0.5 - 1 = -0.75.
-			SoundManager.Instance.PlaySound(SoundManager.SoundList.WaypointCollected, Mathf.InverseLerp(0.0f, Waypoints.Count, TotalWaypointsCollected) * 0.5f - 1.0f, 1, false);
+			// InverseLerp gives 0.5, and 0.5 * 0.5 + 1 = 1.25.
+			SoundManager.Instance.PlaySound(SoundManager.SoundList.WaypointCollected, Mathf.InverseLerp(0.0f, Waypoints.Count, TotalWaypointsCollected) * 0.5f + 1.0f, 1, false);
 			Waypoints[WaypointID].SetState(WaypointHandler.WaypointStates.Collected);
 
 			if(Waypoints.Count > WaypointID + 1){

@@ -53,7 +53,7 @@ public class LevelSelectIconDataHandler : MonoBehaviour {
 			ReqStarCount.text = StarsReqFreeFlight.ToString() + " :star:";
 		} else {
 			int TotalMinutes = Mathf.FloorToInt(TotalFlightTime / 60);
-			int TotalSeconds = Mathf.RoundToInt(TotalFlightTime) % 60;
+			int TotalSeconds = Mathf.FloorToInt(TotalFlightTime) % 60;
 
 			LevelReward.text = "total flight time: [FF8800]" +
 				(TotalMinutes.ToString().Length < 1 ? "00" : TotalMinutes.ToString().Length < 2 ? "0" : string.Empty) + TotalMinutes.ToString() + " : " +

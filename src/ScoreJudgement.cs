@@ -54,7 +54,7 @@ public class ScoreJudgement : MonoBehaviour {
         float pitchDegrees = FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].GetPitchDegrees();
         float rollDegrees = FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].GetRollDegrees();
 
-        bool isLowAlt = FlightManager.Instance.IsLowAltitudeAlertActive;
+        bool isLowAlt = FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].IsLowAltitudeAlertActive;
         bool isNearTerrain = FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].IsTerrainHitAlertActive;
 
         if (!GameManager.Instance.IsPaused) {
