@@ -35,6 +35,6 @@ public class GoogleAnalytics : MonoBehaviour
 
     public void LogError(string Message, bool IsFatal)
     {
-        Debug.Log("Analytics error" + (IsFatal ? " (fatal)" : "") + ": " + Message.Replace("\n", " "));
+        Debug.Log("Analytics error" + (IsFatal ? " (fatal)" : "") + ": " + (Message ?? "").Replace("\n", " "));
     }
 }

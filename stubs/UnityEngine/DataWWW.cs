@@ -171,7 +171,7 @@ namespace UnityEngine
             for (int i = 0; i < s.Length; i++)
             {
                 int Value;
-                if (s[i] == '%' && i + 5 < s.Length + 0 && s[i + 1] == 'u' && TryHex(s, i + 2, 4, out Value))
+                if (s[i] == '%' && i + 1 < s.Length && s[i + 1] == 'u' && TryHex(s, i + 2, 4, out Value))
                 {
                     Flush(Pending, Result);
                     Result.Append((char)Value);

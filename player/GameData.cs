@@ -1,0 +1,167 @@
+// The game's inspector data (levels, pages, planes, cockpits, ring positions) in its plainest working form.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+    public static class GameData
+    {
+        public static readonly string[] PageNames =
+        {
+            "Rookie", "Cadet", "Junior Pilot", "Co-Pilot", "Pilot", "Senior Pilot", "Captain", "Ace", "Coming Soon"
+        };
+
+        private static readonly string[] LevelNames =
+        {
+            "Maple Field", "Cedar Valley", "Harbor Point", "Free Flight", "Bruntingthorpe",
+            "Pine Ridge", "Stone Bay", "Elm Crossing", "Free Flight", "Pinal",
+            "Oak Harbor", "Admin Zone", "Red Canyon", "Free Flight", "Hanford",
+            "Silver Lake", "Birch Hill", "Iron Gate", "Free Flight", "Wofford",
+            "Copper Creek", "Misty Peak", "Sand Dunes", "Free Flight", "Lake Simcoe",
+            "North Cape", "Willow Bend", "Granite Falls", "Free Flight", "ATR Vs Airbus",
+            "Storm Coast", "Frost Valley", "Eagle Pass", "Free Flight", "Moose Jaw",
+            "Sunset Strip", "Blue Ridge", "Thunder Bay", "Free Flight", "Kenai Fires",
+            "Coming Soon", "Coming Soon", "Coming Soon", "Coming Soon", "Coming Soon"
+        };
+
+        public static List<LevelData> Levels()
+        {
+            List<LevelData> Result = new List<LevelData>();
+            for (int i = 0; i < LevelNames.Length; i++)
+            {
+                int Page = i / 5;
+                int Slot = i % 5;
+                LevelData Level = new LevelData();
+                Level.LevelName = LevelNames[i];
+                Level.Icon = Slot == 3 ? "FreeFlightIcon" : "LevelIcon" + i;
+                Level.BaseReward = Slot == 3 ? 0 : (Slot == 4 ? 1000 : 500) * (Page + 1);
+                Level.RewardPerStar = 250 * (Page + 1);
+                Level.FreeFlightReqStars = Slot == 3 ? 4 + Page * 9 : 0;
+                Level.Destination = Slot == 3 ? "anywhere" : LevelNames[i] + " airport";
+                Level.DepartureTime = (LevelManager.TimeOfDay)(i % 5);
+                Level.Weather = (LevelManager.WeatherStates)((i * 3) % 7);
+                Level.FuelValue = 0.3f + 0.1f * (i % 5);
+                Level.BriefMessage = Slot == 3
+                    ? "Fly freely around the map and collect the rings. Land anywhere when you are done."
+                    : "Take off, fly to " + LevelNames[i] + " and land safely in the landing zone with your passengers.";
+                Level.BriefMessageNoPassengerOverride = Slot == 3 ? string.Empty
+                    : "Take off, fly to " + LevelNames[i] + " and land safely in the landing zone.";
+                Result.Add(Level);
+            }
+            return Result;
+        }
+
+        private struct PlaneRow
+        {
+            public string Name, Short, Icon;
+            public PlaneManager.CockpitReferences Cockpit;
+            public int Seats, Price, MinLevel;
+            public float Speed, Handling, Weight, Fuel;
+            public bool Sea, RewardOnly;
+            public string RewardLock, ShortLock;
+        }
+
+        private static PlaneRow Row(string Name, string Short, PlaneManager.CockpitReferences Cockpit, int Seats, int Price, int MinLevel,
+            float Speed, float Handling, float Weight, float Fuel, bool Sea = false, string RewardLock = null, string ShortLock = null)
+        {
+            PlaneRow R = new PlaneRow();
+            R.Name = Name;
+            R.Short = Short;
+            R.Icon = "Plane_" + Short.Replace(" ", string.Empty);
+            R.Cockpit = Cockpit;
+            R.Seats = Seats;
+            R.Price = Price;
+            R.MinLevel = MinLevel;
+            R.Speed = Speed;
+            R.Handling = Handling;
+            R.Weight = Weight;
+            R.Fuel = Fuel;
+            R.Sea = Sea;
+            R.RewardOnly = RewardLock != null;
+            R.RewardLock = RewardLock ?? string.Empty;
+            R.ShortLock = ShortLock ?? string.Empty;
+            return R;
+        }
+
+        private static PlaneRow[] PlaneRows()
+        {
+            return new PlaneRow[]
+            {
+                Row("Trainer 152", "Trainer", PlaneManager.CockpitReferences.Cessna, 2, 0, 0, 0.3f, 0.9f, 0.2f, 0.4f),
+                Row("SeaBird Amphibian", "SeaBird", PlaneManager.CockpitReferences.SeaPlane, 8, 40000, 4, 0.4f, 0.7f, 0.3f, 0.5f, true),
+                Row("Cessna Skyhawk", "Cessna", PlaneManager.CockpitReferences.Cessna, 4, 1000, 0, 0.35f, 0.85f, 0.25f, 0.45f),
+                Row("GlobalMaster Freighter", "GlobalMaster", PlaneManager.CockpitReferences.Default, 20, 80000, 6, 0.7f, 0.4f, 0.9f, 0.8f),
+                Row("Boing 747", "Boing 747", PlaneManager.CockpitReferences.Airbus, 416, 0, 0, 0.9f, 0.3f, 1f, 1f, false,
+                    "Earn 55 stars to unlock the Boing 747!", "55 stars to unlock"),
+                Row("Boing 737", "Boing 737", PlaneManager.CockpitReferences.Airbus, 160, 0, 0, 0.8f, 0.45f, 0.7f, 0.8f, false,
+                    "Collect all 100 free flight rings to unlock the Boing 737!", "100 rings to unlock"),
+                Row("Beluga Transporter", "Beluga", PlaneManager.CockpitReferences.Beluga, 4, 60000, 5, 0.75f, 0.35f, 0.95f, 0.9f),
+                Row("ATR 72 Water Bomber", "ATR72", PlaneManager.CockpitReferences.SeaPlane, 70, 2500, 0, 0.5f, 0.6f, 0.5f, 0.6f),
+                Row("FireFighter", "FireFighter", PlaneManager.CockpitReferences.SeaPlane, 2, 50000, 3, 0.5f, 0.6f, 0.6f, 0.6f),
+                Row("ATR 42 Cargo", "ATR42", PlaneManager.CockpitReferences.Beluga, 48, 15000, 2, 0.5f, 0.6f, 0.5f, 0.55f),
+                Row("FireBird", "FireBird", PlaneManager.CockpitReferences.Default, 6, 120000, 7, 0.6f, 0.55f, 0.6f, 0.7f),
+                Row("NP 50", "NP50", PlaneManager.CockpitReferences.Airbus, 50, 25000, 3, 0.6f, 0.55f, 0.55f, 0.65f)
+            };
+        }
+
+        public static int PlaneCount
+        {
+            get { return PlaneRows().Length; }
+        }
+
+        /// <summary> Planes with their select-screen models; the model objects are made by the caller. </summary>
+        public static List<PlaneInternalData> Planes(System.Func<int, GameObject> MakeModel)
+        {
+            List<PlaneInternalData> Result = new List<PlaneInternalData>();
+            PlaneRow[] Rows = PlaneRows();
+            for (int i = 0; i < Rows.Length; i++)
+            {
+                PlaneRow R = Rows[i];
+                PlaneInternalData Plane = new PlaneInternalData();
+                Plane.PlaneName = R.Name;
+                Plane.PlaneShortName = R.Short;
+                Plane.IconSpriteName = R.Icon;
+                Plane.Speed = R.Speed;
+                Plane.Handling = R.Handling;
+                Plane.Weight = R.Weight;
+                Plane.Fuel = R.Fuel;
+                Plane.ZoomDistance = 10f + 20f * R.Weight;
+                Plane.Seats = R.Seats;
+                Plane.Price = R.Price;
+                Plane.MinRequiredLevel = R.MinLevel;
+                Plane.IsSeaPlane = R.Sea;
+                Plane.IsUnlockedViaRewardOnly = R.RewardOnly;
+                Plane.UnlockViaRewardLockMessage = R.RewardLock;
+                Plane.ShortRewardLockMessage = R.ShortLock;
+                Plane.PlaneSettings = Config(R);
+                Plane.CockpitRef = R.Cockpit;
+                Plane.PlaneSelectModel = MakeModel(i);
+                Result.Add(Plane);
+            }
+            return Result;
+        }
+
+        private static PlaneConfig Config(PlaneRow R)
+        {
+            return new PlaneConfig();
+        }
+
+        /// <summary> Free flight rings: 120 spots spread over the map, above the ground. </summary>
+        public static List<Vector3> RingPositions()
+        {
+            List<Vector3> Result = new List<Vector3>();
+            for (int i = 0; i < 120; i++)
+            {
+                float X = -8000f + (i % 12) * 1500f;
+                float Z = -6000f + (i / 12) * 1400f;
+                Result.Add(new Vector3(X, 150f + (i * 37) % 900, Z));
+            }
+            return Result;
+        }
+
+        public static List<Vector3> RunwayRingPositions()
+        {
+            return new List<Vector3> { new Vector3(0f, 20f, 300f), new Vector3(0f, 40f, 700f), new Vector3(0f, 80f, 1100f) };
+        }
+    }
+}
