@@ -294,6 +294,14 @@ public class UICenterOnChild : MonoBehaviour
         }
         Vector3 offset = ViewCenter(panelTransform) - panelTransform.InverseTransformPoint(target.position);
         offset.z = 0f;
+        if (mScrollView != null && mScrollView.movement == UIScrollView.Movement.Horizontal)
+        {
+            offset.y = 0f;
+        }
+        else if (mScrollView != null && mScrollView.movement == UIScrollView.Movement.Vertical)
+        {
+            offset.x = 0f;
+        }
         SpringPanel spring = SpringPanel.Begin(panelTransform.gameObject, panelTransform.localPosition + offset, springStrength);
         spring.onFinished = Finished;
     }

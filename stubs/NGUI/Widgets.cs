@@ -246,22 +246,22 @@ public class UIWidget : UIRect
         if (leftAnchor.target != null)
         {
             Vector3[] sides = TargetSides(leftAnchor.target, parentTransform);
-            left = Mathf.Lerp(sides[0].x, sides[2].x, leftAnchor.relative) + leftAnchor.absolute;
+            left = sides[0].x + (sides[2].x - sides[0].x) * leftAnchor.relative + leftAnchor.absolute;
         }
         if (rightAnchor.target != null)
         {
             Vector3[] sides = TargetSides(rightAnchor.target, parentTransform);
-            right = Mathf.Lerp(sides[0].x, sides[2].x, rightAnchor.relative) + rightAnchor.absolute;
+            right = sides[0].x + (sides[2].x - sides[0].x) * rightAnchor.relative + rightAnchor.absolute;
         }
         if (bottomAnchor.target != null)
         {
             Vector3[] sides = TargetSides(bottomAnchor.target, parentTransform);
-            bottom = Mathf.Lerp(sides[3].y, sides[1].y, bottomAnchor.relative) + bottomAnchor.absolute;
+            bottom = sides[3].y + (sides[1].y - sides[3].y) * bottomAnchor.relative + bottomAnchor.absolute;
         }
         if (topAnchor.target != null)
         {
             Vector3[] sides = TargetSides(topAnchor.target, parentTransform);
-            top = Mathf.Lerp(sides[3].y, sides[1].y, topAnchor.relative) + topAnchor.absolute;
+            top = sides[3].y + (sides[1].y - sides[3].y) * topAnchor.relative + topAnchor.absolute;
         }
 
         mWidth = Mathf.Max(0, Mathf.RoundToInt(right - left));

@@ -22,6 +22,12 @@ namespace UnityEngine
             public MethodInfo OnDestroy;
         }
 
+        private sealed class Receiver
+        {
+            public MethodInfo Method;
+            public Type Parameter;
+        }
+
         private sealed class PendingDestroy
         {
             public Object Target;
@@ -30,7 +36,7 @@ namespace UnityEngine
 
         private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Dictionary<Type, MessageTable> Tables = new Dictionary<Type, MessageTable>();
-        private static readonly Dictionary<(Type, string), MethodInfo[]> NamedMethods = new Dictionary<(Type, string), MethodInfo[]>();
+        private static readonly Dictionary<(Type, string), Receiver[]> NamedMethods = new Dictionary<(Type, string), Receiver[]>();
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> Running = new List<MonoBehaviour>();
         private static readonly List<MonoBehaviour> Snapshot = new List<MonoBehaviour>();
@@ -96,29 +102,30 @@ namespace UnityEngine
 
         private static MethodInfo FindMessage(Type type, string name)
         {
-            foreach (MethodInfo Method in FindMethods(type, name))
+            foreach (Receiver Found in FindMethods(type, name))
             {
-                if (Method.GetParameters().Length == 0)
+                if (Found.Parameter == null)
                 {
-                    return Method;
+                    return Found.Method;
                 }
             }
             return null;
         }
 
-        private static MethodInfo[] FindMethods(Type type, string name)
+        private static Receiver[] FindMethods(Type type, string name)
         {
-            MethodInfo[] Found;
+            Receiver[] Found;
             if (!NamedMethods.TryGetValue((type, name), out Found))
             {
-                List<MethodInfo> List = new List<MethodInfo>();
+                List<Receiver> List = new List<Receiver>();
                 for (Type T = type; T != null && T != typeof(MonoBehaviour); T = T.BaseType)
                 {
                     foreach (MethodInfo Method in T.GetMethods(AnyInstance))
                     {
-                        if (Method.Name == name && !Method.IsGenericMethodDefinition && Method.GetParameters().Length <= 1)
+                        ParameterInfo[] Parameters = Method.GetParameters();
+                        if (Method.Name == name && !Method.IsGenericMethodDefinition && Parameters.Length <= 1)
                         {
-                            List.Add(Method);
+                            List.Add(new Receiver { Method = Method, Parameter = Parameters.Length == 0 ? null : Parameters[0].ParameterType });
                         }
                     }
                 }
@@ -147,8 +154,8 @@ namespace UnityEngine
 
         internal static object Invoke(MonoBehaviour target, string methodName, object value, bool logMissing)
         {
-            MethodInfo Method = PickMethod(FindMethods(target.GetType(), methodName), value);
-            if (Method == null)
+            Receiver Found = PickMethod(FindMethods(target.GetType(), methodName), value);
+            if (Found == null)
             {
                 if (logMissing)
                 {
@@ -156,26 +163,24 @@ namespace UnityEngine
                 }
                 return null;
             }
-            return Call(target, Method, Method.GetParameters().Length == 0 ? NoArgs : new object[] { value });
+            return Call(target, Found.Method, Found.Parameter == null ? NoArgs : new object[] { value });
         }
 
-        private static MethodInfo PickMethod(MethodInfo[] methods, object value)
+        private static Receiver PickMethod(Receiver[] methods, object value)
         {
-            MethodInfo Fallback = null;
-            foreach (MethodInfo Method in methods)
+            Receiver Fallback = null;
+            foreach (Receiver Candidate in methods)
             {
-                ParameterInfo[] Parameters = Method.GetParameters();
-                if (Parameters.Length == 1)
+                if (Candidate.Parameter != null)
                 {
-                    Type ParameterType = Parameters[0].ParameterType;
-                    if (value == null ? !ParameterType.IsValueType : ParameterType.IsInstanceOfType(value))
+                    if (value == null ? !Candidate.Parameter.IsValueType : Candidate.Parameter.IsInstanceOfType(value))
                     {
-                        return Method;
+                        return Candidate;
                     }
                 }
                 else if (Fallback == null)
                 {
-                    Fallback = Method;
+                    Fallback = Candidate;
                 }
             }
             return Fallback;
@@ -191,11 +196,11 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                MethodInfo Method = PickMethod(FindMethods(Script.GetType(), methodName), value);
-                if (Method != null)
+                Receiver Found = PickMethod(FindMethods(Script.GetType(), methodName), value);
+                if (Found != null)
                 {
                     Received = true;
-                    Call(Script, Method, Method.GetParameters().Length == 0 ? NoArgs : new object[] { value });
+                    Call(Script, Found.Method, Found.Parameter == null ? NoArgs : new object[] { value });
                 }
             }
             return Received;
@@ -526,7 +531,8 @@ namespace UnityEngine
             SceneManagement.SceneManager.ResetLoads();
             Resources.Clear();
             QuitRequested = false;
-            Input.EndFrame();
+            Input.Reset();
+            Random.InitState(Random.DefaultSeed);
             Application.ResetPaths();
             PlayerPrefs.Reload();
         }
