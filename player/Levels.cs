@@ -52,6 +52,8 @@ namespace Player
             Handler.BacklightMaterials.Add(new Material());
             Handler.ElectricalEquipment.Add(new Material());
             GameObject Panel = Obj("Panel", Go);
+            Handler.LowFuelIndicator = Gauge(Panel, "LowFuelIndicator");
+            Handler.PrimaryFlightDisplayInnerCircle = Gauge(Panel, "PrimaryFlightDisplayInnerCircle");
             foreach (CockpitManager.CockpitActionRefs Action in Enum.GetValues(typeof(CockpitManager.CockpitActionRefs)))
             {
                 LightStorage Light = new LightStorage();
@@ -84,6 +86,13 @@ namespace Player
             return Data;
         }
 
+        private static GameObject Gauge(GameObject Parent, string Name)
+        {
+            MeshRenderer Face = Child<MeshRenderer>(Parent, Name);
+            Face.material = new Material();
+            return Face.gameObject;
+        }
+
         private static GameObject Lever(GameObject Cockpit, string Name)
         {
             GameObject Go = Obj(Name, Cockpit);
@@ -96,14 +105,14 @@ namespace Player
         {
             for (int i = 0; i < 40; i++)
             {
-                Resources.Register("lev_" + i, Level("lev_" + i, i));
+                Seal(Level("lev_" + i, i));
             }
-            Resources.Register("lev_TRAINING", Level("lev_TRAINING", -1));
+            Seal(Level("lev_TRAINING", -1));
         }
 
         private static GameObject Level(string Name, int Id)
         {
-            GameObject Root = new GameObject(Name);
+            GameObject Root = Prefab(Name);
             LevelDataHandler Data = Root.AddComponent<LevelDataHandler>();
 
             Block(Root, "Ground", "Ground", new Vector3(0f, -5f, 0f), new Vector3(40000f, 10f, 40000f));
@@ -157,6 +166,7 @@ namespace Player
                 }
             }
             FillTree(Root);
+            Resources.Register(Name, Root);
             return Root;
         }
 

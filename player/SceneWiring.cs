@@ -31,6 +31,21 @@ namespace Player
             return Go;
         }
 
+        /// <summary> A prefab is built inactive, so no message runs on it, and sealed with Seal once done. </summary>
+        public static GameObject Prefab(string Name)
+        {
+            GameObject Go = new GameObject(Name);
+            Go.SetActive(false);
+            return Go;
+        }
+
+        public static GameObject Seal(GameObject Prefab)
+        {
+            Engine.MakePrefab(Prefab);
+            Prefab.SetActive(true);
+            return Prefab;
+        }
+
         public static T Child<T>(GameObject Parent, string Name) where T : Component
         {
             return Obj(Name, Parent).AddComponent<T>();

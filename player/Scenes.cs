@@ -32,7 +32,6 @@ namespace Player
             Root.SetActive(false);
             LoadingScript Loading = Root.AddComponent<LoadingScript>();
             Loading.ProgressPercent = Label(Root, "ProgressPercent");
-            Label(Root, "LoadingTitle", "loading");
             Root.SetActive(true);
         }
 
@@ -88,8 +87,9 @@ namespace Player
             Options.EnabledSpriteName = "ToggleOn";
             Options.DisabledSpriteName = "ToggleOff";
 
+            Managers.GetComponent<UnlitManager>().UnlitFakeLightingMats.Add(new Material());
             GameObject Sky = Obj("Skybox", Scene);
-            Sky.AddComponent<MeshRenderer>();
+            Sky.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/TextureFakeLightingSkybox"));
             Sky.AddComponent<SkyboxManager>();
 
             GameObject World = Obj("World", Scene);
@@ -118,7 +118,7 @@ namespace Player
             }
 
             GameObject Ui = UiRoot("UI Root");
-            Ui.transform.SetParent(Scene.transform, false);
+            Ui.SetActive(false);
             BuildScreens(Ui, Screens);
             BuildTopBar(Ui, Game, Coins, Screens);
             BuildPopups(Ui);
@@ -135,12 +135,14 @@ namespace Player
             Game.PreparingLabel = Label(Game.LoadingMenus, "PreparingLabel");
 
             FillTree(Scene);
+            FillTree(Ui);
             Scene.SetActive(true);
+            Ui.SetActive(true);
         }
 
         private static GameObject RingPrefab()
         {
-            GameObject Ring = new GameObject("CollectableRing");
+            GameObject Ring = Prefab("CollectableRing");
             Ring.tag = "Collectable";
             Ring.AddComponent<BoxCollider>().isTrigger = true;
             Rigidbody Body = Ring.AddComponent<Rigidbody>();
@@ -149,11 +151,13 @@ namespace Player
             CollectableHandler Handler = Ring.AddComponent<CollectableHandler>();
             Handler.StarRigidbody = Body;
             FillObject(Handler, Ring);
-            Engine.MakePrefab(Ring);
-            return Ring;
+            return Seal(Ring);
         }
 
-        /// <summary> A screen is an object named after its ScreenNames value, holding a tweened panel where its content goes. </summary>
+        /// <summary>
+        /// A screen is an object named after its ScreenNames value, holding a tweened panel where its content goes.
+        /// The loading screen opens and closes at once (no tween), so the level's first screen can open behind it.
+        /// </summary>
         private static void BuildScreens(GameObject Ui, MenuScreenManager Screens)
         {
             Screens.ScreenObjects.Clear();
@@ -165,12 +169,19 @@ namespace Player
                     continue;
                 }
                 GameObject Screen = Obj(Name.ToString(), Ui);
+                if (Name == MenuScreenManager.ScreenNames.Loading)
+                {
+                    Screens.ScreenObjects.Add(Screen);
+                    Screens.ScreenTweens.Add(null);
+                    Panels[Name] = Screen;
+                    continue;
+                }
                 UIWidget PanelWidget = Child<UIWidget>(Screen, Name + "Panel");
                 PanelWidget.width = 1280;
                 PanelWidget.height = 720;
                 UIAnchorAdjustPositionTween Slide = PanelWidget.gameObject.AddComponent<UIAnchorAdjustPositionTween>();
                 Slide.SelfWidget = PanelWidget;
-                Slide.SelfPosTween = Tween<TweenPosition>(PanelWidget.gameObject);
+                Slide.SelfPosTween = Tween<TweenPosition>(PanelWidget.gameObject, 0.2f);
                 Slide.TweenInEdge = UIAnchorAdjustPositionTween.ScreenEdges.Bottom;
                 ScreenTweenHandler Handler = Screen.AddComponent<ScreenTweenHandler>();
                 Handler.TweenObjects.Add(Slide);
@@ -343,7 +354,6 @@ namespace Player
             ViewPanel.baseClipRegion = new Vector4(0f, 0f, 1280f, 720f);
             UIScrollView Scroll = View.AddComponent<UIScrollView>();
             UIScrollBar Bar = Child<UIScrollBar>(Screen, "PanelScrollProgress");
-            Bar.value = 0f;
             Scroll.horizontalScrollBar = Bar;
             Select.PanelScrollProgress = Bar;
             EventDelegate.Add(Bar.onChange, Select.ScreenScrollMoved);
@@ -371,7 +381,7 @@ namespace Player
 
         private static GameObject PageTemplate()
         {
-            GameObject Page = new GameObject("LevelSelectPage");
+            GameObject Page = Prefab("LevelSelectPage");
             LevelSelectionPageHandler Handler = Page.AddComponent<LevelSelectionPageHandler>();
             Handler.SelfWidget = Page.AddComponent<UIWidget>();
             Handler.PageTitle = Label(Page, "PageTitle");
@@ -398,8 +408,7 @@ namespace Player
             Handler.Lockscreen = Obj("Lockscreen", Page);
             Handler.LockscreenLabel = Label(Handler.Lockscreen, "LockscreenLabel");
             Handler.LockscreenSprite = Child<UISprite>(Handler.Lockscreen, "LockscreenSprite");
-            Engine.MakePrefab(Page);
-            return Page;
+            return Seal(Page);
         }
 
         private static void BuildBrief()
@@ -440,7 +449,7 @@ namespace Player
             Auto.ScrollView = Scroll;
             Planes.AutoScroller = Auto;
 
-            GameObject Icon = new GameObject("PlaneSelectIcon");
+            GameObject Icon = Prefab("PlaneSelectIcon");
             Icon.AddComponent<UIWidget>();
             Icon.AddComponent<BoxCollider>();
             PlaneSelectIconDataHandler IconData = Icon.AddComponent<PlaneSelectIconDataHandler>();
@@ -448,8 +457,7 @@ namespace Player
             IconData.DiscountOverlay = Obj("DiscountOverlay", Icon);
             IconData.DiscountLabel = Label(IconData.DiscountOverlay, "DiscountLabel");
             FillObject(IconData, Icon);
-            Engine.MakePrefab(Icon);
-            Planes.PlaneSelectIconTemplate = Icon;
+            Planes.PlaneSelectIconTemplate = Seal(Icon);
 
             GameObject Right = Obj("RightPlaneInfo", Screen);
             RightPlaneInfoHandler Info = Right.AddComponent<RightPlaneInfoHandler>();
