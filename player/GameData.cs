@@ -80,6 +80,11 @@ namespace Player
             R.RewardOnly = RewardLock != null;
             R.RewardLock = RewardLock ?? string.Empty;
             R.ShortLock = ShortLock ?? string.Empty;
+            if (RewardLock == null && MinLevel > 0)
+            {
+                R.RewardLock = "Unlock the " + PageNames[MinLevel] + " missions to buy the " + Name + "!";
+                R.ShortLock = PageNames[MinLevel].ToLower() + " to unlock";
+            }
             return R;
         }
 
@@ -96,7 +101,7 @@ namespace Player
                 Row("Boing 737", "Boing 737", PlaneManager.CockpitReferences.Airbus, 160, 0, 0, 0.8f, 0.45f, 0.7f, 0.8f, false,
                     "Collect all 100 free flight rings to unlock the Boing 737!", "100 rings to unlock"),
                 Row("Beluga Transporter", "Beluga", PlaneManager.CockpitReferences.Beluga, 4, 60000, 5, 0.75f, 0.35f, 0.95f, 0.9f),
-                Row("ATR 72 Water Bomber", "ATR72", PlaneManager.CockpitReferences.SeaPlane, 70, 2500, 0, 0.5f, 0.6f, 0.5f, 0.6f),
+                Row("ATR 72 Water Bomber", "ATR72", PlaneManager.CockpitReferences.SeaPlane, 70, 2500, 0, 0.5f, 0.6f, 0.5f, 0.6f, true),
                 Row("FireFighter", "FireFighter", PlaneManager.CockpitReferences.SeaPlane, 2, 50000, 3, 0.5f, 0.6f, 0.6f, 0.6f),
                 Row("ATR 42 Cargo", "ATR42", PlaneManager.CockpitReferences.Beluga, 48, 15000, 2, 0.5f, 0.6f, 0.5f, 0.55f),
                 Row("FireBird", "FireBird", PlaneManager.CockpitReferences.Default, 6, 120000, 7, 0.6f, 0.55f, 0.6f, 0.7f),
@@ -141,16 +146,30 @@ namespace Player
             return Result;
         }
 
+        /// <summary> Values that fly with the physics stand-in (see the physics notes). </summary>
         private static PlaneConfig Config(PlaneRow R)
         {
-            return new PlaneConfig();
+            PlaneConfig Config = new PlaneConfig();
+            Config.GroundVeloControlDecay = 0.99f;
+            Config.FlightVeloControlDecay = 0.995f;
+            Config.MaxSpeed = 60f;
+            Config.UpliftFactor = 0.4f;
+            Config.AccelerationSpeed = 0.15f;
+            return Config;
         }
 
-        /// <summary> Free flight rings: 120 spots spread over the map, above the ground. </summary>
+        /// <summary>
+        /// Free flight rings: 120 spots above the ground. The first 12 stand in a line straight ahead of the
+        /// spawn point, climbing gently after the runway; the rest are spread over the map.
+        /// </summary>
         public static List<Vector3> RingPositions()
         {
             List<Vector3> Result = new List<Vector3>();
-            for (int i = 0; i < 120; i++)
+            for (int i = 0; i < 12; i++)
+            {
+                Result.Add(new Vector3(0f, 40f + 10f * i, 2600f + 400f * i));
+            }
+            for (int i = 12; i < 120; i++)
             {
                 float X = -8000f + (i % 12) * 1500f;
                 float Z = -6000f + (i / 12) * 1400f;
@@ -159,9 +178,10 @@ namespace Player
             return Result;
         }
 
+        /// <summary> The starting rings of a first free flight: on the home runway's take-off run, then climbing ahead. </summary>
         public static List<Vector3> RunwayRingPositions()
         {
-            return new List<Vector3> { new Vector3(0f, 20f, 300f), new Vector3(0f, 40f, 700f), new Vector3(0f, 80f, 1100f) };
+            return new List<Vector3> { new Vector3(0f, 5f, 500f), new Vector3(0f, 30f, 2200f), new Vector3(0f, 60f, 2400f) };
         }
     }
 }

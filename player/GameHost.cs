@@ -14,6 +14,8 @@ namespace Player
         public static void Start()
         {
             Engine.Reset();
+            Held.Clear();
+            Dragged.Clear();
             Scenes.Register();
             Flights.RegisterLevels();
             UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.LoadingScene);
@@ -53,7 +55,19 @@ namespace Player
                         GameObject Target = Find(Rest(Parts, 1));
                         if (Target != null)
                         {
+                            if (Command == "release" && Dragged.Remove(Target))
+                            {
+                                UICamera.Notify(Target, "OnDragEnd", null);
+                            }
                             UICamera.Notify(Target, "OnPress", Command == "press");
+                            if (Command == "press")
+                            {
+                                Held.Add(Target);
+                            }
+                            else
+                            {
+                                Held.Remove(Target);
+                            }
                             Engine.Step();
                         }
                         break;
@@ -134,16 +148,29 @@ namespace Player
                 return;
             }
             Vector2 Step = new Vector2(Number(Parts, 2), Number(Parts, 3)) / DragFrames;
-            UICamera.Notify(Target, "OnPress", true);
+            bool Holding = Held.Contains(Target);
+            if (!Holding)
+            {
+                UICamera.Notify(Target, "OnPress", true);
+            }
             for (int i = 0; i < DragFrames; i++)
             {
                 UICamera.Notify(Target, "OnDrag", Step);
                 Engine.Step();
             }
+            if (Holding)
+            {
+                Dragged.Add(Target);
+                return;
+            }
             UICamera.Notify(Target, "OnDragEnd", null);
             UICamera.Notify(Target, "OnPress", false);
             Engine.Step();
         }
+
+        // Objects pressed and not yet released: a drag on one keeps the touch down until its release.
+        private static readonly HashSet<GameObject> Held = new HashSet<GameObject>();
+        private static readonly HashSet<GameObject> Dragged = new HashSet<GameObject>();
 
         /// <summary>
         /// An object by unique name among the active ones, or a path Parent/Child. A level or plane icon
@@ -303,7 +330,7 @@ namespace Player
 
         private static bool Telling(UISprite Sprite)
         {
-            return !string.IsNullOrEmpty(Sprite.spriteName) && Sprite.name.StartsWith("Star", StringComparison.Ordinal);
+            return !string.IsNullOrEmpty(Sprite.spriteName) && (Sprite.name.StartsWith("Star", StringComparison.Ordinal) || Sprite.name.EndsWith("Toggle", StringComparison.Ordinal));
         }
     }
 }

@@ -8,9 +8,12 @@ namespace Player
 {
     public static class Flights
     {
-        public const int PlaneLayer = 10;
-        public const int GroundLayer = 0;
+        public const int PlaneLayer = 12;
+        public const int GroundLayer = 8;
+        public const int TriggerLayer = 11;
+        public const int GroundLayerMask = (1 << 0) | (1 << 4) | (1 << 8) | (1 << 9);
 
+        /// <summary> A plane as the physics stand-in expects it (see the physics notes): one body box, three sprung wheels. </summary>
         public static GameObject Plane(GameObject Parent, int Index)
         {
             GameObject Go = Obj("Plane" + Index, Parent);
@@ -19,15 +22,19 @@ namespace Player
             Rigidbody Body = Go.AddComponent<Rigidbody>();
             Body.mass = 1000f;
             BoxCollider Hull = Go.AddComponent<BoxCollider>();
-            Hull.size = new Vector3(10f, 3f, 12f);
+            Hull.size = new Vector3(4f, 2f, 12f);
             FlightHandler Handler = Go.AddComponent<FlightHandler>();
             Handler.SelfRigidbody = Body;
+            Handler.CenterOfMassTransform = Obj("CenterOfMass", Go).transform;
             Handler.WheelContainer = Obj("WheelContainer", Go);
-            Vector3[] WheelSpots = { new Vector3(0f, -1.5f, 4f), new Vector3(-3f, -1.5f, -1f), new Vector3(3f, -1.5f, -1f) };
+            Vector3[] WheelSpots = { new Vector3(0f, -1f, 4f), new Vector3(-2f, -1f, -1f), new Vector3(2f, -1f, -1f) };
             for (int i = 0; i < WheelSpots.Length; i++)
             {
                 WheelCollider Wheel = Child<WheelCollider>(Handler.WheelContainer, "Wheel" + i);
                 Wheel.transform.localPosition = WheelSpots[i];
+                Wheel.radius = 1.5f;
+                Wheel.suspensionDistance = 0.6f;
+                Wheel.suspensionSpring = new JointSpring { spring = 30000f, damper = 4000f };
                 Handler.Wheels.Add(Wheel);
             }
             Handler.PlaneCameraLookAtPos = Obj("PlaneCameraLookAtPos", Go).transform;
@@ -67,9 +74,30 @@ namespace Player
                 Button.ButtonAction = Action;
                 Handler.Buttons.Add(Button);
             }
-            Lever(Go, "Throttle").AddComponent<Lever_3DNGUI>().UICamera = CockpitCamera;
-            Lever(Go, "DrivingGear").AddComponent<GearStick_DrivingGear3D>();
-            Lever(Go, "LandingGear").AddComponent<GearStick_LandingGear3D>();
+            CockpitManager.CockpitActionRefs[] SwitchActions =
+            {
+                CockpitManager.CockpitActionRefs.EngineToggle, CockpitManager.CockpitActionRefs.Door, CockpitManager.CockpitActionRefs.Seatbelts,
+                CockpitManager.CockpitActionRefs.Coms, CockpitManager.CockpitActionRefs.ChatterToggle, CockpitManager.CockpitActionRefs.Electric,
+                CockpitManager.CockpitActionRefs.Backlights, CockpitManager.CockpitActionRefs.Generic
+            };
+            foreach (CockpitManager.CockpitActionRefs Action in SwitchActions)
+            {
+                GameObject Flick = Obj(Action + "Switch", Panel);
+                Flick.AddComponent<BoxCollider>();
+                SwitchHandler Switch = Flick.AddComponent<SwitchHandler>();
+                Switch.SwitchAction = Action;
+                Switch.IsFlicked = Action == CockpitManager.CockpitActionRefs.Electric;
+                Handler.Switches.Add(Switch);
+            }
+            Lever_3DNGUI Throttle = Lever(Go, "Throttle").AddComponent<Lever_3DNGUI>();
+            Throttle.UICamera = CockpitCamera;
+            Throttle.DragSpeed = 1f;
+            Camera LeverCamera = Child<Camera>(Go, "LeverCamera");
+            LeverCamera.transform.localPosition = new Vector3(0f, 0f, -10f);
+            LeverCamera.orthographic = true;
+            LeverCamera.orthographicSize = 0.6f;
+            Lever(Go, "DrivingGearLever").AddComponent<GearStick_DrivingGear3D>().UI3DCamera = LeverCamera;
+            Lever(Go, "LandingGearLever").AddComponent<GearStick_LandingGear3D>().UI3DCamera = LeverCamera;
             if (Ref == PlaneManager.CockpitReferences.SeaPlane)
             {
                 Lever(Go, "WaterLever").AddComponent<WaterLever3D>();
@@ -100,6 +128,34 @@ namespace Player
             return Go;
         }
 
+        /// <summary> The special missions' parts in the menu scene: each sea-cockpit plane's water spray and fire finder, and the cargo jeep. </summary>
+        public static void MissionGear(GameObject Managers, List<PlaneInternalData> Planes, Camera CockpitCamera)
+        {
+            WaterSprayerManager Water = Managers.GetComponent<WaterSprayerManager>();
+            for (int i = 0; i < Planes.Count; i++)
+            {
+                if (Planes[i].CockpitRef == PlaneManager.CockpitReferences.SeaPlane)
+                {
+                    GameObject Spray = Obj("WaterSpray", Planes[i].PlaneSelectModel);
+                    Spray.transform.localPosition = new Vector3(0f, -2f, 0f);
+                    WaterParticleData Data = new WaterParticleData();
+                    Data.PlaneID = i;
+                    Data.WaterSprayParticles = Spray.AddComponent<ParticleSystem>();
+                    Water.WaterData.Add(Data);
+                    Spray.AddComponent<WaterSprayHandler>().AllowsLayers = 1 << TriggerLayer;
+                }
+            }
+            JeepDropManager Jeeps = Managers.GetComponent<JeepDropManager>();
+            Jeeps.JeepSpawnPos = Obj("JeepSpawnPos", CockpitCamera.gameObject).transform;
+            Jeeps.JeepSpawnPos.localPosition = new Vector3(0f, -8f, 0f);
+            GameObject Jeep = Prefab("Jeep");
+            Jeep.layer = 10;
+            Jeep.AddComponent<Rigidbody>().mass = 1000f;
+            Jeep.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 4f);
+            Jeep.AddComponent<JeepDropHandler>();
+            Jeeps.JeepObject = Seal(Jeep);
+        }
+
         /// <summary> Registers lev_0 ... lev_39 and lev_TRAINING under the path LevelManager loads them by. </summary>
         public static void RegisterLevels()
         {
@@ -115,32 +171,65 @@ namespace Player
             GameObject Root = Prefab(Name);
             LevelDataHandler Data = Root.AddComponent<LevelDataHandler>();
 
-            Block(Root, "Ground", "Ground", new Vector3(0f, -5f, 0f), new Vector3(40000f, 10f, 40000f));
-            Block(Root, "Runway", "Runway", new Vector3(0f, 0.5f, 0f), new Vector3(60f, 1f, 3000f));
+            // Straight ahead from the spawn point: the home runway, which ends at a strait of water, then
+            // the destination runway with its landing zone; a ridge runs along the route on the right.
+            Block(Root, "Ground", "Ground", new Vector3(0f, -50f, 0f), new Vector3(100000f, 100f, 100000f));
+            Block(Root, "Runway", "Untagged", new Vector3(0f, 0.1f, 900f), new Vector3(40f, 0.2f, 2000f));
+            Block(Root, "Water", "Water", new Vector3(0f, -0.25f, 2300f), new Vector3(4000f, 1.5f, 600f)).layer = 4;
+            Block(Root, "Ridge", "Ground", new Vector3(700f, 40f, 14000f), new Vector3(200f, 80f, 32000f));
 
             GameObject Start = Obj("Start", Root);
             Transform Spawn = Obj("SpawnPoint", Start).transform;
-            Spawn.localPosition = new Vector3(0f, 3f, -1300f);
+            Spawn.localPosition = new Vector3(0f, 10f, 0f);
             Data.SpawnPoints.Add(Spawn);
 
-            float GoalDistance = Id < 0 ? 6000f : 8000f + 500f * (Id % 5);
-            Data.GoalPositions.Add(Goal(Root, "Goal", new Vector3(0f, 0f, GoalDistance)));
-            if (Id == 9 || Id == 12 || Id == 39)
+            float GoalDistance = Id < 0 ? 14000f : 5500f + 500f * (Id % 5);
+            if (Id == 34)
             {
-                Transform Second = Goal(Root, "Goal2", new Vector3(4000f, 0f, GoalDistance + 4000f));
-                Data.GoalPositions.Add(Second);
-                if (Id == 12)
+                // The smoke level starts in the air: higher than the spawn ray reaches, so the plane is not put on the ground.
+                Spawn.localPosition = new Vector3(0f, 1200f, 0f);
+            }
+            if (Id == 24)
+            {
+                // The radar sweeps while the plane is over 5000 from its destination: a long way out gives it room.
+                GoalDistance = 20000f;
+            }
+            if (Id == 14)
+            {
+                // The cargo drop zones are the level's goals, one after another straight ahead; no landing ends it.
+                for (int i = 0; i < 3; i++)
                 {
-                    Second.gameObject.SetActive(false);
+                    GameObject Zone = Obj("CargoZone" + i, Root);
+                    Zone.transform.localPosition = new Vector3(0f, 0f, 4000f + 3000f * i);
+                    Zone.AddComponent<MeshRenderer>();
+                    Data.GoalPositions.Add(Zone.transform);
                 }
+            }
+            else
+            {
+                Data.GoalPositions.Add(Goal(Root, "Goal", new Vector3(0f, 0f, GoalDistance)));
+            }
+            if (Id == 9 || Id == 39)
+            {
+                // The second destination lies further on along the same line (in 39, more than 6000 past the wrong airport).
+                Data.GoalPositions.Add(Goal(Root, "Goal2", new Vector3(0f, 0f, GoalDistance + (Id == 9 ? 6000f : 10000f))));
+            }
+            if (Id == 12)
+            {
+                // Turning back in bad weather: the second goal is the home runway, shown only once the plane is sent back.
+                Transform Home = Goal(Root, "Goal2", new Vector3(0f, 0f, 900f));
+                Home.gameObject.SetActive(false);
+                Data.GoalPositions.Add(Home);
             }
             if (Id == 19)
             {
+                // Four waypoints in a row straight ahead, low enough to fly through just after take-off.
                 for (int i = 0; i < 4; i++)
                 {
                     GameObject Point = Obj("Waypoint" + i, Root);
                     Point.tag = "Waypoint";
-                    Point.transform.localPosition = new Vector3(0f, 300f, 1500f + 1500f * i);
+                    Point.layer = TriggerLayer;
+                    Point.transform.localPosition = new Vector3(0f, 80f, 3600f + 1000f * i);
                     Point.AddComponent<MeshRenderer>();
                     BoxCollider Ring = Point.AddComponent<BoxCollider>();
                     Ring.isTrigger = true;
@@ -150,19 +239,14 @@ namespace Player
             }
             if (Id == 4)
             {
-                GameObject Fires = Obj("Fires", Root);
+                // Three fires in a row straight ahead on the ground, found by the water spray's downward cast.
+                FireManager Fires = Root.AddComponent<FireManager>();
                 for (int i = 0; i < 3; i++)
                 {
-                    Block(Fires, "Fire" + i, "Fire", new Vector3(-200f + 200f * i, 5f, 4000f), new Vector3(50f, 20f, 50f));
-                }
-            }
-            if (Id == 14)
-            {
-                GameObject Cargo = Obj("CargoGoals", Root);
-                for (int i = 0; i < 3; i++)
-                {
-                    GameObject Target = Block(Cargo, "CargoGoal" + i, "CargoGoal", new Vector3(0f, 1f, 3000f + 1500f * i), new Vector3(200f, 2f, 200f));
-                    Target.GetComponent<BoxCollider>().isTrigger = true;
+                    GameObject Fire = Block(Root, "Fire" + i, "Untagged", new Vector3(0f, 10f, 3600f + 400f * i), new Vector3(60f, 20f, 60f));
+                    Fire.layer = TriggerLayer;
+                    Fire.GetComponent<BoxCollider>().isTrigger = true;
+                    Fires.FireList.Add(Fire);
                 }
             }
             FillTree(Root);
@@ -173,10 +257,11 @@ namespace Player
         private static Transform Goal(GameObject Root, string Name, Vector3 Position)
         {
             GameObject Airport = Obj(Name + "Airport", Root);
-            Block(Airport, Name + "Runway", "Runway", Position + new Vector3(0f, 0.5f, 0f), new Vector3(60f, 1f, 3000f));
+            Block(Airport, Name + "Runway", "Untagged", Position + new Vector3(0f, 0.1f, 0f), new Vector3(40f, 0.2f, 2000f));
             GameObject Goal = Obj(Name, Airport);
             Goal.transform.localPosition = Position;
-            GameObject Zone = Block(Goal, "LandingZone", "Landing Zone", Vector3.zero, new Vector3(80f, 20f, 1500f));
+            GameObject Zone = Block(Goal, "LandingZone", "Landing Zone", new Vector3(0f, 15f, 0f), new Vector3(60f, 30f, 1600f));
+            Zone.layer = TriggerLayer;
             Zone.GetComponent<BoxCollider>().isTrigger = true;
             Zone.AddComponent<LandingZoneHandler>();
             return Goal.transform;

@@ -99,6 +99,7 @@ namespace Player
             Camera CockpitCamera = Child<Camera>(World, "CockpitCamera");
             CockpitCamera.gameObject.AddComponent<CameraFollow>();
             Flight.PlaneFollowCamera = FollowCamera;
+            Flight.GroundLayerMask = Flights.GroundLayerMask;
             Flight.CockpitCamera = CockpitCamera;
             Screens.MainMap = Obj("MainMap", World);
             Screens.MainMap.SetActive(false);
@@ -111,6 +112,7 @@ namespace Player
             {
                 Flight.FlightHandlerList.Add(Plane.PlaneSelectModel.GetComponent<FlightHandler>());
             }
+            Flights.MissionGear(Managers, Planes.Planes, CockpitCamera);
             GameObject CockpitHolder = Obj("Cockpits", World);
             foreach (PlaneManager.CockpitReferences Ref in Enum.GetValues(typeof(PlaneManager.CockpitReferences)))
             {
@@ -144,12 +146,17 @@ namespace Player
         {
             GameObject Ring = Prefab("CollectableRing");
             Ring.tag = "Collectable";
-            Ring.AddComponent<BoxCollider>().isTrigger = true;
+            Ring.layer = Flights.TriggerLayer;
+            BoxCollider Hoop = Ring.AddComponent<BoxCollider>();
+            Hoop.isTrigger = true;
+            Hoop.size = new Vector3(40f, 40f, 8f);
             Rigidbody Body = Ring.AddComponent<Rigidbody>();
             Body.isKinematic = true;
-            Ring.AddComponent<MeshRenderer>();
+            Body.useGravity = false;
             CollectableHandler Handler = Ring.AddComponent<CollectableHandler>();
+            Handler.Type = CollectableHandler.CollectableType.Ring;
             Handler.StarRigidbody = Body;
+            Handler.SelfRenderer = Ring.AddComponent<MeshRenderer>();
             FillObject(Handler, Ring);
             return Seal(Ring);
         }
@@ -260,12 +267,16 @@ namespace Player
             PlaneUnlockedPopupManager Unlocked = Child<PlaneUnlockedPopupManager>(Popups, "PlaneUnlockedPopup");
             Unlocked.Container = Obj("Container", Unlocked.gameObject);
             FillObject(Unlocked, Unlocked.Container);
-            Button(Unlocked.Container, MenuButtonHandler.ButtonAction.PlaneUnlockedPopupBox);
-            Button(Unlocked.Container, MenuButtonHandler.ButtonAction.PlaneUnlockedPopupBoxSkip);
+            Label(Button(Unlocked.Container, MenuButtonHandler.ButtonAction.PlaneUnlockedPopupBox).gameObject, "PlayTrainingLabel", "play training");
+            Label(Button(Unlocked.Container, MenuButtonHandler.ButtonAction.PlaneUnlockedPopupBoxSkip).gameObject, "SkipLabel", "skip");
             Unlocked.Container.SetActive(false);
 
             RingPopupHandler Rings = Child<RingPopupHandler>(Popups, "RingPopup");
             Rings.MessageContainer = Obj("MessageContainer", Rings.gameObject);
+            Rings.ProgressBarTickSpriteName = "CheckpointTick";
+            Rings.ProgressBarCrossSpriteName = "CheckpointCross";
+            Rings.ProgressBarGreenColor = Color.green;
+            Rings.ProgressBarRedColor = Color.red;
             FillObject(Rings, Rings.MessageContainer);
             for (int i = 0; i < 4; i++)
             {
@@ -280,6 +291,7 @@ namespace Player
 
             FeedbackPopupHandler Feedback = Child<FeedbackPopupHandler>(Popups, "FeedbackPopup");
             Feedback.MessageContainer = Obj("MessageContainer", Feedback.gameObject);
+            Label(Feedback.MessageContainer, "FeedbackTitle", "tell us what you think!");
             Button(Feedback.MessageContainer, MenuButtonHandler.ButtonAction.FeedbackContactButton);
             Button(Feedback.MessageContainer, MenuButtonHandler.ButtonAction.CloseFeedbackPopup);
             Feedback.MessageContainer.SetActive(false);
@@ -333,6 +345,7 @@ namespace Player
             Button(Intro, MenuButtonHandler.ButtonAction.IntroMoreGames);
             Button(Intro, MenuButtonHandler.ButtonAction.Options);
             Button(Intro, MenuButtonHandler.ButtonAction.GiveFeedback);
+            BannerPlaceholder(Intro);
 
             GameObject Darken = Obj("IntroTopDarken", Intro);
             Darken.AddComponent<BoxCollider>();
@@ -395,8 +408,9 @@ namespace Player
                 Icon.AddComponent<MenuLevelButtonHandler>();
                 Data.LevelTitle = Label(Icon, "LevelTitle");
                 Data.LevelReward = Label(Icon, "LevelReward");
-                Data.LevelNew = Label(Icon, "LevelNew");
+                Data.LevelNew = Label(Icon, "LevelNew", "new!");
                 Data.LockOverlay = Obj("LockOverlay", Icon);
+                Label(Data.LockOverlay, "LockLabel", "locked");
                 Data.ReqStarCount = Label(Data.LockOverlay, "ReqStarCount");
                 Data.Star1 = Child<UISprite>(Icon, "Star1");
                 Data.Star2 = Child<UISprite>(Icon, "Star2");
@@ -418,16 +432,24 @@ namespace Player
             Brief.LevelTitleLabel = Label(Screen, "LevelTitleLabel");
             Brief.WarningSectionLabel = Label(Screen, "WarningSectionLabel");
             Brief.CoinsPerStarLabel = Label(Screen, "CoinsPerStarLabel");
-            Brief.BriefMessageLabel = Label(Screen, "BriefMessageLabel");
             Button(Screen, MenuButtonHandler.ButtonAction.BriefContinue);
             Button(Screen, MenuButtonHandler.ButtonAction.ExplainCashPerStar);
             BriefObjectiveManager Objectives = Screen.AddComponent<BriefObjectiveManager>();
-            Objectives.HelpObjective = Obj("HelpObjective", Screen);
             Objectives.MissionObjective = Obj("MissionObjective", Screen);
-            GameObject Switch = Obj("ObjectiveSwitch", Screen);
-            Switch.AddComponent<BoxCollider>();
-            Switch.AddComponent<BriefObjectiveSwitchHandler>();
+            Brief.BriefMessageLabel = Label(Objectives.MissionObjective, "BriefMessageLabel");
+            ObjectiveSwitch(Objectives.MissionObjective, BriefObjectiveSwitchHandler.ButtonTypes.HelpButton);
+            Objectives.HelpObjective = Obj("HelpObjective", Screen);
+            Label(Objectives.HelpObjective, "HelpMessageLabel", "take off on full throttle, steer with tilt or the joystick, lower the gear and land in the landing zone.");
+            ObjectiveSwitch(Objectives.HelpObjective, BriefObjectiveSwitchHandler.ButtonTypes.ReturnButton);
+            Objectives.HelpObjective.SetActive(false);
             Panel(MenuScreenManager.ScreenNames.Brief).transform.parent.gameObject.SetActive(false);
+        }
+
+        private static void ObjectiveSwitch(GameObject Parent, BriefObjectiveSwitchHandler.ButtonTypes Type)
+        {
+            GameObject Switch = Obj(Type.ToString(), Parent);
+            Switch.AddComponent<BoxCollider>();
+            Switch.AddComponent<BriefObjectiveSwitchHandler>().CurrentButton = Type;
         }
 
         private static void BuildPlaneSelect(PlaneManager Planes)
@@ -470,7 +492,7 @@ namespace Player
             Info.InAnimationCurve = new AnimationCurve();
             Info.OutAnimationCurve = new AnimationCurve();
             GameObject Buy = Button(Right, MenuButtonHandler.ButtonAction.RightPlaneSelectButton).gameObject;
-            Info.BuyButtonLabel = Label(Buy, "BuyButtonLabel");
+            Info.BuyButtonLabel = Label(Buy, "BuyButtonLabel", "buy");
             Info.PlayButtonLabel = Label(Buy, "PlayButtonLabel");
             Planes.PlaneSelectRightInfo = Info;
             Child<UILabel>(Screen, "SelectedPlane").gameObject.AddComponent<DisplaySelectedPlane>();
@@ -501,7 +523,8 @@ namespace Player
                     Go.AddComponent<BoxCollider>();
                     OptionsButtonHandler Handler = Go.AddComponent<OptionsButtonHandler>();
                     Handler.CurrentButtonAction = Action;
-                    Handler.SelfToggleSprite = Child<UISprite>(Go, "Toggle");
+                    Handler.SelfToggleSprite = Child<UISprite>(Go, Action + "Toggle");
+                    Handler.SelfToggleSprite.spriteName = Options.DisabledSpriteName;
                     Handlers.OptionButtonHandlers.Add(Handler);
                 }
                 Options.OptionButtonHandlers.Add(Handlers);
@@ -510,6 +533,7 @@ namespace Player
             foreach (VolumeBarHandler.VolumeBarMode Mode in Enum.GetValues(typeof(VolumeBarHandler.VolumeBarMode)))
             {
                 UIScrollBar Bar = Child<UIScrollBar>(Screen, Mode + "Volume");
+                Bar.gameObject.AddComponent<UIWidget>().width = 200;
                 VolumeBarHandler Volume = Bar.gameObject.AddComponent<VolumeBarHandler>();
                 Volume.SelectedMode = Mode;
                 EventDelegate.Add(Bar.onChange, Volume.OnVolumeChanged);
@@ -520,14 +544,16 @@ namespace Player
             Analytics.SelfScrollBar = Scroll;
             EventDelegate.Add(Scroll.onChange, Analytics.ScrollValueChanged);
             Button(Screen, MenuButtonHandler.ButtonAction.ShowCloudLoadDataPopup);
+            Child<UILabel>(Screen, "PlayerStats").gameObject.AddComponent<DisplayPlayerStats>();
         }
 
         private static void BuildOtherScreens()
         {
             GameObject Coins = Panel(MenuScreenManager.ScreenNames.IABMoreCoins);
-            Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack1);
-            Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack2);
-            Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack3);
+            Label(Coins, "CoinShopTitle", "get more cash!");
+            Label(Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack1).gameObject, "CoinPack1Label", "cash pack 1");
+            Label(Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack2).gameObject, "CoinPack2Label", "cash pack 2");
+            Label(Button(Coins, MenuButtonHandler.ButtonAction.IABPurchaseCoinPack3).gameObject, "CoinPack3Label", "cash pack 3");
             Button(Coins, MenuButtonHandler.ButtonAction.CloseIABMoreCoins);
 
             GameObject Back = Panel(MenuScreenManager.ScreenNames.Backscreen);
@@ -541,11 +567,13 @@ namespace Player
 
             GameObject TrainingFail = Panel(MenuScreenManager.ScreenNames.TrainingFail);
             Label(TrainingFail, "TrainingFailTitle", "training failed!");
+            BannerPlaceholder(TrainingFail);
 
             GameObject Fail = Panel(MenuScreenManager.ScreenNames.Fail);
             Child<UILabel>(Fail, "ShortFailureReason").gameObject.AddComponent<DisplayShortFailureReason>();
             Child<UILabel>(Fail, "FailTips").gameObject.AddComponent<DisplayFailTips>();
             Button(Fail, MenuButtonHandler.ButtonAction.RetryLevel);
+            BannerPlaceholder(Fail);
 
             GameObject Pause = Panel(MenuScreenManager.ScreenNames.PauseScreen);
             Label(Pause, "PauseTitle", "paused");
@@ -571,12 +599,21 @@ namespace Player
                 Stars.StarIcons.Add(Star);
             }
             Button(Pass, MenuButtonHandler.ButtonAction.CompleteReturnToMenu);
+            BannerPlaceholder(Pass);
             Pass.transform.parent.gameObject.SetActive(false);
 
             GameObject Control = Panel(MenuScreenManager.ScreenNames.ControlSelection);
             Control.AddComponent<ControlSelection_Manager>();
             Button(Control, MenuButtonHandler.ButtonAction.SetButtonControls);
             Button(Control, MenuButtonHandler.ButtonAction.SetTiltControls);
+        }
+
+        // The space kept free for the top ad banner on the screens that show it (Intro, Fail, Pass, TrainingFail).
+        private static void BannerPlaceholder(GameObject Screen)
+        {
+            GameObject Go = Obj("GoogleBanner", Screen);
+            Go.AddComponent<UIWidget>();
+            Go.AddComponent<DisplayGoogleBannerSelfPos>();
         }
 
         private static void BuildNotifications(IngameNotificationsManager Notes)

@@ -98,8 +98,17 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f); // Slight delay to rid flashing menus
         PreparingLabel.text = "Checking cloud for save data..";
 
-        // Load in any saved data first
-        SaveDataManager.Instance.Init();
+        // Load in any saved data first; a save that can't be read waits for the player to clear it
+        try
+        {
+            SaveDataManager.Instance.Init();
+        }
+        catch (Exception)
+        {
+            DisplayInvalidSaveScreen();
+        }
+        while (InvalidSaveScreen.activeSelf)
+            yield return null;
         SDMRef = SaveDataManager.Instance;
         yield return new WaitForEndOfFrame();
 

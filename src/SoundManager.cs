@@ -249,6 +249,6 @@ public class SoundManager : MonoBehaviour {
 
     public void TempUnmuteSound()
     {
-        MainAudioMixer.SetFloat("MasterVolume", 0f);
+        MainAudioMixer.SetFloat("MasterVolume", SaveDataManager.Instance.PlayerSettings.SoundEnabled ? 0f : -80f);
     }
 }

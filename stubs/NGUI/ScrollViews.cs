@@ -21,22 +21,36 @@ public class UIProgressBar : MonoBehaviour
                 return;
             }
             mValue = clamped;
-            UIProgressBar before = current;
-            current = this;
-            try
-            {
-                EventDelegate.Execute(onChange);
-            }
-            finally
-            {
-                current = before;
-            }
+            Notify();
+        }
+    }
+
+    public void Notify()
+    {
+        UIProgressBar before = current;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(onChange);
+        }
+        finally
+        {
+            current = before;
         }
     }
 }
 
 public class UIScrollBar : UIProgressBar
 {
+    // A drag along the bar moves its value by the drag's share of the bar's width.
+    void OnDrag(Vector2 delta)
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null && widget.width > 0)
+        {
+            value += delta.x / widget.width;
+        }
+    }
 }
 
 public class UIScrollView : MonoBehaviour
@@ -57,6 +71,7 @@ public class UIScrollView : MonoBehaviour
     public UIProgressBar verticalScrollBar;
 
     private bool mDragging;
+    private bool mNotifyBars;
 
     public UIPanel panel
     {
@@ -66,6 +81,29 @@ public class UIScrollView : MonoBehaviour
     protected void OnEnable()
     {
         UpdateScrollbars();
+        mNotifyBars = true;
+    }
+
+    // Once a frame has run after the view is enabled, the bars of a view with content to scroll report their position.
+    protected void LateUpdate()
+    {
+        if (!mNotifyBars)
+        {
+            return;
+        }
+        mNotifyBars = false;
+        if (!UpdateScrollbars())
+        {
+            return;
+        }
+        if (horizontalScrollBar != null)
+        {
+            horizontalScrollBar.Notify();
+        }
+        if (verticalScrollBar != null)
+        {
+            verticalScrollBar.Notify();
+        }
     }
 
     public void MoveRelative(Vector3 relative)

@@ -210,9 +210,7 @@ namespace UnityEngine
         #region Queries
         private static bool Accepts(Collider c, int layerMask, QueryTriggerInteraction q)
         {
-            if (c is WheelCollider || !c.IsLive)
-                return false;
-            if ((layerMask & (1 << c.gameObject.layer)) == 0)
+            if (c is WheelCollider || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.IsLive)
                 return false;
             if (c.isTrigger)
             {
@@ -222,8 +220,20 @@ namespace UnityEngine
             return true;
         }
 
+        // Inside a step the wheels cast against the step's live colliders only, and the boxes of
+        // colliders without a body, which do not move during the step, are worked out once.
+        private static List<Collider> StepColliders;
+        private static readonly Dictionary<Collider, PhysicsBox> StillBoxes = new Dictionary<Collider, PhysicsBox>();
+
+        private static PhysicsBox BoxOf(Collider c)
+        {
+            PhysicsBox Box;
+            return StillBoxes.TryGetValue(c, out Box) ? Box : c.WorldBox();
+        }
+
         private static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q, Rigidbody ignoreBody)
         {
+            List<Collider> Colliders = StepColliders ?? Physics.Colliders;
             hitInfo = new RaycastHit();
             float Length = direction.magnitude;
             if (Length < 1e-9f)
@@ -236,7 +246,7 @@ namespace UnityEngine
                 Collider C = Colliders[i];
                 if (!Accepts(C, layerMask, q))
                     continue;
-                PhysicsBox Box = C.WorldBox();
+                PhysicsBox Box = BoxOf(C);
                 float Distance;
                 Vector3 Normal;
                 if (!Box.Expanded(radius).Ray(origin, Dir, Mathf.Min(maxDistance, Best), out Distance, out Normal))
@@ -340,6 +350,11 @@ namespace UnityEngine
                 }
             }
 
+            StillBoxes.Clear();
+            foreach (Collider C in All)
+                if (Owner[C] == null)
+                    StillBoxes[C] = C.WorldBox();
+            StepColliders = All;
             foreach (Rigidbody B in Live)
             {
                 if (B.HasMovePosition)
@@ -356,6 +371,7 @@ namespace UnityEngine
                 }
                 B.ClearPending();
             }
+            StepColliders = null;
             foreach (WheelCollider W in Wheels)
                 if (Owner[W] == null)
                     W.Grounded = false;
@@ -366,6 +382,7 @@ namespace UnityEngine
                     ResolvePenetrations(B, Solid, Owner, Current);
 
             FindContacts(All, Owner, Current);
+            StillBoxes.Clear();
             SendMessages(Current);
         }
 
@@ -487,13 +504,13 @@ namespace UnityEngine
             {
                 if (owner[Mine] != b)
                     continue;
+                PhysicsBox A = Mine.WorldBox();
                 foreach (Collider Other in solid)
                 {
                     Rigidbody OtherBody = owner[Other];
                     if (OtherBody == b)
                         continue;
-                    PhysicsBox A = Mine.WorldBox();
-                    PhysicsBox B = Other.WorldBox();
+                    PhysicsBox B = BoxOf(Other);
                     if (!A.Overlaps(B))
                         continue;
                     float[] Push =
@@ -515,7 +532,10 @@ namespace UnityEngine
                     if (!current.ContainsKey(Key))
                         current[Key] = new ContactPair { A = Mine, B = Other, IsTrigger = false, RelativeVelocity = Relative, Normal = N };
                     if (Push[Least] > 0)
+                    {
                         b.transform.position += N * Push[Least];
+                        A = Mine.WorldBox();
+                    }
                     float Into = Vector3.Dot(Relative, N);
                     if (Into < 0)
                         b.velocity -= N * Into;
@@ -529,7 +549,7 @@ namespace UnityEngine
             Rigidbody[] Owners = new Rigidbody[all.Count];
             for (int i = 0; i < all.Count; i++)
             {
-                Boxes[i] = all[i].WorldBox().Expanded(ContactSlop * 0.5f);
+                Boxes[i] = BoxOf(all[i]).Expanded(ContactSlop * 0.5f);
                 Owners[i] = owner[all[i]];
             }
             for (int i = 0; i < all.Count; i++)

@@ -1,0 +1,185 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Free flight and its rings, and the special missions: waypoints (19), cargo (14), fire (4),
+    // and the stages of levels 9, 12, 24, 34 and 39.
+    public class MissionTests
+    {
+        // A player who has finished training and every level (saved through the game's own save
+        // code, read back on a new start), owns the planes the special missions allow, and has
+        // collected the given number of rings; on the intro screen.
+        private static GameRun Veteran(int Rings = 0)
+        {
+            string DataPath;
+            using (GameRun First = GameRun.AtIntro())
+            {
+                DataPath = First.DataPath;
+                SaveDataManager Save = SaveDataManager.Instance;
+                foreach (PlaneDataStore Plane in Save.PlaneInfo)
+                {
+                    Plane.HasCompletedTraining = true;
+                }
+                foreach (int Owned in new[] { 1, 2, 3, 7, 9, 10 })
+                {
+                    Save.PlaneInfo[Owned].IsOwned = true;
+                }
+                for (int i = 0; i < 40; i++)
+                {
+                    Save.LevelInfo[i].HasCompleted = true;
+                    Save.LevelInfo[i].StarsUnlocked = 1;
+                }
+                Save.PlayerAnalytics.TotalRingsCollected = Rings;
+                Save.SaveData();
+                First.Do("quit");
+            }
+            GameRun Run = new GameRun(DataPath);
+            Run.Do("wait 5");
+            return Run;
+        }
+
+        // From the intro through the level select, the brief and the plane select into the level.
+        private static string Enter(GameRun Run, int Level, int Plane)
+        {
+            string Said = Run.Do("tap IntroPlay", "wait 1", "tap Level" + Level, "wait 1", "tap BriefContinue", "wait 1",
+                "tap Plane" + Plane, "wait 1", "tap RightPlaneSelectButton", "wait 2");
+            // The level's opening hints pause the game while they show.
+            for (int i = 0; i < 40 && Time.timeScale == 0f; i++)
+            {
+                Said += Run.Do("wait 1");
+            }
+            return Said;
+        }
+
+        private static FlightHandler Flown
+        {
+            get { return FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane]; }
+        }
+
+        // Puts the plane at a spot (through the game's own SetPlanePosition) and lets the physics run.
+        private static string Touch(GameRun Run, Vector3 At, float Seconds = 0.1f)
+        {
+            Flown.SetPlanePosition(At, Quaternion.identity);
+            Flown.SelfRigidbody.velocity = Vector3.zero;
+            return Run.Do("wait " + Seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "look");
+        }
+
+        private static LevelDataHandler Level
+        {
+            get { return FlightManager.Instance.LoadedLevelPrefab; }
+        }
+
+        [Fact]
+        public void FreeFlightPlacesItsRingsAndCountsAndSavesTheOnesFlownThrough()
+        {
+            string DataPath;
+            using (GameRun Run = Veteran())
+            {
+                DataPath = Run.DataPath;
+                Enter(Run, 3, 0);
+                Assert.Contains("[4BAC4E]Entering[-] Free Flight", Run.Look());
+                Assert.Equal(99, LevelManager.Instance.CollectableRings.Count);
+                Assert.Equal(3, LevelManager.Instance.StartingCollectableRings.Count);
+
+                string Said = Touch(Run, LevelManager.Instance.StartingCollectableRings[0].transform.position);
+                Assert.Contains("Ring collected! (1 / 100)", Said);
+                string Screen = Run.Look();
+                Assert.Contains("screens: MessagePopup, RingPopup", Screen);
+                Assert.Contains("free flight rings", Screen);
+                Assert.Contains("1 / 25", Screen);
+                Assert.Empty(LevelManager.Instance.StartingCollectableRings);
+
+                Run.Do("tap CloseMessagePopup", "tap CloseRingPopup", "wait 1");
+                GameObject Ring = LevelManager.Instance.CollectableRings[0];
+                Said = Touch(Run, Ring.transform.position);
+                Assert.Contains("Ring collected! (2 / 100)", Said);
+                Assert.False(Ring.activeSelf);
+                Assert.DoesNotContain("RingPopup", Run.Look());
+                Run.Do("quit");
+            }
+            using (GameRun Again = new GameRun(DataPath))
+            {
+                Again.Do("wait 5");
+                Assert.Contains(":ring: [FFFFFF]2 / 100[-]", Again.Look());
+                Assert.Contains("2 / 25", Again.Do("tap RingTotalClicked", "look"));
+                Again.Do("tap CloseRingPopup");
+                Enter(Again, 3, 0);
+                Assert.Equal(98, LevelManager.Instance.CollectableRings.Count);
+                Assert.Empty(LevelManager.Instance.StartingCollectableRings);
+            }
+        }
+
+        [Theory]
+        [InlineData(24, "25 rings collected!", 30000)]
+        [InlineData(49, "50 rings collected!", 75000)]
+        [InlineData(74, "75 rings collected!", 150000)]
+        [InlineData(99, "100 rings collected!", 0)]
+        [InlineData(60, null, 0)]
+        public void RingMilestonesGiveTheirRewardWithTheRingPopup(int Before, string Title, int Reward)
+        {
+            using (GameRun Run = Veteran(Before))
+            {
+                Enter(Run, 3, 0);
+                Assert.Equal(100 - Before, LevelManager.Instance.CollectableRings.Count);
+                Assert.Empty(LevelManager.Instance.StartingCollectableRings);
+                int Coins = SaveDataManager.Instance.CoinInfo;
+
+                string Said = Touch(Run, LevelManager.Instance.CollectableRings[0].transform.position);
+                Assert.Contains("Ring collected! (" + (Before + 1) + " / 100)", Said);
+                string Screen = Run.Look();
+                Assert.Equal(Coins + Reward, SaveDataManager.Instance.CoinInfo);
+                Assert.Equal(Before == 99, SaveDataManager.Instance.PlaneInfo[5].IsOwned);
+                if (Title == null)
+                {
+                    Assert.DoesNotContain("RingPopup", Screen);
+                    return;
+                }
+                Assert.Contains("screens: MessagePopup, RingPopup", Screen);
+                Assert.Contains(Title, Screen);
+                Assert.Equal((Before + 1) / 25, Screen.Split("Earned!").Length - 1);
+                Assert.Contains(Math.Min(Before + 1, 25) + " / 25", Screen);
+            }
+        }
+
+        [Fact]
+        public void WaypointsCountOnlyWhenActiveAndInOrderAndGateTheLanding()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 19, 0);
+                var Points = Level.Waypoints;
+                Assert.Equal(4, Points.Count);
+                Assert.Equal(WaypointHandler.WaypointStates.Active, Points[0].WaypointState);
+                Assert.Equal(WaypointHandler.WaypointStates.Inactive, Points[1].WaypointState);
+                AudioSource Chime = SoundManager.Instance.SourceList[(int)SoundManager.SoundList.WaypointCollected];
+
+                Touch(Run, Points[2].transform.position);
+                Assert.Equal(WaypointHandler.WaypointStates.Inactive, Points[2].WaypointState);
+                Touch(Run, Points[0].transform.position);
+                Assert.Equal(WaypointHandler.WaypointStates.Collected, Points[0].WaypointState);
+                Assert.Equal(WaypointHandler.WaypointStates.Active, Points[1].WaypointState);
+                Assert.Equal(Points[1].transform.position, FlightManager.Instance.CurrentTargetDestination);
+                Assert.Equal(1.125f, Chime.pitch, 3);
+                Touch(Run, Points[0].transform.position + Vector3.up * 300f);
+                Touch(Run, Points[0].transform.position);
+                Touch(Run, Points[1].transform.position);
+                Assert.False(Level.HasCollectedAllWaypoints());
+
+                // Landing with a waypoint missed does not complete the level.
+                Vector3 Runway = Level.GoalPositions[0].position + new Vector3(0f, 3f, 0f);
+                Touch(Run, Runway, 2f);
+                Assert.DoesNotContain("Pass", Run.Look());
+
+                Touch(Run, Points[2].transform.position);
+                Touch(Run, Points[3].transform.position);
+                Assert.True(Level.HasCollectedAllWaypoints());
+                Assert.Equal(1.5f, Chime.pitch, 3);
+                Assert.Equal(Level.GoalPositions[0].position, FlightManager.Instance.CurrentTargetDestination);
+                Touch(Run, Runway, 2f);
+                Assert.Contains("screens: Pass", Run.Look());
+            }
+        }
+    }
+}
