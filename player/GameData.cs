@@ -167,7 +167,7 @@ namespace Player
             List<Vector3> Result = new List<Vector3>();
             for (int i = 0; i < 12; i++)
             {
-                Result.Add(new Vector3(0f, 40f + 10f * i, 2600f + 400f * i));
+                Result.Add(new Vector3(0f, 60f + 10f * i, 3600f + 400f * i));
             }
             for (int i = 12; i < 120; i++)
             {
@@ -181,7 +181,7 @@ namespace Player
         /// <summary> The starting rings of a first free flight: on the home runway's take-off run, then climbing ahead. </summary>
         public static List<Vector3> RunwayRingPositions()
         {
-            return new List<Vector3> { new Vector3(0f, 5f, 500f), new Vector3(0f, 30f, 2200f), new Vector3(0f, 60f, 2400f) };
+            return new List<Vector3> { new Vector3(0f, 5f, 250f), new Vector3(0f, 30f, 2200f), new Vector3(0f, 60f, 2400f) };
         }
     }
 }

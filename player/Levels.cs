@@ -100,7 +100,13 @@ namespace Player
             Lever(Go, "LandingGearLever").AddComponent<GearStick_LandingGear3D>().UI3DCamera = LeverCamera;
             if (Ref == PlaneManager.CockpitReferences.SeaPlane)
             {
-                Lever(Go, "WaterLever").AddComponent<WaterLever3D>();
+                WaterLever3D Water = Lever(Go, "WaterLever").AddComponent<WaterLever3D>();
+                Water.UI3DCamera = CockpitCamera;
+                Water.LeverObject = Obj("LeverHandle", Water.gameObject);
+                UILabel Tank = Child<UILabel>(Panel, "WaterLevel");
+                Tank.gameObject.AddComponent<WaterLabelAdjust>().SelfLabel = Tank;
+                UISprite Bar = Child<UISprite>(Panel, "WaterBar");
+                Bar.gameObject.AddComponent<WaterBarAdjust>().SelfWidget = Bar;
             }
 
             CockpitData Data = new CockpitData();
@@ -129,7 +135,7 @@ namespace Player
         }
 
         /// <summary> The special missions' parts in the menu scene: each sea-cockpit plane's water spray and fire finder, and the cargo jeep. </summary>
-        public static void MissionGear(GameObject Managers, List<PlaneInternalData> Planes, Camera CockpitCamera)
+        public static void MissionGear(GameObject Managers, List<PlaneInternalData> Planes)
         {
             WaterSprayerManager Water = Managers.GetComponent<WaterSprayerManager>();
             for (int i = 0; i < Planes.Count; i++)
@@ -145,9 +151,10 @@ namespace Player
                     Spray.AddComponent<WaterSprayHandler>().AllowsLayers = 1 << TriggerLayer;
                 }
             }
+            // The jeep falls from under the cargo plane that flies the cargo level (plane 9).
             JeepDropManager Jeeps = Managers.GetComponent<JeepDropManager>();
-            Jeeps.JeepSpawnPos = Obj("JeepSpawnPos", CockpitCamera.gameObject).transform;
-            Jeeps.JeepSpawnPos.localPosition = new Vector3(0f, -8f, 0f);
+            Jeeps.JeepSpawnPos = Obj("JeepSpawnPos", Planes[9].PlaneSelectModel).transform;
+            Jeeps.JeepSpawnPos.localPosition = new Vector3(0f, -6f, 0f);
             GameObject Jeep = Prefab("Jeep");
             Jeep.layer = 10;
             Jeep.AddComponent<Rigidbody>().mass = 1000f;
@@ -207,7 +214,7 @@ namespace Player
             }
             else
             {
-                Data.GoalPositions.Add(Goal(Root, "Goal", new Vector3(0f, 0f, GoalDistance)));
+                Data.GoalPositions.Add(Goal(Root, "Goal", new Vector3(0f, 0f, GoalDistance), Id < 0 ? 5000f : 3000f));
             }
             if (Id == 9 || Id == 39)
             {
@@ -254,13 +261,14 @@ namespace Player
             return Root;
         }
 
-        private static Transform Goal(GameObject Root, string Name, Vector3 Position)
+        /// <summary> A destination: its runway centred on the goal and a landing zone a little shorter (the training island's is long). </summary>
+        private static Transform Goal(GameObject Root, string Name, Vector3 Position, float RunwayLength = 3000f)
         {
             GameObject Airport = Obj(Name + "Airport", Root);
-            Block(Airport, Name + "Runway", "Untagged", Position + new Vector3(0f, 0.1f, 0f), new Vector3(40f, 0.2f, 2000f));
+            Block(Airport, Name + "Runway", "Untagged", Position + new Vector3(0f, 0.1f, 0f), new Vector3(40f, 0.2f, RunwayLength));
             GameObject Goal = Obj(Name, Airport);
             Goal.transform.localPosition = Position;
-            GameObject Zone = Block(Goal, "LandingZone", "Landing Zone", new Vector3(0f, 15f, 0f), new Vector3(60f, 30f, 1600f));
+            GameObject Zone = Block(Goal, "LandingZone", "Landing Zone", new Vector3(0f, 15f, 0f), new Vector3(60f, 30f, RunwayLength - 200f));
             Zone.layer = TriggerLayer;
             Zone.GetComponent<BoxCollider>().isTrigger = true;
             Zone.AddComponent<LandingZoneHandler>();

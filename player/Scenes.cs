@@ -112,7 +112,7 @@ namespace Player
             {
                 Flight.FlightHandlerList.Add(Plane.PlaneSelectModel.GetComponent<FlightHandler>());
             }
-            Flights.MissionGear(Managers, Planes.Planes, CockpitCamera);
+            Flights.MissionGear(Managers, Planes.Planes);
             GameObject CockpitHolder = Obj("Cockpits", World);
             foreach (PlaneManager.CockpitReferences Ref in Enum.GetValues(typeof(PlaneManager.CockpitReferences)))
             {

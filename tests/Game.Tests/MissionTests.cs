@@ -83,9 +83,9 @@ namespace Game.Tests
                 Assert.Equal(99, LevelManager.Instance.CollectableRings.Count);
                 Assert.Equal(3, LevelManager.Instance.StartingCollectableRings.Count);
 
-                string Said = Touch(Run, LevelManager.Instance.StartingCollectableRings[0].transform.position);
-                Assert.Contains("Ring collected! (1 / 100)", Said);
-                string Screen = Run.Look();
+                // The first runway ring stands on the take-off run.
+                string Screen = Run.Do("tap DoorSwitch", "tap EngineToggleSwitch", "wait 2", "drag Throttle 0 300", "wait 20", "look");
+                Assert.Contains("Ring collected! (1 / 100)", Screen);
                 Assert.Contains("screens: MessagePopup, RingPopup", Screen);
                 Assert.Contains("free flight rings", Screen);
                 Assert.Contains("1 / 25", Screen);
@@ -93,8 +93,7 @@ namespace Game.Tests
 
                 Run.Do("tap CloseMessagePopup", "tap CloseRingPopup", "wait 1");
                 GameObject Ring = LevelManager.Instance.CollectableRings[0];
-                Said = Touch(Run, Ring.transform.position);
-                Assert.Contains("Ring collected! (2 / 100)", Said);
+                Assert.Contains("Ring collected! (2 / 100)", Touch(Run, Ring.transform.position));
                 Assert.False(Ring.activeSelf);
                 Assert.DoesNotContain("RingPopup", Run.Look());
                 Run.Do("quit");
@@ -179,6 +178,121 @@ namespace Game.Tests
                 Assert.Equal(Level.GoalPositions[0].position, FlightManager.Instance.CurrentTargetDestination);
                 Touch(Run, Runway, 2f);
                 Assert.Contains("screens: Pass", Run.Look());
+            }
+        }
+
+        // Drops a jeep from above a spot, then parks the plane on the home runway while it falls.
+        private static string DropOver(GameRun Run, Vector3 Spot)
+        {
+            Touch(Run, Spot + new Vector3(0f, 150f, 0f), 0.05f);
+            string Said = Run.Do("tap DropCargo", "look");
+            Touch(Run, new Vector3(0f, 3.2f, 300f), 6f);
+            return Said;
+        }
+
+        [Fact]
+        public void CargoDropsLandInTheirZonesOneAfterAnotherToComplete()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 14, 9);
+                Assert.Contains("Total Units: [55DDDD]3[-]", Run.Look());
+                string Dbg = Run.Do("tap DoorSwitch", "tap DropCargo", "look");
+                System.IO.File.WriteAllText("/tmp/missions-out.txt", Dbg + FlightManager.Instance.IsDoorLocked);
+                Assert.Contains("Cargo door must be opened to drop cargo!", Dbg);
+                Run.Do("tap DoorSwitch", "wait 1");
+                for (int i = 0; i < 3; i++)
+                {
+                    Transform Zone = Level.GoalPositions[i];
+                    Assert.Equal(Zone.position, FlightManager.Instance.CurrentTargetDestination);
+                    Assert.Contains("Cargo dropped!", DropOver(Run, Zone.position));
+                    Assert.False(Zone.gameObject.activeSelf);
+                }
+                Assert.Equal(0, JeepDropManager.Instance.TotalCargo);
+                Assert.Contains("screens: Pass", Run.Look());
+            }
+        }
+
+        [Fact]
+        public void CargoMissedFarFromItsZoneFailsAndOnlyOneFallsAtATime()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 14, 9);
+                Touch(Run, Level.GoalPositions[0].position + new Vector3(0f, 150f, -4000f), 0.05f);
+                string D0 = Run.Do("tap DropCargo", "look");
+                System.IO.File.WriteAllText("/tmp/missions-out3.txt", D0 + "\njeep " + JeepDropManager.Instance.ActiveJeepObject.transform.position + " cam " + FlightManager.Instance.CockpitCamera.transform.position + " plane " + Flown.transform.position + " crashed " + FlightManager.Instance.IsCrashed);
+                Assert.Contains("Wait for the previous cargo to land before dropping more!", Run.Do("tap DropCargo", "look"));
+                Assert.Equal(2, JeepDropManager.Instance.TotalCargo);
+                string Screen = Touch(Run, new Vector3(0f, 3.2f, 300f), 6f);
+                System.IO.File.WriteAllText("/tmp/missions-out2.txt", Screen);
+                Assert.Contains("screens: Fail", Screen);
+                Assert.Contains("Level Failed", Screen);
+                Assert.Contains("JeepMissed", Screen);
+            }
+        }
+
+        [Fact]
+        public void FireLevelWaterPutsOutEachFireInTurnAndTheLastCompletes()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 4, 7);
+                FireManager Fires = FireManager.Instance;
+                Assert.Equal(3, Fires.FireList.Count);
+                Assert.Equal(Fires.FireList[0].transform.position, FlightManager.Instance.CurrentTargetDestination);
+                Assert.Contains("WATER - 100%", Run.Look());
+                Run.Do("tap WaterLever", "wait 2");
+                Assert.True(WaterSprayerManager.Instance.IsSpraying);
+                Assert.Contains("WATER - 90%", Run.Look());
+                for (int i = 0; i < 3; i++)
+                {
+                    string Screen = Touch(Run, Fires.FireList[i].transform.position + new Vector3(0f, 100f, 0f), 0.3f);
+                    Assert.False(Fires.FireList[i].activeSelf);
+                    if (i < 2)
+                    {
+                        Assert.Contains("Fire has been extinguished!", Screen);
+                        Assert.Equal(Fires.FireList[i + 1].transform.position, FlightManager.Instance.CurrentTargetDestination);
+                    }
+                }
+                Assert.Contains("screens: Pass", Run.Look());
+            }
+        }
+
+        [Fact]
+        public void WaterTankDrainsWhileSprayingStopsWhenEmptyAndRefillsOnWater()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 4, 7);
+                Run.Do("tap WaterLever", "wait 5", "tap WaterLever", "wait 2");
+                Assert.False(WaterSprayerManager.Instance.IsSpraying);
+                Assert.Contains("WATER - 75%", Run.Look());
+                Run.Do("tap WaterLever", "wait 16");
+                Assert.False(WaterSprayerManager.Instance.IsSpraying);
+                Run.Do("tap WaterLever", "tap WaterLever");
+                Assert.False(WaterSprayerManager.Instance.IsSpraying);
+
+                GameObject Water = GameObject.FindGameObjectWithTag("Water");
+                Touch(Run, Water.transform.position + new Vector3(0f, 3.5f, 0f), 4f);
+                Assert.False(FlightManager.Instance.IsCrashed);
+                Assert.InRange(WaterSprayerManager.Instance.WaterLevel, 0.15f, 0.25f);
+            }
+        }
+
+        [Fact]
+        public void Scratch()
+        {
+            using (GameRun Run = Veteran())
+            {
+                string Out = Enter(Run, 3, 0);
+                Out += Run.Do("tap CloseMessagePopup", "tap DoorSwitch", "tap EngineToggleSwitch", "wait 2", "drag Throttle 0 300", "wait 1", "look");
+                for (int i = 0; i < 40; i++)
+                {
+                    Out += Run.Do("wait 1");
+                    Out += "t" + i + " pos " + Flown.transform.position + " v " + Flown.PlaneSpeed + " ground " + FlightManager.Instance.IsOnGround + " rings " + SaveDataManager.Instance.PlayerAnalytics.TotalRingsCollected + " eng " + FlightManager.Instance.IsEngineStarted + "\n";
+                }
+                System.IO.File.WriteAllText("/tmp/missions-out.txt", Out);
             }
         }
     }

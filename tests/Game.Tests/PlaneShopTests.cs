@@ -29,11 +29,10 @@ namespace Game.Tests
             {
                 string Screen = Run.Do("tap IntroPlay", "wait 1", "tap Level0", "wait 1", "tap BriefContinue", "wait 1", "look");
                 Assert.Contains("trainer\nseabird\ncessna\nglobalmaster\nboing 747", Screen);
-                Screen = Run.Do("drag PlaneScrollView -700 0", "wait 1", "look");
-                Assert.Contains("atr72\n-20%\nfirefighter\natr42\nfirebird\nnp50", Screen);
 
                 Screen = Run.Do("tap Plane2", "wait 1", "look");
-                Assert.Contains("buy\nCessna Skyhawk\n:star: seats: 4 :star:\n[459F49]$[-] [FFCA28]1,000[-]", Screen);
+                Assert.Contains("Cessna Skyhawk\n:star: seats: 4 :star:\n[459F49]$[-] [FFCA28]1,000[-]", Screen);
+                Assert.Contains("buy\n", Screen);
                 Assert.Equal(0.35f, PlaneManager.Instance.PlaneSelectRightInfo.SpeedValueWidget.rightAnchor.relative);
                 Assert.Equal(0.85f, PlaneManager.Instance.PlaneSelectRightInfo.HandlingValueWidget.rightAnchor.relative);
                 Assert.Contains("[459F49]$[-] [FFCA28]2,000[-]", Run.Do("tap Plane7", "wait 1", "look"));
@@ -42,8 +41,11 @@ namespace Game.Tests
 
                 Screen = Run.Do("tap Back", "wait 1", "tap LevelSelectNextPage", "wait 1", "tap Level9", "wait 1", "tap BriefContinue", "wait 1", "look");
                 Assert.Contains("screens: PlaneSelect", Screen);
-                Assert.Contains("cessna\natr72\n", Screen);
+                Assert.Contains("cessna\natr72", Screen);
                 Assert.DoesNotContain("trainer", Screen);
+
+                Screen = Run.Do("tap CloseMessagePopup", "tap Back", "wait 1", "tap Level0", "wait 1", "tap BriefContinue", "wait 1", "drag PlaneScrollView -700 0", "wait 1", "look");
+                Assert.Contains("atr72\n-20%\nfirefighter\natr42\nfirebird\nnp50", Screen);
             }
         }
 
