@@ -233,6 +233,8 @@ public class CockpitHandler : MonoBehaviour
 
                 SetLightState(ButtonRef, State, false, 1f);
 
+                FlightManager.Instance.SetComsState(State);
+
                 switch (CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID))
                 {
                     case PlaneManager.CockpitReferences.SeaPlane:
@@ -428,6 +430,8 @@ public class CockpitHandler : MonoBehaviour
                 //Lights for both
 
                 SetLightState(SwitchRef, State, false, 1f);
+
+                FlightManager.Instance.SetComsState(State);
 
                 if (!WasChangedByScript)
                 {

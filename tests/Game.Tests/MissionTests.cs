@@ -63,6 +63,8 @@ namespace Game.Tests
         {
             Flown.SetPlanePosition(At, Quaternion.identity);
             Flown.SelfRigidbody.velocity = Vector3.zero;
+            // Not a fall: the plane's falling speed is measured from the last height it flew at.
+            FlightManager.Instance.FixedAltitude = At.y;
             return Run.Do("wait " + Seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "look");
         }
 
@@ -197,10 +199,8 @@ namespace Game.Tests
             {
                 Enter(Run, 14, 9);
                 Assert.Contains("Total Units: [55DDDD]3[-]", Run.Look());
-                string Dbg = Run.Do("tap DoorSwitch", "tap DropCargo", "look");
-                System.IO.File.WriteAllText("/tmp/missions-out.txt", Dbg + FlightManager.Instance.IsDoorLocked);
-                Assert.Contains("Cargo door must be opened to drop cargo!", Dbg);
-                Run.Do("tap DoorSwitch", "wait 1");
+                Assert.Contains("Cargo door must be opened to drop cargo!", Run.Do("tap DoorSwitch", "tap DropCargo", "look"));
+                Run.Do("tap DoorSwitch", "wait 6");
                 for (int i = 0; i < 3; i++)
                 {
                     Transform Zone = Level.GoalPositions[i];
@@ -220,12 +220,10 @@ namespace Game.Tests
             {
                 Enter(Run, 14, 9);
                 Touch(Run, Level.GoalPositions[0].position + new Vector3(0f, 150f, -4000f), 0.05f);
-                string D0 = Run.Do("tap DropCargo", "look");
-                System.IO.File.WriteAllText("/tmp/missions-out3.txt", D0 + "\njeep " + JeepDropManager.Instance.ActiveJeepObject.transform.position + " cam " + FlightManager.Instance.CockpitCamera.transform.position + " plane " + Flown.transform.position + " crashed " + FlightManager.Instance.IsCrashed);
+                Run.Do("tap DropCargo");
                 Assert.Contains("Wait for the previous cargo to land before dropping more!", Run.Do("tap DropCargo", "look"));
                 Assert.Equal(2, JeepDropManager.Instance.TotalCargo);
                 string Screen = Touch(Run, new Vector3(0f, 3.2f, 300f), 6f);
-                System.IO.File.WriteAllText("/tmp/missions-out2.txt", Screen);
                 Assert.Contains("screens: Fail", Screen);
                 Assert.Contains("Level Failed", Screen);
                 Assert.Contains("JeepMissed", Screen);
@@ -280,19 +278,110 @@ namespace Game.Tests
             }
         }
 
+        private static Vector3 Parked(Transform Goal)
+        {
+            return Goal.position + new Vector3(0f, 3.2f, 0f);
+        }
+
         [Fact]
-        public void Scratch()
+        public void SecondDestinationsOfLevels9And12AndTheWrongAirportAndEngineFailureOf39()
         {
             using (GameRun Run = Veteran())
             {
-                string Out = Enter(Run, 3, 0);
-                Out += Run.Do("tap CloseMessagePopup", "tap DoorSwitch", "tap EngineToggleSwitch", "wait 2", "drag Throttle 0 300", "wait 1", "look");
-                for (int i = 0; i < 40; i++)
-                {
-                    Out += Run.Do("wait 1");
-                    Out += "t" + i + " pos " + Flown.transform.position + " v " + Flown.PlaneSpeed + " ground " + FlightManager.Instance.IsOnGround + " rings " + SaveDataManager.Instance.PlayerAnalytics.TotalRingsCollected + " eng " + FlightManager.Instance.IsEngineStarted + "\n";
-                }
-                System.IO.File.WriteAllText("/tmp/missions-out.txt", Out);
+                // 9: stopping at the first airport sends the GPS on to the second, where landing completes.
+                Enter(Run, 9, 2);
+                Touch(Run, Parked(Level.GoalPositions[0]), 1f);
+                Assert.False(Level.GoalPositions[0].parent.gameObject.activeSelf);
+                Assert.Equal(Level.GoalPositions[1].position, FlightManager.Instance.CurrentTargetDestination);
+                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[1]), 2f));
+                Run.Do("tap CompleteReturnToMenu", "wait 2", "tap Back", "wait 1");
+            }
+            using (GameRun Run = Veteran())
+            {
+                // 12: 5000 out the weather turns the plane back to the home runway.
+                Enter(Run, 12, 2);
+                Run.Do("wait 5");
+                Assert.False(Level.GoalPositions[1].gameObject.activeSelf);
+                string Screen = Touch(Run, new Vector3(0f, 300f, 5200f), 0.5f);
+                Assert.Contains("way too dangerous to fly in!", Screen);
+                Assert.False(Level.GoalPositions[0].gameObject.activeSelf);
+                Assert.True(Level.GoalPositions[1].gameObject.activeSelf);
+                Assert.Equal(Level.GoalPositions[1].position, FlightManager.Instance.CurrentTargetDestination);
+                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[1]), 2f));
+            }
+            using (GameRun Run = Veteran())
+            {
+                // 39: the first airport is the wrong one; near the right one the engine fails, and any landing completes.
+                Enter(Run, 39, 10);
+                Vector3 Right = Level.GoalPositions[1].position;
+                string Screen = Touch(Run, Parked(Level.GoalPositions[0]), 1f);
+                Assert.Contains("wrong airport", Screen);
+                Assert.DoesNotContain("screens: Pass", Screen);
+                Assert.Equal(Right, FlightManager.Instance.CurrentTargetDestination);
+                Touch(Run, Right + new Vector3(0f, 300f, -7000f), 0.5f);
+                Assert.False(FlightManager.Instance.IsMalfunctionActive);
+                Assert.Contains("Engine Malfunction!", Touch(Run, Right + new Vector3(0f, 300f, -5000f), 0.5f));
+                Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.FireAlarm].isPlaying);
+                Assert.Contains("screens: Pass", Touch(Run, Right + new Vector3(0f, 3.2f, -5000f), 2f));
+            }
+        }
+
+        [Fact]
+        public void SmokeLevelStartsInTheAirWithGearUpFullThrottleAndTheAlarm()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 34, 3);
+                FlightManager Flight = FlightManager.Instance;
+                Assert.False(Flight.IsOnGround);
+                Assert.True(Flight.Altitude > 500f);
+                Assert.Equal(1f, Lever_3DNGUI.Instance.PercentMovement.y);
+                Assert.False(Flight.IsLandingGearDown);
+                Assert.True(Flight.IsMalfunctionActive);
+                Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.FireAlarm].isPlaying);
+                Assert.Equal(Level.GoalPositions[0].position, Flight.CurrentTargetDestination);
+                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[0]), 3f));
+            }
+        }
+
+        // Holds the plane at a height over a spot for some seconds, as level flight would.
+        private static string Hold(GameRun Run, Vector3 At, int Seconds)
+        {
+            string Said = string.Empty;
+            for (int i = 0; i < Seconds && FlightManager.Instance.IsControllable; i++)
+            {
+                Said = Touch(Run, At, 1f);
+            }
+            return Said;
+        }
+
+        // The radar's target altitude and seconds left, as its message shows them.
+        private static int[] Radar(string Screen)
+        {
+            int At = Screen.IndexOf("Target altitude: ", StringComparison.Ordinal);
+            Assert.True(At >= 0, Screen);
+            string[] Parts = Screen.Substring(At + 17).Split(new[] { ":space:FT - (", ")" }, StringSplitOptions.None);
+            return new[] { int.Parse(Parts[0]), int.Parse(Parts[1]) };
+        }
+
+        [Fact]
+        public void RadarSetsTargetAltitudesAndShootsDownAPlaneThatMissesOne()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 24, 1);
+                Assert.Contains("Not in radar range!", Run.Look());
+                int[] Target = Radar(Hold(Run, new Vector3(0f, 400f, 2000f), 11));
+                Assert.InRange(Target[0], 1000, 5000);
+
+                // Meeting the target in time earns a new one; missing it gets the plane shot down.
+                int[] Next = Radar(Hold(Run, new Vector3(0f, Target[0] / 4f, 2000f), Target[1] + 1));
+                Assert.True(FlightManager.Instance.IsControllable);
+                Assert.NotEqual(Target[0], Next[0]);
+                Assert.Contains("[33FF33]Reached safe zone![-]", Hold(Run, new Vector3(0f, 2000f, 16000f), 1));
+                Hold(Run, new Vector3(0f, 2000f, 2000f), 60);
+                Assert.Contains("ShotDown", Run.Do("wait 5"));
+                Assert.Contains("screens: Fail", Run.Look());
             }
         }
     }
