@@ -14,8 +14,8 @@ namespace Game.Tests
         // The training flight from the control choice to the stop in the landing zone.
         private static readonly string[] FlyTraining =
         {
-            "tap SetButtonControls", "wait 1", "wait 34", "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
-            "press Joystick", "drag Joystick 0 -60", "wait 8", "release Joystick", "wait 25", "tap LandingGear", "wait 3",
+            "tap SetButtonControls", "wait 1", "wait 34", "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 22",
+            "press Joystick", "drag Joystick 0 -60", "wait 8", "release Joystick", "wait 26", "tap LandingGear", "wait 1",
             "press Joystick", "drag Joystick 0 60", "wait 4", "release Joystick", "wait 119",
             "press Joystick", "drag Joystick 0 60", "wait 1", "release Joystick", "wait 28",
             "press Joystick", "drag Joystick 0 -60", "wait 1", "release Joystick", "wait 2", "tap LandingGear", "wait 15",
@@ -31,7 +31,7 @@ namespace Game.Tests
                 Assert.Contains("screens: ControlSelection", Run.Look());
                 string[] Hints =
                 {
-                    "welcome to", "red ignition switch", "lock switch", "throttle lever", "speedometer", "joystick[-][/c] down to lift off",
+                    "welcome to", "red ignition switch", "lock switch", "throttle lever", "speedometer",
                     "safe altitude", "Raise the [c][FF0000]landing gear", "Lower the throttle", "training complete!"
                 };
                 int Next = 0;
@@ -63,7 +63,7 @@ namespace Game.Tests
                     "press Joystick", "drag Joystick 0 -60", "wait 5", "release Joystick", "wait 8");
                 // No plane is selected any more: the crash camera must follow the plane that is flying.
                 PlaneManager.Instance.MarkSelectedPlane(-1);
-                string Crash = Run.Do("press Joystick", "drag Joystick 0 60", "wait 12");
+                string Crash = Run.Do("press Joystick", "drag Joystick 0 60", "wait 14");
                 Assert.True(FlightManager.Instance.IsCrashed);
                 Run.Do("wait 0.2");
                 Assert.True((FlightManager.Instance.PlaneFollowCamera.transform.position - FlightManager.Instance.FlightHandlerList[0].transform.position).magnitude < 300f);

@@ -1,0 +1,120 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FlightTests
+    {
+        // A trained player (training done through the save data) with the given controls, in level 0's cockpit.
+        private static GameRun AtLevelZero(string Controls)
+        {
+            GameRun Run = GameRun.AtIntro();
+            SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
+            SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
+            Run.Do("tap Options", "wait 1", "tap " + Controls, "wait 1", "tap Back", "wait 1", "tilt 0 0 -1",
+                "tap IntroPlay", "wait 2", "tap Level0", "wait 2", "tap BriefContinue", "wait 2", "tap RightPlaneSelectButton", "wait 5");
+            return Run;
+        }
+
+        private static bool Playing(SoundManager.SoundList Sound)
+        {
+            return SoundManager.Instance.SourceList[(int)Sound].isPlaying;
+        }
+
+        [Fact]
+        public void CockpitSwitchesLeversAndTheJoystickFlyThePlaneWithItsInstruments()
+        {
+            using (GameRun Run = AtLevelZero("SetButtonControls"))
+            {
+                FlightManager Flight = FlightManager.Instance;
+                FlightHandler Plane = Flight.FlightHandlerList[0];
+                Assert.Contains("Engine needs to be started and the cabin doors needs to be locked", Run.Do("drag Throttle 0 400", "look"));
+                Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
+                Run.Do("wait 3");
+
+                Assert.Contains("Engine started!", Run.Do("tap EngineToggle", "look"));
+                Assert.Contains("Engine stopped!", Run.Do("wait 1", "tap EngineToggle", "look"));
+                Assert.False(Flight.IsEngineStarted);
+                Assert.Contains("Engine started!", Run.Do("wait 1", "tap EngineToggleSwitch", "look"));
+                Assert.True(Flight.IsEngineStarted);
+                Assert.Contains("Cabin door locked", Run.Do("tap DoorSwitch", "look"));
+                Run.Do("tap SeatbeltsSwitch", "tap ComsSwitch", "tap BacklightsSwitch", "tap ElectricSwitch");
+                Assert.True(Flight.IsSeatbeltActive && Flight.IsComsActive && Flight.IsBacklightEnabled);
+                Assert.False(Flight.IsElectricEnabled);
+                Assert.Contains("Voice comms radio", Run.Do("tap ElectricSwitch", "wait 4", "tap ChatterToggleSwitch", "look"));
+                Assert.True(Flight.IsElectricEnabled);
+                Run.Do("tap SwitchCam2");
+                Assert.Equal(1, Flight.CockpitCamera.GetComponent<CameraFollow>().ActiveCameraID);
+                Run.Do("tap SwitchCam1", "tap DrivingGearLever", "wait 1");
+                Assert.False(Flight.IsDrivingGearForward);
+                Run.Do("tap DrivingGearLever", "wait 1");
+                Assert.True(Flight.IsDrivingGearForward);
+
+                // Throttling back into the 0.1-0.5 band on the ground slows the engine at the slow-down rate.
+                Run.Do("drag Throttle 0 400", "wait 10");
+                Assert.Equal(1f, Lever_3DNGUI.Instance.PercentMovement.y);
+                Assert.Contains("GROUNDED", Run.Look());
+                Run.Do("drag Throttle 0 -200", "wait 1");
+                Assert.InRange(Plane.EnginePercent, 0.45f, 0.66f);
+                Run.Do("drag Throttle 0 400", "wait 12");
+                float FuelBefore = CockpitManager.Instance.GetActiveCockpitHandler().FuelLevel;
+
+                Run.Do("press Joystick", "drag Joystick 0 -60", "wait 5", "release Joystick", "wait 3");
+                Assert.False(Flight.IsOnGround);
+                Assert.True(Plane.GetPitchDegrees() < -3f);
+                string Screen = Run.Look();
+                Assert.Matches(new Regex(@"\n\d+ FT\n"), Screen);
+                Assert.Matches(new Regex(@"\n\d+%\n"), Screen);
+                Assert.True(CockpitManager.Instance.GetActiveCockpitHandler().FuelLevel < FuelBefore);
+                Assert.Contains("You can't change driving gear while not on the ground!", Run.Do("press DrivingGearLever", "release DrivingGearLever", "look"));
+                Assert.True(Flight.IsDrivingGearForward);
+
+                Run.Do("tap LandingGearLever", "wait 1");
+                Assert.False(Flight.IsLandingGearDown);
+                Assert.True(Playing(SoundManager.SoundList.GearUp));
+                Assert.False(Playing(SoundManager.SoundList.GearDown));
+                Run.Do("tap LandingGearLever", "wait 1");
+                Assert.True(Flight.IsLandingGearDown);
+                Assert.True(Playing(SoundManager.SoundList.GearDown));
+
+                Run.Do("press Joystick", "drag Joystick 40 0", "wait 3", "release Joystick");
+                Assert.True(Plane.GetRollDegrees() < -3f);
+                Assert.InRange(Plane.transform.eulerAngles.y, 3f, 90f);
+            }
+        }
+
+        [Fact]
+        public void TiltFliesAndTheLowAltitudeTerrainAndFuelWarningsAppearWhenTheirConditionsHold()
+        {
+            using (GameRun Run = AtLevelZero("SetTiltControls"))
+            {
+                FlightManager Flight = FlightManager.Instance;
+                FlightHandler Plane = Flight.FlightHandlerList[0];
+                Run.Do("tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20", "tilt 0 -0.3 -0.95", "wait 1.5", "tilt 0 0 -1");
+                Assert.False(Flight.IsOnGround);
+                Assert.True(Plane.GetPitchDegrees() < -1f);
+
+                // Gear up this low: the low-altitude warning, and low flying is scored.
+                string Screen = Run.Do("tap LandingGear", "wait 4", "look");
+                Assert.Contains("Low Altitude! (Pull up or lower landing gear now)", Screen);
+                Assert.True(ScoreJudgement.Instance.TotalLowFlightTime > 0f);
+
+                // Gear down, then tilt right toward the ridge along the route.
+                Run.Do("tap LandingGear", "tilt 0.5 0 -0.9", "wait 8");
+                Assert.True(Plane.GetRollDegrees() < -10f);
+                Assert.True(Plane.transform.eulerAngles.y > 15f);
+                Assert.Contains("Terrain collision warning!", Run.Do("look"));
+
+                // Out of fuel: the engine stops and the priority-15 message stays for its time.
+                CockpitManager.Instance.SetFuelLevel(0.0001f);
+                Screen = Run.Do("tilt 0 0 -1", "wait 1", "look");
+                Assert.Contains("You're out of fuel!", Screen);
+                Assert.False(Flight.IsEngineStarted);
+                Screen = Run.Do("tap EngineToggle", "wait 1", "look");
+                Assert.Contains("You're out of fuel!", Screen);
+                Assert.DoesNotContain("Engine started!", Screen);
+                Assert.DoesNotContain("You're out of fuel!", Run.Do("wait 5", "look"));
+            }
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LandingTests
+    {
+        // Level 0 from take-off to a stop in the landing zone (see the report of the flight job).
+        private static readonly string[] FlyLevelZero =
+        {
+            "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
+            "press Joystick", "drag Joystick 0 -60", "wait 4", "release Joystick", "tap LandingGear", "tap ComsSwitch", "wait 10", "tap ComsSwitch", "wait 22",
+            "press Joystick", "drag Joystick 0 60", "wait 3", "release Joystick", "wait 27",
+            "tap LandingGear", "press Joystick", "drag Joystick 0 -60", "wait 1.5", "release Joystick", "drag Throttle 0 -400", "wait 20"
+        };
+
+        // Take off, climb a little, then push the nose down into the ground.
+        private static readonly string[] Dive =
+        {
+            "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
+            "press Joystick", "drag Joystick 0 -60", "wait 5", "release Joystick", "wait 8", "press Joystick", "drag Joystick 0 60", "wait 14",
+            "release Joystick", "wait 6"
+        };
+
+        // A trained player (training done through the save data) with the joystick chosen in the options.
+        private static GameRun Trained()
+        {
+            GameRun Run = GameRun.AtIntro();
+            SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
+            SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
+            Run.Do("tap Options", "wait 1", "tap SetButtonControls", "wait 1", "tap Back", "wait 1");
+            return Run;
+        }
+
+        private static GameRun AtLevel(int Level, GameRun Run = null)
+        {
+            Run = Run ?? Trained();
+            Run.Do("tap IntroPlay", "wait 2", "tap Level" + Level, "wait 2", "tap BriefContinue", "wait 2", "tap RightPlaneSelectButton", "wait 5");
+            return Run;
+        }
+
+        [Fact]
+        public void LandingInTheZoneShowsThePassScreenAndSavesCoinsStarsAndTheNextLevel()
+        {
+            using (GameRun Run = AtLevel(0))
+            {
+                string Flight = Run.Do(FlyLevelZero);
+                Assert.Contains("OpenScreen Pass", Flight);
+                Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.Touch].isPlaying);
+                string Screen = Run.Look();
+                Assert.Contains("screens: Pass", Screen);
+                Assert.Contains("Stars Unlocked!", Screen);
+                Assert.Contains("(Score: ", Screen);
+                Assert.Contains("Passenger comments:", Screen);
+                Assert.DoesNotContain("Co-pilot feedback:", Screen);
+                Assert.Contains("Extremely friendly pilot", Screen);
+                Assert.True(SaveDataManager.Instance.LevelInfo[0].HasCompleted);
+                Assert.True(SaveDataManager.Instance.LevelInfo[0].StarsUnlocked >= 1);
+                int Earned = SaveDataManager.Instance.LevelInfo[0].TotalMoneyEarned;
+                Assert.True(Earned >= 500);
+                Assert.Contains("+:space:[459F49]$[-]:space:" + Earned, Screen);
+
+                Run.Do("tap CompleteReturnToMenu", "wait 2");
+                Screen = Run.Look();
+                Assert.Contains("screens: LevelSelect", Screen);
+                int Cedar = Screen.IndexOf("cedar valley");
+                Assert.DoesNotContain("locked", Screen.Substring(Cedar, Screen.IndexOf("harbor point") - Cedar));
+            }
+        }
+
+        [Fact]
+        public void CrashesEndOnTheFailScreenAndRetryFliesTheSameLevelWithAnInterstitialEveryThirdFail()
+        {
+            using (GameRun Run = AtLevel(0))
+            {
+                // Never lifting off: the runway ends at the water.
+                string Roll = Run.Do("tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 80");
+                Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.WaterCrash].isPlaying);
+                Run.Do("wait 5");
+                string Screen = Run.Look();
+                Assert.Contains("screens: Fail", Screen);
+                Assert.Contains("Crashed!", Screen);
+                Assert.Contains("Only Sea Planes can land on the water safely", Screen);
+                Assert.Equal(1, SaveDataManager.Instance.LevelInfo[0].TotalFails);
+
+                Run.Do("tap RetryLevel", "wait 3");
+                Assert.Equal(LevelManager.PlayerLevelStates.Ingame, LevelManager.Instance.ActiveLevelState);
+                Assert.Equal(0, LevelManager.Instance.ActiveLevelID);
+                Assert.Equal(0, PlaneManager.Instance.CurrentPlane);
+                Assert.True(FlightManager.Instance.FlightHandlerList[0].transform.position.z < 10f);
+
+                // Body first into the ground; this is the third fail of the session (the retry counts).
+                string Crash = Run.Do(Dive);
+                Assert.Contains("screens: Fail", Run.Look());
+                Assert.DoesNotContain("AdMob: interstitial requested", Roll + Crash);
+                Assert.Contains("AdMob: interstitial requested", Run.Do("tap RetryLevel", "wait 1"));
+            }
+        }
+
+        [Fact]
+        public void ABossLevelFailedFiveTimesOffersASkipThatCompletesIt()
+        {
+            using (GameRun Run = Trained())
+            {
+                // Level 9 (a boss level) open, failed four times, and the cash for the Cessna it needs.
+                LevelManager.Instance.DebugUnlockAllLevels = true;
+                SaveDataManager.Instance.LevelInfo[9].TotalFails = 4;
+                SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Level);
+                CoinsManager.Instance.GiveCoins(1000);
+                Run.Do("tap IntroPlay", "wait 2", "tap CloseMessagePopup", "wait 1", "tap Level9", "wait 2", "tap BriefContinue", "wait 2",
+                    "tap RightPlaneSelectButton", "wait 1", "tap QuestionPopupYes", "wait 2", "tap PlaneUnlockedPopupBoxSkip", "wait 1", "tap CloseMessagePopup", "wait 1",
+                    "tap RightPlaneSelectButton", "wait 5");
+                Assert.Equal(9, LevelManager.Instance.ActiveLevelID);
+                Run.Do(Dive);
+                string Screen = Run.Look();
+                Assert.True(Screen.Contains("screens: Fail, QuestionPopup"), Screen);
+                Assert.Contains("Skip this level?", Screen);
+                Assert.False(SaveDataManager.Instance.LevelInfo[9].HasCompleted);
+                Run.Do("tap QuestionPopupYes", "wait 2");
+                Assert.True(SaveDataManager.Instance.LevelInfo[9].HasCompleted);
+            }
+        }
+
+        [Fact]
+        public void QuitToMenuAsksFirstThenReturnsToLevelSelectWithTheTimePlayedSaved()
+        {
+            using (GameRun Run = AtLevel(0))
+            {
+                Run.Do("tap EngineToggle", "wait 20", "tap Pause", "wait 1");
+                Assert.Contains("screens: PauseScreen", Run.Look());
+                Run.Do("tap QuitLevelToMenu", "wait 1");
+                string Screen = Run.Look();
+                Assert.Contains("QuestionPopup", Screen);
+                Assert.Contains("Quit to menu?", Screen);
+                Assert.Equal(LevelManager.PlayerLevelStates.Ingame, LevelManager.Instance.ActiveLevelState);
+                Run.Do("tap QuestionPopupYes", "wait 2");
+                Assert.Contains("screens: LevelSelect", Run.Look());
+                Assert.True(SaveDataManager.Instance.LevelInfo[0].TotalTimePlayed >= 15f);
+            }
+        }
+    }
+}
