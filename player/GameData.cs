@@ -160,14 +160,14 @@ namespace Player
 
         /// <summary>
         /// Free flight rings: 120 spots above the ground. The first 12 stand in a line straight ahead of the
-        /// spawn point, climbing gently after the runway; the rest are spread over the map.
+        /// spawn point, along a plain climb after take-off; the rest are spread over the map.
         /// </summary>
         public static List<Vector3> RingPositions()
         {
             List<Vector3> Result = new List<Vector3>();
             for (int i = 0; i < 12; i++)
             {
-                Result.Add(new Vector3(0f, 60f + 10f * i, 3600f + 400f * i));
+                Result.Add(new Vector3(0f, 60f + 8f * i, 1100f + 100f * i));
             }
             for (int i = 12; i < 120; i++)
             {

@@ -201,13 +201,18 @@ namespace Player
                 // The radar sweeps while the plane is over 5000 from its destination: a long way out gives it room.
                 GoalDistance = 20000f;
             }
+            if (Id == 19)
+            {
+                // The waypoint level ends where a plain take-off, climb and descent comes down.
+                GoalDistance = 5000f;
+            }
             if (Id == 14)
             {
                 // The cargo drop zones are the level's goals, one after another straight ahead; no landing ends it.
                 for (int i = 0; i < 3; i++)
                 {
                     GameObject Zone = Obj("CargoZone" + i, Root);
-                    Zone.transform.localPosition = new Vector3(0f, 0f, 4000f + 3000f * i);
+                    Zone.transform.localPosition = new Vector3(0f, 0f, 1500f + 800f * i);
                     Zone.AddComponent<MeshRenderer>();
                     Data.GoalPositions.Add(Zone.transform);
                 }
@@ -230,13 +235,13 @@ namespace Player
             }
             if (Id == 19)
             {
-                // Four waypoints in a row straight ahead, low enough to fly through just after take-off.
+                // Four waypoints in a row straight ahead, at the height a plain climb after take-off passes through.
                 for (int i = 0; i < 4; i++)
                 {
                     GameObject Point = Obj("Waypoint" + i, Root);
                     Point.tag = "Waypoint";
                     Point.layer = TriggerLayer;
-                    Point.transform.localPosition = new Vector3(0f, 80f, 3600f + 1000f * i);
+                    Point.transform.localPosition = new Vector3(0f, 140f, 1500f + 500f * i);
                     Point.AddComponent<MeshRenderer>();
                     BoxCollider Ring = Point.AddComponent<BoxCollider>();
                     Ring.isTrigger = true;
@@ -250,11 +255,30 @@ namespace Player
                 FireManager Fires = Root.AddComponent<FireManager>();
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject Fire = Block(Root, "Fire" + i, "Untagged", new Vector3(0f, 10f, 3600f + 400f * i), new Vector3(60f, 20f, 60f));
+                    GameObject Fire = Block(Root, "Fire" + i, "Untagged", new Vector3(0f, 10f, 1600f + 250f * i), new Vector3(60f, 20f, 60f));
                     Fire.layer = TriggerLayer;
                     Fire.GetComponent<BoxCollider>().isTrigger = true;
                     Fires.FireList.Add(Fire);
                 }
+            }
+            if (Id >= 0 && Id % 5 != 3)
+            {
+                // Every mission's bonus star, just above the top of a plain climb and descent (a level-0 flight passes under it).
+                GameObject Star = Obj("BonusStar", Root);
+                Star.tag = "Collectable";
+                Star.layer = TriggerLayer;
+                Star.transform.localPosition = new Vector3(0f, 222f, 2600f);
+                BoxCollider Box = Star.AddComponent<BoxCollider>();
+                Box.isTrigger = true;
+                Box.size = new Vector3(40f, 40f, 8f);
+                Rigidbody Body = Star.AddComponent<Rigidbody>();
+                Body.isKinematic = true;
+                Body.useGravity = false;
+                CollectableHandler Handler = Star.AddComponent<CollectableHandler>();
+                Handler.Type = CollectableHandler.CollectableType.Star;
+                Handler.StarRigidbody = Body;
+                Handler.SelfRenderer = Star.AddComponent<MeshRenderer>();
+                Data.Collectables.Add(Handler);
             }
             FillTree(Root);
             Resources.Register(Name, Root);

@@ -495,7 +495,6 @@ namespace Player
             Info.BuyButtonLabel = Label(Buy, "BuyButtonLabel", "buy");
             Info.PlayButtonLabel = Label(Buy, "PlayButtonLabel");
             Planes.PlaneSelectRightInfo = Info;
-            Child<UILabel>(Screen, "SelectedPlane").gameObject.AddComponent<DisplaySelectedPlane>();
         }
 
         private static void BuildOptions(OptionsButtonManager Options)
@@ -564,6 +563,7 @@ namespace Player
 
             GameObject Loading = Panel(MenuScreenManager.ScreenNames.Loading);
             Label(Loading, "LoadingLabel", "loading...");
+            Child<UILabel>(Loading, "SelectedPlane").gameObject.AddComponent<DisplaySelectedPlane>();
 
             GameObject TrainingFail = Panel(MenuScreenManager.ScreenNames.TrainingFail);
             Label(TrainingFail, "TrainingFailTitle", "training failed!");

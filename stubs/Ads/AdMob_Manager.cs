@@ -6,7 +6,6 @@ public class AdMob_Manager : MonoBehaviour
 {
     public static AdMob_Manager Instance;
 
-    public bool Initialised { get; private set; }
     public bool BannerLoaded { get; private set; }
     public bool BannerVisible { get; private set; }
     public bool IntWantedVisible { get; private set; }
@@ -21,7 +20,6 @@ public class AdMob_Manager : MonoBehaviour
 
     public void Init()
     {
-        Initialised = true;
         Debug.Log("AdMob: initialised (no ad network)");
     }
 

@@ -5,8 +5,6 @@ public class GoogleAnalytics : MonoBehaviour
 {
     public static GoogleAnalytics Instance;
 
-    public bool Initialised { get; private set; }
-
     public string AppVersion
     {
         get { return Application.version; }
@@ -19,7 +17,6 @@ public class GoogleAnalytics : MonoBehaviour
 
     public void Init()
     {
-        Initialised = true;
         Debug.Log("Analytics: initialised, app version " + AppVersion);
     }
 

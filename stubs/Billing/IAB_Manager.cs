@@ -5,8 +5,6 @@ public class IAB_Manager : MonoBehaviour
 {
     public static IAB_Manager Instance;
 
-    public bool Initialised { get; private set; }
-
     void Awake()
     {
         Instance = this;
@@ -14,7 +12,6 @@ public class IAB_Manager : MonoBehaviour
 
     public void Init()
     {
-        Initialised = true;
         Debug.Log("IAB: billing service unavailable");
     }
 

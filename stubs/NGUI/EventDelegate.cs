@@ -24,12 +24,6 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-    }
-
     public bool Execute()
     {
         if (mCallback != null)

@@ -58,8 +58,7 @@ public class UIScrollView : MonoBehaviour
     public enum Movement
     {
         Horizontal,
-        Vertical,
-        Unrestricted
+        Vertical
     }
 
     public delegate void OnDragNotification();
@@ -262,11 +261,6 @@ public class UICenterOnChild : MonoBehaviour
 
     private GameObject mCenteredObject;
     private UIScrollView mScrollView;
-
-    public GameObject centeredObject
-    {
-        get { return mCenteredObject; }
-    }
 
     protected void OnEnable()
     {

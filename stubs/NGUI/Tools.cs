@@ -31,14 +31,6 @@ public static class NGUITools
         go.layer = parent.layer;
     }
 
-    public static void SetActive(GameObject go, bool state)
-    {
-        if (go != null)
-        {
-            go.SetActive(state);
-        }
-    }
-
     public static GameObject GetRoot(GameObject go)
     {
         if (go == null)
@@ -141,34 +133,11 @@ public class BetterList<T>
     public T[] buffer = new T[0];
     public int size;
 
-    public T this[int i]
-    {
-        get { return buffer[i]; }
-        set { buffer[i] = value; }
-    }
-
     public IEnumerator<T> GetEnumerator()
     {
         for (int i = 0; i < size; i++)
         {
             yield return buffer[i];
         }
-    }
-
-    public void Add(T item)
-    {
-        if (size == buffer.Length)
-        {
-            T[] grown = new T[size == 0 ? 8 : size * 2];
-            System.Array.Copy(buffer, grown, size);
-            buffer = grown;
-        }
-        buffer[size++] = item;
-    }
-
-    public void Clear()
-    {
-        System.Array.Clear(buffer, 0, buffer.Length);
-        size = 0;
     }
 }

@@ -27,12 +27,6 @@ public abstract class UITweener : MonoBehaviour
     private float mDelayLeft;
     private int mPlayCount;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     public float amountPerDelta
     {
         get { return (duration > 0f ? 1f / duration : 1000f) * mDirection; }

@@ -154,21 +154,12 @@ public class UIWidget : UIRect
 {
     public enum Pivot
     {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight
+        Center = 4
     }
 
     private Color mColor = Color.white;
     private int mWidth = 100;
     private int mHeight = 100;
-    private int mDepth;
     private Pivot mPivot = Pivot.Center;
 
     public Color color
@@ -195,18 +186,6 @@ public class UIWidget : UIRect
         set { mHeight = Mathf.Max(0, value); }
     }
 
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
-    }
-
-    public Pivot pivot
-    {
-        get { return mPivot; }
-        set { mPivot = value; }
-    }
-
     public Vector2 pivotOffset
     {
         get
@@ -214,11 +193,6 @@ public class UIWidget : UIRect
             int p = (int)mPivot;
             return new Vector2((p % 3) * 0.5f, 1f - (p / 3) * 0.5f);
         }
-    }
-
-    public bool isVisible
-    {
-        get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; }
     }
 
     public override Vector3[] GetSides(Transform relativeTo)
@@ -303,7 +277,6 @@ public class UISprite : UIWidget
 
 public class UITexture : UIWidget
 {
-    public Texture mainTexture;
     public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 }
 
@@ -312,7 +285,6 @@ public class UIPanel : UIRect
     private float mAlpha = 1f;
 
     public bool widgetsAreStatic;
-    public int depth;
     public Vector2 clipOffset;
     public Vector4 baseClipRegion;
 

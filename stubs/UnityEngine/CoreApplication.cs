@@ -4,26 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -55,27 +35,7 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
         public static string bundleIdentifier
-        {
-            get { return "com.example.flightgame"; }
-        }
-
-        public static string identifier
         {
             get { return "com.example.flightgame"; }
         }
@@ -96,10 +56,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
-
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void OpenURL(string url)
         {

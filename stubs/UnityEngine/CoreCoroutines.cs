@@ -47,57 +47,10 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float WaitUntilTime;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            WaitUntilTime = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < WaitUntilTime; }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -109,8 +62,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour Owner;
         internal IEnumerator Routine;
-        internal string MethodName;
-        internal string InvokeName;
         internal Engine.WaitKind Kind;
         internal double WakeTime;
         internal object Awaited;
@@ -134,7 +85,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         private static readonly Dictionary<Type, PropertyInfo> WaitProperties = new Dictionary<Type, PropertyInfo>();
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -145,7 +96,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine Started = new Coroutine { Owner = owner, Routine = routine, MethodName = methodName };
+            Coroutine Started = new Coroutine { Owner = owner, Routine = routine };
             Coroutines.Add(Started);
             Advance(Started);
             return Started;
@@ -244,7 +195,7 @@ namespace UnityEngine
             }
             else if (instruction is IEnumerator)
             {
-                Coroutine Child = StartCoroutine(c.Owner, (IEnumerator)instruction, null);
+                Coroutine Child = StartCoroutine(c.Owner, (IEnumerator)instruction);
                 if (Child != null && !Child.Done)
                 {
                     c.Kind = WaitKind.Child;

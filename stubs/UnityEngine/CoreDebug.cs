@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -15,11 +14,6 @@ namespace UnityEngine
     public static class Debug
     {
         private static bool InHandler;
-
-        public static bool isDebugBuild
-        {
-            get { return false; }
-        }
 
         private static void Write(string prefix, string message, string stackTrace, LogType type)
         {
@@ -58,11 +52,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Write("Warning: ", Text(message), "", LogType.Warning);
@@ -71,11 +60,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context)
         {
             LogWarning(message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            LogWarning(string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -88,54 +72,12 @@ namespace UnityEngine
             LogError(message);
         }
 
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Write("Exception: ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
 
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write("Error: ", "Assertion failed", "", LogType.Assert);
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write("Error: ", Text(message), "", LogType.Assert);
-            }
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true)
-        {
-        }
-
-        public static void Break()
         {
         }
     }

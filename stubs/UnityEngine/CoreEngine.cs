@@ -452,7 +452,7 @@ namespace UnityEngine
                     IEnumerator Routine = Call(Script, Script.Messages.Start, NoArgs) as IEnumerator;
                     if (Routine != null && !Script.IsDestroyed && Script.gameObject.activeInHierarchy)
                     {
-                        StartCoroutine(Script, Routine, null);
+                        StartCoroutine(Script, Routine);
                     }
                 }
                 if (!Any)

@@ -95,8 +95,6 @@ namespace UnityEngine
             Copy.ActiveSelf = source.ActiveSelf;
             Copy.tag = source.tag;
             Copy.layer = source.layer;
-            Copy.isStatic = source.isStatic;
-            Copy.hideFlags = source.hideFlags;
             map[source] = Copy;
             map[source.transform] = Copy.transform;
             Copy.transform.localPosition = source.transform.localPosition;

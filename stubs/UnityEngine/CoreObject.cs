@@ -4,20 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public class Object
     {
         private static int NextInstanceId = 1;
@@ -35,8 +21,6 @@ namespace UnityEngine
             get { return ObjectName; }
             set { ObjectName = value; }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID()
         {
@@ -108,16 +92,6 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            Engine.DestroyNow(obj);
-        }
-
-        public static void DestroyObject(Object obj, float t = 0f)
-        {
-            Destroy(obj, t);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject Go = target as GameObject;
@@ -148,21 +122,6 @@ namespace UnityEngine
             return Cloner.Instantiate(original, null, false, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
@@ -173,35 +132,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object Found in Engine.FindLive(type, true))
-            {
-                return Found;
-            }
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> Result = new List<T>();
@@ -210,11 +140,6 @@ namespace UnityEngine
                 Result.Add((T)Found);
             }
             return Result.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindLive(type, false)).ToArray();
         }
     }
 }

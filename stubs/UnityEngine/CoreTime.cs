@@ -6,7 +6,6 @@ namespace UnityEngine
         private static double ScaledTime;
         private static double FixedClock;
         private static double UnscaledClock;
-        private static double LevelLoadTime;
         private static float ScaledDelta = Engine.FrameTime;
         private static float UnscaledDelta = Engine.FrameTime;
         private static float Scale = 1f;
@@ -15,26 +14,15 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static int frameCount { get; private set; }
-        public static int captureFramerate { get; set; }
 
         internal static double TimeNow
         {
             get { return InFixedStep ? FixedClock : ScaledTime; }
         }
 
-        public static float time
-        {
-            get { return (float)TimeNow; }
-        }
-
         public static float deltaTime
         {
             get { return InFixedStep ? fixedDeltaTime : ScaledDelta; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
         }
 
         public static float unscaledDeltaTime
@@ -45,26 +33,6 @@ namespace UnityEngine
         public static float unscaledTime
         {
             get { return (float)UnscaledClock; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)UnscaledClock; }
-        }
-
-        public static float fixedTime
-        {
-            get { return (float)FixedClock; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(TimeNow - LevelLoadTime); }
-        }
-
-        public static bool inFixedTimeStep
-        {
-            get { return InFixedStep; }
         }
 
         public static float timeScale
@@ -98,17 +66,11 @@ namespace UnityEngine
             InFixedStep = false;
         }
 
-        internal static void LevelLoaded()
-        {
-            LevelLoadTime = ScaledTime;
-        }
-
         internal static void ResetClock()
         {
             ScaledTime = 0;
             FixedClock = 0;
             UnscaledClock = 0;
-            LevelLoadTime = 0;
             ScaledDelta = Engine.FrameTime;
             UnscaledDelta = Engine.FrameTime;
             Scale = 1f;

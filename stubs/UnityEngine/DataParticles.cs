@@ -13,11 +13,6 @@ namespace UnityEngine
             {
                 this.constant = constant;
             }
-
-            public static implicit operator MinMaxCurve(float constant)
-            {
-                return new MinMaxCurve(constant);
-            }
         }
 
         // A copy still reaches its particle system, as in Unity.
@@ -37,12 +32,6 @@ namespace UnityEngine
             }
 
             public MinMaxCurve rate
-            {
-                get { return System.EmissionRate; }
-                set { System.EmissionRate = value; }
-            }
-
-            public MinMaxCurve rateOverTime
             {
                 get { return System.EmissionRate; }
                 set { System.EmissionRate = value; }
@@ -71,28 +60,9 @@ namespace UnityEngine
             set { EmissionRate = new MinMaxCurve(value); }
         }
 
-        public bool isPlaying { get { return Playing && !Paused; } }
-        public bool isPaused { get { return Paused; } }
-        public bool isStopped { get { return !Playing && !Paused; } }
-        public bool isEmitting { get { return isPlaying && EmissionEnabled; } }
-
         public void Play(bool withChildren = true)
         {
             ForEach(withChildren, System => { System.Playing = true; System.Paused = false; });
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            ForEach(withChildren, System => { System.Playing = false; System.Paused = false; });
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            ForEach(withChildren, System => { System.Paused = System.Playing; System.Playing = false; });
-        }
-
-        public void Clear(bool withChildren = true)
-        {
         }
 
         private void ForEach(bool WithChildren, Action<ParticleSystem> Apply)

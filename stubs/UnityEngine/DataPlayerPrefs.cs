@@ -44,7 +44,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Store[key] = value; }
-        public static void SetFloat(string key, float value) { Store[key] = value; }
         public static void SetString(string key, string value) { Store[key] = value ?? string.Empty; }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -53,20 +52,11 @@ namespace UnityEngine
             return Store.TryGetValue(key, out Value) && Value is int ? (int)Value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object Value;
-            return Store.TryGetValue(key, out Value) && Value is float ? (float)Value : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             object Value;
             return Store.TryGetValue(key, out Value) && Value is string ? (string)Value : defaultValue;
         }
-
-        public static bool HasKey(string key) { return Store.ContainsKey(key); }
-        public static void DeleteKey(string key) { Store.Remove(key); }
         public static void DeleteAll() { Store.Clear(); }
 
         public static void Save()

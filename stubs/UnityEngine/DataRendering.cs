@@ -68,22 +68,10 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public Vector2 mainTextureOffset
         {
             get { return GetTextureOffset("_MainTex"); }
             set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
         }
 
         public bool HasProperty(string propertyName)
@@ -94,16 +82,12 @@ namespace UnityEngine
 
         public void SetFloat(string propertyName, float value) { Floats[propertyName] = value; }
         public float GetFloat(string propertyName) { float Value; return Floats.TryGetValue(propertyName, out Value) ? Value : 0f; }
-        public void SetInt(string propertyName, int value) { SetFloat(propertyName, value); }
-        public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
         public void SetColor(string propertyName, Color value) { Colors[propertyName] = value; }
         public Color GetColor(string propertyName) { Color Value; return Colors.TryGetValue(propertyName, out Value) ? Value : Color.white; }
         public void SetTexture(string propertyName, Texture value) { Textures[propertyName] = value; }
         public Texture GetTexture(string propertyName) { Texture Value; return Textures.TryGetValue(propertyName, out Value) ? Value : null; }
         public void SetTextureOffset(string propertyName, Vector2 value) { Offsets[propertyName] = value; }
         public Vector2 GetTextureOffset(string propertyName) { Vector2 Value; return Offsets.TryGetValue(propertyName, out Value) ? Value : Vector2.zero; }
-        public void SetTextureScale(string propertyName, Vector2 value) { Scales[propertyName] = value; }
-        public Vector2 GetTextureScale(string propertyName) { Vector2 Value; return Scales.TryGetValue(propertyName, out Value) ? Value : Vector2.one; }
     }
 
     public class Texture : Object
@@ -147,12 +131,6 @@ namespace UnityEngine
             set { SetAt(0, value); }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])Shared.Clone(); }
-            set { Shared = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
         public Material material
         {
             get { return Own(0); }
@@ -162,29 +140,6 @@ namespace UnityEngine
                 if (value != null)
                 {
                     value.Owner = this;
-                }
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < Math.Max(1, Shared.Length); i++)
-                {
-                    Own(i);
-                }
-                return sharedMaterials;
-            }
-            set
-            {
-                sharedMaterials = value;
-                foreach (Material Mat in Shared)
-                {
-                    if (Mat != null)
-                    {
-                        Mat.Owner = this;
-                    }
                 }
             }
         }
@@ -227,14 +182,10 @@ namespace UnityEngine
         private float AspectOverride = -1f;
 
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public Color backgroundColor { get; set; } = Color.black;
-        public bool layerCullSpherical { get; set; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
@@ -244,11 +195,6 @@ namespace UnityEngine
             set { AspectOverride = value; }
         }
 
-        public void ResetAspect()
-        {
-            AspectOverride = -1f;
-        }
-
         public float[] layerCullDistances
         {
             get { return (float[])CullDistances.Clone(); }
@@ -256,30 +202,6 @@ namespace UnityEngine
             {
                 CullDistances = new float[32];
                 Array.Copy(value, CullDistances, Math.Min(32, value.Length));
-            }
-        }
-
-        public static Camera main
-        {
-            get
-            {
-                Camera First = null;
-                foreach (Camera Cam in FindObjectsOfType<Camera>())
-                {
-                    if (!Cam.isActiveAndEnabled)
-                    {
-                        continue;
-                    }
-                    if (Cam.CompareTag("MainCamera"))
-                    {
-                        return Cam;
-                    }
-                    if (First == null)
-                    {
-                        First = Cam;
-                    }
-                }
-                return First;
             }
         }
 
@@ -302,36 +224,14 @@ namespace UnityEngine
             return ViewportToScreenPoint(WorldToViewportPoint(position));
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
-        }
-
         public Vector3 ViewportToScreenPoint(Vector3 position)
         {
             return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 Near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            Vector3 Far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-            return new Ray(Near, (Far - Near).normalized);
-        }
-
         public bool RenderToCubemap(Cubemap cubemap)
         {
             return cubemap != null;
-        }
-
-        public bool RenderToCubemap(Cubemap cubemap, int faceMask)
-        {
-            return RenderToCubemap(cubemap);
         }
     }
 }

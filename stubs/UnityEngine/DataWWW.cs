@@ -16,16 +16,6 @@ namespace UnityEngine
             Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
-
         public byte[] data
         {
             get
@@ -51,9 +41,7 @@ namespace UnityEngine
 
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
-        public string url { get; private set; }
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
@@ -64,19 +52,9 @@ namespace UnityEngine
             get { return !isDone; }
         }
 
-        public WWW(string url)
-        {
-            Send(url, null);
-        }
-
         public WWW(string url, WWWForm form)
         {
             Send(url, form == null ? null : form.data);
-        }
-
-        public WWW(string url, byte[] postData)
-        {
-            Send(url, postData);
         }
 
         public void Dispose()
@@ -85,7 +63,6 @@ namespace UnityEngine
 
         private void Send(string Url, byte[] PostData)
         {
-            url = Url;
             try
             {
                 using (HttpRequestMessage Request = new HttpRequestMessage(PostData == null ? HttpMethod.Get : HttpMethod.Post, Redirect(Url)))

@@ -10,22 +10,6 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time;
-            this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
-        }
     }
 
     [Serializable]
@@ -37,55 +21,7 @@ namespace UnityEngine
         {
         }
 
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys;
-        }
-
-        public Keyframe[] keys
-        {
-            get { return Keys.ToArray(); }
-            set
-            {
-                Keys = new List<Keyframe>(value ?? new Keyframe[0]);
-                Keys.Sort((A, B) => A.time.CompareTo(B.time));
-            }
-        }
-
         public int length { get { return Keys.Count; } }
-
-        public Keyframe this[int index] { get { return Keys[index]; } }
-
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            int Index = 0;
-            while (Index < Keys.Count && Keys[Index].time < key.time)
-            {
-                Index++;
-            }
-            if (Index < Keys.Count && Keys[Index].time == key.time)
-            {
-                return -1;
-            }
-            Keys.Insert(Index, key);
-            return Index;
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            Keys.RemoveAt(index);
-            return AddKey(key);
-        }
-
-        public void RemoveKey(int index)
-        {
-            Keys.RemoveAt(index);
-        }
 
         // Cubic Hermite between the two keys around time, using their tangents; clamped outside the keys.
         public float Evaluate(float time)
@@ -121,22 +57,6 @@ namespace UnityEngine
                 + (S3 - 2f * S2 + S) * Span * K0.outTangent
                 + (-2f * S3 + 3f * S2) * K1.value
                 + (S3 - S2) * Span * K1.inTangent;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float Tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, Tangent), new Keyframe(timeEnd, valueEnd, Tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
         }
     }
 }

@@ -26,8 +26,6 @@ namespace UnityEngine
             return Names;
         }
 
-        public int value { get { return Mask; } set { Mask = value; } }
-
         public static implicit operator int(LayerMask mask) { return mask.Mask; }
 
         public static implicit operator LayerMask(int intVal)
@@ -40,25 +38,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return layerName == null ? -1 : Array.IndexOf(LayerNames, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? LayerNames[layer] ?? string.Empty : string.Empty;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int Result = 0;
-            foreach (string Name in layerNames)
-            {
-                int Layer = NameToLayer(Name);
-                if (Layer >= 0)
-                {
-                    Result |= 1 << Layer;
-                }
-            }
-            return Result;
         }
     }
 }

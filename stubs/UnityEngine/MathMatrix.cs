@@ -22,14 +22,6 @@ namespace UnityEngine
 
         public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 
-        public static Matrix4x4 identity
-        {
-            get
-            {
-                return new Matrix4x4(new Vector4(1f, 0f, 0f, 0f), new Vector4(0f, 1f, 0f, 0f), new Vector4(0f, 0f, 1f, 0f), new Vector4(0f, 0f, 0f, 1f));
-            }
-        }
-
         public float this[int row, int column]
         {
             get { return this[row + column * 4]; }
@@ -64,17 +56,6 @@ namespace UnityEngine
         }
 
         public Vector4 GetColumn(int index) { return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]); }
-        public Vector4 GetRow(int index) { return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]); }
-
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-        }
-
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x; this[index, 1] = row.y; this[index, 2] = row.z; this[index, 3] = row.w;
-        }
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -82,26 +63,6 @@ namespace UnityEngine
             Vector3 Y = q * new Vector3(0f, s.y, 0f);
             Vector3 Z = q * new Vector3(0f, 0f, s.z);
             return new Matrix4x4(new Vector4(X.x, X.y, X.z, 0f), new Vector4(Y.x, Y.y, Y.z, 0f), new Vector4(Z.x, Z.y, Z.z, 0f), new Vector4(pos.x, pos.y, pos.z, 1f));
-        }
-
-        public static Matrix4x4 Translate(Vector3 vector) { return TRS(vector, Quaternion.identity, Vector3.one); }
-        public static Matrix4x4 Rotate(Quaternion q) { return TRS(Vector3.zero, q, Vector3.one); }
-        public static Matrix4x4 Scale(Vector3 vector) { return TRS(Vector3.zero, Quaternion.identity, vector); }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 R = new Matrix4x4();
-                for (int Row = 0; Row < 4; Row++)
-                {
-                    for (int Col = 0; Col < 4; Col++)
-                    {
-                        R[Row, Col] = this[Col, Row];
-                    }
-                }
-                return R;
-            }
         }
 
         // Gauss-Jordan elimination with partial pivoting; a singular matrix gives the zero matrix.
@@ -160,21 +121,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 MultiplyPoint(Vector3 point)
-        {
-            Vector3 R = MultiplyPoint3x4(point);
-            float W = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            return W != 0f ? R / W : R;
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 point)
-        {
-            return new Vector3(
-                m00 * point.x + m01 * point.y + m02 * point.z + m03,
-                m10 * point.x + m11 * point.y + m12 * point.z + m13,
-                m20 * point.x + m21 * point.y + m22 * point.z + m23);
-        }
-
         public Vector3 MultiplyVector(Vector3 vector)
         {
             return new Vector3(
@@ -182,27 +128,6 @@ namespace UnityEngine
                 m10 * vector.x + m11 * vector.y + m12 * vector.z,
                 m20 * vector.x + m21 * vector.y + m22 * vector.z);
         }
-
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-        {
-            Matrix4x4 R = new Matrix4x4();
-            for (int Row = 0; Row < 4; Row++)
-            {
-                for (int Col = 0; Col < 4; Col++)
-                {
-                    R[Row, Col] = a[Row, 0] * b[0, Col] + a[Row, 1] * b[1, Col] + a[Row, 2] * b[2, Col] + a[Row, 3] * b[3, Col];
-                }
-            }
-            return R;
-        }
-
-        public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-        {
-            return new Vector4(Vector4.Dot(m.GetRow(0), v), Vector4.Dot(m.GetRow(1), v), Vector4.Dot(m.GetRow(2), v), Vector4.Dot(m.GetRow(3), v));
-        }
-
-        public static bool operator ==(Matrix4x4 a, Matrix4x4 b) { return a.Equals(b); }
-        public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !a.Equals(b); }
 
         public bool Equals(Matrix4x4 other)
         {

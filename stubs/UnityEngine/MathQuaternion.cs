@@ -21,32 +21,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         // Unity's order: z first, then x, then y (q = qy * qx * qz), angles in degrees.
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -106,13 +80,6 @@ namespace UnityEngine
             return Result >= 360f ? 0f : Result;
         }
 
-        public Quaternion normalized { get { return Normalize(this); } }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
         public static Quaternion Normalize(Quaternion q)
         {
             float Mag = (float)Math.Sqrt(Dot(q, q));
@@ -128,12 +95,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float D = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return D > 0.999999f ? 0f : (float)Math.Acos(D) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 N = axis.normalized;
@@ -144,18 +105,6 @@ namespace UnityEngine
             double Half = angle * Mathf.Deg2Rad * 0.5;
             float S = (float)Math.Sin(Half);
             return new Quaternion(N.x * S, N.y * S, N.z * S, (float)Math.Cos(Half));
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion Q = Normalize(this);
-            if (Q.w < 0f)
-            {
-                Q = new Quaternion(-Q.x, -Q.y, -Q.z, -Q.w);
-            }
-            angle = 2f * (float)Math.Acos(Math.Min(Q.w, 1f)) * Mathf.Rad2Deg;
-            float S = (float)Math.Sqrt(Math.Max(0f, 1f - Q.w * Q.w));
-            axis = S < 1e-6f ? Vector3.right : new Vector3(Q.x / S, Q.y / S, Q.z / S);
         }
 
         public static Quaternion Inverse(Quaternion q)
@@ -288,16 +237,6 @@ namespace UnityEngine
             return new Quaternion(a.x * Wa + b.x * Wb, a.y * Wa + b.y * Wb, a.z * Wa + b.z * Wb, a.w * Wa + b.w * Wb);
         }
 
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float Total = Angle(from, to);
-            if (Total == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / Total));
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -313,9 +252,6 @@ namespace UnityEngine
             Vector3 T = 2f * Vector3.Cross(U, v);
             return v + q.w * T + Vector3.Cross(U, T);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
         public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }

@@ -1,3 +1,4 @@
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -80,6 +81,30 @@ namespace Game.Tests
                 Run.Do("press Joystick", "drag Joystick 40 0", "wait 3", "release Joystick");
                 Assert.True(Plane.GetRollDegrees() < -3f);
                 Assert.InRange(Plane.transform.eulerAngles.y, 3f, 90f);
+
+                // A long climb bleeds the speed: the stall stops the engine and keeps it off while the nose is up.
+                Run.Do("press Joystick", "drag Joystick 0 -60", "wait 40");
+                Assert.Contains("Stalled! Lower your pitch and restart the engine!", Run.Do("tap EngineToggle", "wait 0.2", "look"));
+                Assert.True(Plane.IsStalled && !Flight.IsEngineStarted && Playing(SoundManager.SoundList.TooFast));
+
+            }
+        }
+
+        [Fact]
+        public void APoweredDiveBelow2000FeetShowsTheFastDescentWarningBeforeTheCrash()
+        {
+            using (GameRun Run = AtLevelZero("SetButtonControls"))
+            {
+                Run.Do("tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
+                    "press Joystick", "drag Joystick 0 -60", "wait 22", "release Joystick", "wait 8", "press Joystick", "drag Joystick 0 60", "wait 16");
+                Assert.DoesNotContain("dropping altitude", Run.Look());
+                StringBuilder Dive = new StringBuilder();
+                for (int i = 0; i < 40 && !FlightManager.Instance.IsCrashed; i++)
+                {
+                    Dive.Append(Run.Do("wait 0.5", "look"));
+                }
+                Assert.True(FlightManager.Instance.IsCrashed);
+                Assert.Contains("Warning! You are dropping altitude quickly!", Dive.ToString());
             }
         }
 

@@ -59,7 +59,11 @@ namespace Game.Tests
                 Assert.True(Earned >= 500);
                 Assert.Contains("+:space:[459F49]$[-]:space:" + Earned, Screen);
 
-                Run.Do("tap CompleteReturnToMenu", "wait 2");
+                // A pass asks for an interstitial on the way back to the menu (none during the flight).
+                Assert.DoesNotContain("AdMob: interstitial", Flight);
+                string Back = Run.Do("tap CompleteReturnToMenu", "wait 2");
+                Assert.Contains("AdMob: interstitial requested", Back);
+                Assert.Contains("AdMob: interstitial shown", Back);
                 Screen = Run.Look();
                 Assert.Contains("screens: LevelSelect", Screen);
                 int Cedar = Screen.IndexOf("cedar valley");

@@ -36,8 +36,36 @@ namespace Game.Tests
                 First.Do("quit");
             }
             GameRun Run = new GameRun(DataPath);
-            Run.Do("wait 5");
+            Run.Do("wait 5", "tap Options", "wait 1", "tap SetButtonControls", "wait 1", "tap Back", "wait 1");
             return Run;
+        }
+
+        // Engine, door lock, full throttle down the runway until the wheels lift.
+        private static readonly string[] TakeOff = { "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20" };
+
+        // Pulls the nose up for some seconds, lets go (the plane holds that pitch) and raises the gear.
+        private static string[] Climb(int Seconds)
+        {
+            return new[] { "press Joystick", "drag Joystick 0 -60", "wait " + Seconds, "release Joystick", "tap LandingGear" };
+        }
+
+        // Pushes the nose down for some seconds and lets go.
+        private static readonly string[] Descend = { "press Joystick", "drag Joystick 0 60", "wait 4", "release Joystick" };
+
+        // Gear down, a last pull before touchdown, throttle back and roll to a stop.
+        private static readonly string[] Touchdown =
+        {
+            "tap LandingGear", "press Joystick", "drag Joystick 0 -60", "wait 1.5", "release Joystick", "drag Throttle 0 -400", "wait 20"
+        };
+
+        private static string Fly(GameRun Run, params string[][] Parts)
+        {
+            string Said = string.Empty;
+            foreach (string[] Part in Parts)
+            {
+                Said += Run.Do(Part);
+            }
+            return Said;
         }
 
         // From the intro through the level select, the brief and the plane select into the level.
@@ -77,6 +105,7 @@ namespace Game.Tests
         public void FreeFlightPlacesItsRingsAndCountsAndSavesTheOnesFlownThrough()
         {
             string DataPath;
+            int Collected;
             using (GameRun Run = Veteran())
             {
                 DataPath = Run.DataPath;
@@ -84,30 +113,34 @@ namespace Game.Tests
                 Assert.Contains("[4BAC4E]Entering[-] Free Flight", Run.Look());
                 Assert.Equal(99, LevelManager.Instance.CollectableRings.Count);
                 Assert.Equal(3, LevelManager.Instance.StartingCollectableRings.Count);
+                Assert.Empty(Level.Collectables);
 
-                // The first runway ring stands on the take-off run.
-                string Screen = Run.Do("tap DoorSwitch", "tap EngineToggleSwitch", "wait 2", "drag Throttle 0 300", "wait 20", "look");
-                Assert.Contains("Ring collected! (1 / 100)", Screen);
+                // The first runway ring stands on the take-off run; its popups hold the game until closed.
+                string Screen = Run.Do(TakeOff) + Run.Look();
                 Assert.Contains("screens: MessagePopup, RingPopup", Screen);
                 Assert.Contains("free flight rings", Screen);
                 Assert.Contains("1 / 25", Screen);
                 Assert.Empty(LevelManager.Instance.StartingCollectableRings);
-
+                Assert.Contains(":ring: [FFFFFF]1 / 100[-]", Screen);
                 Run.Do("tap CloseMessagePopup", "tap CloseRingPopup", "wait 1");
-                GameObject Ring = LevelManager.Instance.CollectableRings[0];
-                Assert.Contains("Ring collected! (2 / 100)", Touch(Run, Ring.transform.position));
-                Assert.False(Ring.activeSelf);
+
+                // The climb ahead passes through the line of rings.
+                Fly(Run, Climb(4), new[] { "wait 30" });
+                Collected = SaveDataManager.Instance.PlayerAnalytics.TotalRingsCollected;
+                Assert.True(Collected >= 3, "rings: " + Collected);
                 Assert.DoesNotContain("RingPopup", Run.Look());
+                Collected = SaveDataManager.Instance.PlayerAnalytics.TotalRingsCollected;
+                Assert.Equal(100 - Collected, LevelManager.Instance.CollectableRings.FindAll(Ring => Ring.activeSelf).Count);
                 Run.Do("quit");
             }
             using (GameRun Again = new GameRun(DataPath))
             {
                 Again.Do("wait 5");
-                Assert.Contains(":ring: [FFFFFF]2 / 100[-]", Again.Look());
-                Assert.Contains("2 / 25", Again.Do("tap RingTotalClicked", "look"));
+                Assert.Contains(":ring: [FFFFFF]" + Collected + " / 100[-]", Again.Look());
+                Assert.Contains(Collected + " / 25", Again.Do("tap RingTotalClicked", "look"));
                 Again.Do("tap CloseRingPopup");
                 Enter(Again, 3, 0);
-                Assert.Equal(98, LevelManager.Instance.CollectableRings.Count);
+                Assert.Equal(100 - Collected, LevelManager.Instance.CollectableRings.Count);
                 Assert.Empty(LevelManager.Instance.StartingCollectableRings);
             }
         }
@@ -127,9 +160,10 @@ namespace Game.Tests
                 Assert.Empty(LevelManager.Instance.StartingCollectableRings);
                 int Coins = SaveDataManager.Instance.CoinInfo;
 
-                string Said = Touch(Run, LevelManager.Instance.CollectableRings[0].transform.position);
-                Assert.Contains("Ring collected! (" + (Before + 1) + " / 100)", Said);
-                string Screen = Run.Look();
+                // The rule, not the flight: the ring reaches the plane's own collision handler.
+                Flown.PlaneCollisionEnter(LevelManager.Instance.CollectableRings[0]);
+                string Screen = Run.Do("wait 0.1", "look");
+                Assert.Contains("Ring collected! (" + (Before + 1) + " / 100)", Screen);
                 Assert.Equal(Coins + Reward, SaveDataManager.Instance.CoinInfo);
                 Assert.Equal(Before == 99, SaveDataManager.Instance.PlaneInfo[5].IsOwned);
                 if (Title == null)
@@ -145,41 +179,55 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WaypointsCountOnlyWhenActiveAndInOrderAndGateTheLanding()
+        public void WaypointsFlownThroughInOrderAndTheBonusStarLeadToALandingWithAnExtraStar()
         {
             using (GameRun Run = Veteran())
             {
                 Enter(Run, 19, 0);
                 var Points = Level.Waypoints;
                 Assert.Equal(4, Points.Count);
-                Assert.Equal(WaypointHandler.WaypointStates.Active, Points[0].WaypointState);
-                Assert.Equal(WaypointHandler.WaypointStates.Inactive, Points[1].WaypointState);
                 AudioSource Chime = SoundManager.Instance.SourceList[(int)SoundManager.SoundList.WaypointCollected];
 
-                Touch(Run, Points[2].transform.position);
+                string Said = Fly(Run, TakeOff, Climb(5), new[] { "wait 32" }, Descend, new[] { "wait 43" }, Touchdown);
+                Assert.All(Points, Point => Assert.Equal(WaypointHandler.WaypointStates.Collected, Point.WaypointState));
+                Assert.Equal(1.5f, Chime.pitch, 3);
+                Assert.False(Level.Collectables[0].gameObject.activeSelf);
+                string Screen = Run.Look();
+                Assert.Contains("screens: Pass", Screen);
+                Assert.Contains("Bonus star collected but", Screen);
+                Assert.Equal(2, SaveDataManager.Instance.LevelInfo[19].StarsUnlocked);
+            }
+        }
+
+        [Fact]
+        public void OnlyTheActiveWaypointCountsAndAllMustBeCollectedBeforeTheLandingCounts()
+        {
+            using (GameRun Run = Veteran())
+            {
+                Enter(Run, 19, 0);
+                var Points = Level.Waypoints;
+                AudioSource Chime = SoundManager.Instance.SourceList[(int)SoundManager.SoundList.WaypointCollected];
+
+                // Hits reach the level through the plane's own collision handler: an inactive or an
+                // already collected waypoint does not count.
+                Flown.PlaneCollisionEnter(Points[2].gameObject);
                 Assert.Equal(WaypointHandler.WaypointStates.Inactive, Points[2].WaypointState);
-                Touch(Run, Points[0].transform.position);
-                Assert.Equal(WaypointHandler.WaypointStates.Collected, Points[0].WaypointState);
+                Flown.PlaneCollisionEnter(Points[0].gameObject);
                 Assert.Equal(WaypointHandler.WaypointStates.Active, Points[1].WaypointState);
                 Assert.Equal(Points[1].transform.position, FlightManager.Instance.CurrentTargetDestination);
                 Assert.Equal(1.125f, Chime.pitch, 3);
-                Touch(Run, Points[0].transform.position + Vector3.up * 300f);
-                Touch(Run, Points[0].transform.position);
-                Touch(Run, Points[1].transform.position);
+                Flown.PlaneCollisionEnter(Points[0].gameObject);
+                Flown.PlaneCollisionEnter(Points[1].gameObject);
+                Flown.PlaneCollisionEnter(Points[2].gameObject);
                 Assert.False(Level.HasCollectedAllWaypoints());
+                Assert.Equal(1.375f, Chime.pitch, 3);
 
                 // Landing with a waypoint missed does not complete the level.
-                Vector3 Runway = Level.GoalPositions[0].position + new Vector3(0f, 3f, 0f);
-                Touch(Run, Runway, 2f);
+                Touch(Run, Level.GoalPositions[0].position + new Vector3(0f, 3f, 0f), 2f);
                 Assert.DoesNotContain("Pass", Run.Look());
-
-                Touch(Run, Points[2].transform.position);
-                Touch(Run, Points[3].transform.position);
+                Flown.PlaneCollisionEnter(Points[3].gameObject);
                 Assert.True(Level.HasCollectedAllWaypoints());
-                Assert.Equal(1.5f, Chime.pitch, 3);
                 Assert.Equal(Level.GoalPositions[0].position, FlightManager.Instance.CurrentTargetDestination);
-                Touch(Run, Runway, 2f);
-                Assert.Contains("screens: Pass", Run.Look());
             }
         }
 
@@ -200,12 +248,14 @@ namespace Game.Tests
                 Enter(Run, 14, 9);
                 Assert.Contains("Total Units: [55DDDD]3[-]", Run.Look());
                 Assert.Contains("Cargo door must be opened to drop cargo!", Run.Do("tap DoorSwitch", "tap DropCargo", "look"));
-                Run.Do("tap DoorSwitch", "wait 6");
+                Run.Do("tap DoorSwitch");
+                Fly(Run, TakeOff, Climb(4), new[] { "wait 15", "tap DoorSwitch" });
                 for (int i = 0; i < 3; i++)
                 {
                     Transform Zone = Level.GoalPositions[i];
                     Assert.Equal(Zone.position, FlightManager.Instance.CurrentTargetDestination);
-                    Assert.Contains("Cargo dropped!", DropOver(Run, Zone.position));
+                    Assert.Contains("Cargo dropped!", Run.Do("tap DropCargo", "look"));
+                    Run.Do("wait 8");
                     Assert.False(Zone.gameObject.activeSelf);
                 }
                 Assert.Equal(0, JeepDropManager.Instance.TotalCargo);
@@ -240,12 +290,17 @@ namespace Game.Tests
                 Assert.Equal(3, Fires.FireList.Count);
                 Assert.Equal(Fires.FireList[0].transform.position, FlightManager.Instance.CurrentTargetDestination);
                 Assert.Contains("WATER - 100%", Run.Look());
-                Run.Do("tap WaterLever", "wait 2");
+                Fly(Run, TakeOff, Climb(4), new[] { "wait 14", "tap WaterLever", "wait 2" });
                 Assert.True(WaterSprayerManager.Instance.IsSpraying);
                 Assert.Contains("WATER - 90%", Run.Look());
+                // Flying on over the three fires puts them out in turn; the last completes the level.
+                string Screen = string.Empty;
                 for (int i = 0; i < 3; i++)
                 {
-                    string Screen = Touch(Run, Fires.FireList[i].transform.position + new Vector3(0f, 100f, 0f), 0.3f);
+                    for (int s = 0; s < 10 && Fires.FireList[i].activeSelf; s++)
+                    {
+                        Screen = Run.Do("wait 0.5", "look");
+                    }
                     Assert.False(Fires.FireList[i].activeSelf);
                     if (i < 2)
                     {

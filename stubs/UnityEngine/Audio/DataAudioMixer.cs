@@ -18,15 +18,5 @@ namespace UnityEngine.Audio
         {
             return Parameters.TryGetValue(name, out value);
         }
-
-        public bool ClearFloat(string name)
-        {
-            return Parameters.Remove(name);
-        }
-    }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; set; }
     }
 }
