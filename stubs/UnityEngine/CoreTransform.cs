@@ -18,24 +18,30 @@ namespace UnityEngine
         private Quaternion LocalRotation = Quaternion.identity;
         private Vector3 LocalScale = Vector3.one;
 
+        // World position, rotation and scale, kept until this transform or a parent changes.
+        private bool WorldKnown;
+        private Vector3 WorldPosition;
+        private Quaternion WorldRotation;
+        private Vector3 WorldScale;
+
         public bool hasChanged { get; set; } = true;
 
         public Vector3 localPosition
         {
             get { return LocalPosition; }
-            set { LocalPosition = value; hasChanged = true; }
+            set { LocalPosition = value; hasChanged = true; Moved(); }
         }
 
         public Quaternion localRotation
         {
             get { return LocalRotation; }
-            set { LocalRotation = value; hasChanged = true; }
+            set { LocalRotation = value; hasChanged = true; Moved(); }
         }
 
         public Vector3 localScale
         {
             get { return LocalScale; }
-            set { LocalScale = value; hasChanged = true; }
+            set { LocalScale = value; hasChanged = true; Moved(); }
         }
 
         public Vector3 localEulerAngles
@@ -46,13 +52,13 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return ParentTransform == null ? LocalPosition : ParentTransform.TransformPoint(LocalPosition); }
+            get { return World().WorldPosition; }
             set { localPosition = ParentTransform == null ? value : ParentTransform.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
         {
-            get { return ParentTransform == null ? LocalRotation : ParentTransform.rotation * LocalRotation; }
+            get { return World().WorldRotation; }
             set { localRotation = ParentTransform == null ? value : Quaternion.Inverse(ParentTransform.rotation) * value; }
         }
 
@@ -64,7 +70,33 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return ParentTransform == null ? LocalScale : Vector3.Scale(ParentTransform.lossyScale, LocalScale); }
+            get { return World().WorldScale; }
+        }
+
+        private Transform World()
+        {
+            if (!WorldKnown)
+            {
+                WorldPosition = ParentTransform == null ? LocalPosition : ParentTransform.TransformPoint(LocalPosition);
+                WorldRotation = ParentTransform == null ? LocalRotation : ParentTransform.rotation * LocalRotation;
+                WorldScale = ParentTransform == null ? LocalScale : Vector3.Scale(ParentTransform.lossyScale, LocalScale);
+                WorldKnown = true;
+            }
+            return this;
+        }
+
+        // A known world value implies known values up the parents, so an unknown one ends the walk.
+        private void Moved()
+        {
+            if (!WorldKnown)
+            {
+                return;
+            }
+            WorldKnown = false;
+            for (int i = 0; i < Children.Count; i++)
+            {
+                Children[i].Moved();
+            }
         }
 
         public Vector3 right
@@ -181,6 +213,7 @@ namespace UnityEngine
                 ParentTransform.Children.Remove(this);
             }
             ParentTransform = parent;
+            Moved();
             if (parent != null)
             {
                 parent.Children.Add(this);
@@ -268,6 +301,10 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 position)
         {
+            if (position.x == 0f && position.y == 0f && position.z == 0f)
+            {
+                return this.position;
+            }
             Vector3 Result = LocalRotation * Vector3.Scale(LocalScale, position) + LocalPosition;
             return ParentTransform == null ? Result : ParentTransform.TransformPoint(Result);
         }
