@@ -6,15 +6,11 @@ namespace Game.Tests
 {
     public class FlightTests
     {
-        // A trained player (training done through the save data) with the given controls, in level 0's cockpit.
         private static GameRun AtLevelZero(string Controls)
         {
-            GameRun Run = GameRun.AtIntro();
-            SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
-            SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
-            Run.Do("tap Options", "wait 1", "tap " + Controls, "wait 1", "tap Back", "wait 1", "tilt 0 0 -1",
-                "tap IntroPlay", "wait 2", "tap Level0", "wait 2", "tap BriefContinue", "wait 2", "tap RightPlaneSelectButton", "wait 5");
-            return Run;
+            GameRun Run = GameRun.Trained(Controls);
+            Run.Do("tilt 0 0 -1");
+            return Run.EnterLevel(0);
         }
 
         private static bool Playing(SoundManager.SoundList Sound)

@@ -48,6 +48,32 @@ namespace Game.Tests
             return Run;
         }
 
+        // A player past the plane-0 training (set through the save data) with the given controls
+        // chosen in the options, on the intro screen.
+        public static GameRun Trained(string Controls = "SetButtonControls")
+        {
+            GameRun Run = AtIntro();
+            SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
+            SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
+            Run.Do("tap Options", "wait 1", "tap " + Controls, "wait 1", "tap Back", "wait 1");
+            return Run;
+        }
+
+        // From the intro through level select, the brief and plane select into the level's cockpit.
+        public GameRun EnterLevel(int Level)
+        {
+            Do("tap IntroPlay", "wait 2", "tap Level" + Level, "wait 2", "tap BriefContinue", "wait 2", "tap RightPlaneSelectButton", "wait 5");
+            return this;
+        }
+
+        // A volume of the game's audio mixer, as SoundManager set it.
+        public static float Mixer(string Name)
+        {
+            float Value;
+            Assert.True(SoundManager.Instance.MainAudioMixer.GetFloat(Name, out Value));
+            return Value;
+        }
+
         public void Dispose()
         {
             Console.SetOut(OldOut);

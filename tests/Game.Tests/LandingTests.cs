@@ -21,27 +21,10 @@ namespace Game.Tests
             "release Joystick", "wait 6"
         };
 
-        // A trained player (training done through the save data) with the joystick chosen in the options.
-        private static GameRun Trained()
-        {
-            GameRun Run = GameRun.AtIntro();
-            SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
-            SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
-            Run.Do("tap Options", "wait 1", "tap SetButtonControls", "wait 1", "tap Back", "wait 1");
-            return Run;
-        }
-
-        private static GameRun AtLevel(int Level, GameRun Run = null)
-        {
-            Run = Run ?? Trained();
-            Run.Do("tap IntroPlay", "wait 2", "tap Level" + Level, "wait 2", "tap BriefContinue", "wait 2", "tap RightPlaneSelectButton", "wait 5");
-            return Run;
-        }
-
         [Fact]
         public void LandingInTheZoneShowsThePassScreenAndSavesCoinsStarsAndTheNextLevel()
         {
-            using (GameRun Run = AtLevel(0))
+            using (GameRun Run = GameRun.Trained().EnterLevel(0))
             {
                 string Flight = Run.Do(FlyLevelZero);
                 Assert.Contains("OpenScreen Pass", Flight);
@@ -74,7 +57,7 @@ namespace Game.Tests
         [Fact]
         public void CrashesEndOnTheFailScreenAndRetryFliesTheSameLevelWithAnInterstitialEveryThirdFail()
         {
-            using (GameRun Run = AtLevel(0))
+            using (GameRun Run = GameRun.Trained().EnterLevel(0))
             {
                 // Never lifting off: the runway ends at the water.
                 string Roll = Run.Do("tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 80");
@@ -103,7 +86,7 @@ namespace Game.Tests
         [Fact]
         public void ABossLevelFailedFiveTimesOffersASkipThatCompletesIt()
         {
-            using (GameRun Run = Trained())
+            using (GameRun Run = GameRun.Trained())
             {
                 // Level 9 (a boss level) open, failed four times, and the cash for the Cessna it needs.
                 LevelManager.Instance.DebugUnlockAllLevels = true;
@@ -127,7 +110,7 @@ namespace Game.Tests
         [Fact]
         public void QuitToMenuAsksFirstThenReturnsToLevelSelectWithTheTimePlayedSaved()
         {
-            using (GameRun Run = AtLevel(0))
+            using (GameRun Run = GameRun.Trained().EnterLevel(0))
             {
                 Run.Do("tap EngineToggle", "wait 20", "tap Pause", "wait 1");
                 Assert.Contains("screens: PauseScreen", Run.Look());

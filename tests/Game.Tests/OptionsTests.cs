@@ -5,20 +5,13 @@ namespace Game.Tests
 {
     public class OptionsTests
     {
-        private static float Mixer(string Name)
-        {
-            float Value;
-            Assert.True(SoundManager.Instance.MainAudioMixer.GetFloat(Name, out Value));
-            return Value;
-        }
-
         [Fact]
         public void PauseStopsTheFlightAndResumeGoesOnWithTheSoundSettingKept()
         {
             using (GameRun Run = GameRun.AtIntro())
             {
                 Run.Do("tap Options", "wait 1", "tap ToggleSound", "key Escape", "wait 1");
-                Assert.Equal(-80f, Mixer("MasterVolume"));
+                Assert.Equal(-80f, GameRun.Mixer("MasterVolume"));
                 SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
                 Run.Do("tap IntroPlay", "wait 1", "tap Level0", "wait 1", "tap BriefContinue", "wait 1", "tap Plane0", "wait 1",
                     "tap RightPlaneSelectButton", "wait 5");
@@ -36,7 +29,7 @@ namespace Game.Tests
                 Run.Do("tap ResumeGame", "wait 1");
                 Assert.Contains("screens: none", Run.Look());
                 Assert.Equal(1f, Time.timeScale);
-                Assert.Equal(-80f, Mixer("MasterVolume"));
+                Assert.Equal(-80f, GameRun.Mixer("MasterVolume"));
                 Run.Do("wait 10");
                 Assert.True(SkyboxManager.Instance.TimeOfDay > Hour);
 
@@ -56,13 +49,13 @@ namespace Game.Tests
             {
                 Run.Do("tap Options", "wait 1");
                 Run.Do("tap ToggleSoundMusic", "tap ToggleSoundEffects");
-                Assert.Equal(-80f, Mixer("MusicVolume"));
-                Assert.Equal(-80f, Mixer("EffectVolume"));
+                Assert.Equal(-80f, GameRun.Mixer("MusicVolume"));
+                Assert.Equal(-80f, GameRun.Mixer("EffectVolume"));
                 Run.Do("tap ToggleSoundMusic", "drag MusicVolume -150 0", "drag SFXVolume -500 0");
-                Assert.Equal(-15f, Mixer("MusicVolume"), 3);
+                Assert.Equal(-15f, GameRun.Mixer("MusicVolume"), 3);
                 Assert.Equal(0.25f, SaveDataManager.Instance.PlayerSettings.SoundMusicVolume, 3);
                 Assert.Equal(0f, SaveDataManager.Instance.PlayerSettings.SoundEffectsVolume);
-                Assert.Equal(-80f, Mixer("EffectVolume"));
+                Assert.Equal(-80f, GameRun.Mixer("EffectVolume"));
 
                 Run.Do("tap ToggleNotificationsVibration", "tap ToggleNotificationsSound", "tap ToggleNotifications");
                 Assert.False(OneSignal.VibrateEnabled);

@@ -5,13 +5,6 @@ namespace Game.Tests
 {
     public class SaveTests
     {
-        private static float Mixer(string Name)
-        {
-            float Value;
-            Assert.True(SoundManager.Instance.MainAudioMixer.GetFloat(Name, out Value));
-            return Value;
-        }
-
         [Fact]
         public void ProgressAndSettingsComeBackOnTheNextStart()
         {
@@ -36,8 +29,8 @@ namespace Game.Tests
                 Assert.Contains("(SetQualityLowToggle: ToggleOn)", Shown);
                 Assert.Contains("(SetQualityHighToggle: ToggleOff)", Shown);
                 Assert.Contains("(SetButtonControlsToggle: ToggleOn)", Shown);
-                Assert.Equal(-80f, Mixer("MusicVolume"));
-                Assert.Equal(-10f, Mixer("EffectVolume"), 3);
+                Assert.Equal(-80f, GameRun.Mixer("MusicVolume"));
+                Assert.Equal(-10f, GameRun.Mixer("EffectVolume"), 3);
                 Assert.Equal(0.5f, SaveDataManager.Instance.PlayerSettings.SoundEffectsVolume, 3);
                 Assert.Equal(2, SaveDataManager.Instance.PlayerAnalytics.TotalLaunches);
                 Assert.True(SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining);
