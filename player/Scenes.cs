@@ -107,6 +107,8 @@ namespace Player
             Screens.PlaneSelectHangar.SetActive(false);
 
             GameObject PlaneHolder = Obj("Planes", World);
+            // The planes stand in the select-screen hangar, a kilometre behind the levels' runways.
+            Screens.PlaneSelectHangar.transform.position = PlaneHolder.transform.position = new Vector3(0f, 0f, -1000f);
             Planes.Planes = GameData.Planes(i => Flights.Plane(PlaneHolder, i));
             foreach (PlaneInternalData Plane in Planes.Planes)
             {

@@ -59,6 +59,9 @@ namespace Game.Tests
         {
             using (GameRun Run = GameRun.Trained().EnterLevel(0))
             {
+                // 5.5 km to go in the trainer: the fuel is measured from the spawn point, not from the hangar.
+                Assert.Contains("\n61%\n", Run.Look());
+                float StartFuel = CockpitManager.Instance.GetActiveCockpitHandler().FuelLevel;
                 // Never lifting off: the runway ends at the water.
                 string Roll = Run.Do("tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 80");
                 Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.WaterCrash].isPlaying);
@@ -74,6 +77,8 @@ namespace Game.Tests
                 Assert.Equal(0, LevelManager.Instance.ActiveLevelID);
                 Assert.Equal(0, PlaneManager.Instance.CurrentPlane);
                 Assert.True(FlightManager.Instance.FlightHandlerList[0].transform.position.z < 10f);
+                // Nor from where the crash left the plane.
+                Assert.Equal(StartFuel, CockpitManager.Instance.GetActiveCockpitHandler().FuelLevel);
 
                 // Body first into the ground; this is the third fail of the session (the retry counts).
                 string Crash = Run.Do(Dive);
