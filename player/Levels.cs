@@ -201,9 +201,9 @@ namespace Player
                 // The radar sweeps while the plane is over 5000 from its destination: a long way out gives it room.
                 GoalDistance = 20000f;
             }
-            if (Id == 19)
+            if (Id == 19 || Id == 9 || Id == 39)
             {
-                // The waypoint level ends where a plain take-off, climb and descent comes down.
+                // The waypoint level ends where a plain take-off, climb and descent comes down (9 and 39: their first airport).
                 GoalDistance = 5000f;
             }
             if (Id == 14)
@@ -224,7 +224,7 @@ namespace Player
             if (Id == 9 || Id == 39)
             {
                 // The second destination lies further on along the same line (in 39, more than 6000 past the wrong airport).
-                Data.GoalPositions.Add(Goal(Root, "Goal2", new Vector3(0f, 0f, GoalDistance + (Id == 9 ? 6000f : 10000f))));
+                Data.GoalPositions.Add(Goal(Root, "Goal2", new Vector3(0f, 0f, GoalDistance + (Id == 9 ? 4000f : 7500f))));
             }
             if (Id == 12)
             {

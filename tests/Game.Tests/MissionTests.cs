@@ -101,6 +101,42 @@ namespace Game.Tests
             get { return FlightManager.Instance.LoadedLevelPrefab; }
         }
 
+        // Flies as a player watching the heading and the altimeter: each quarter second the held stick
+        // steers back to the line x = Line on a heading of 0 or 180 (Bias: a steady push to one side) and
+        // pitches towards a height, until the plane passes Z or stops.
+        private static string FlyTo(GameRun Run, float Z, float Height, float Heading = 0f, float Bias = 0f, float Line = 0f)
+        {
+            string Said = Run.Do("press Joystick");
+            int StickX = 0;
+            int StickY = 0;
+            float Way = Heading == 0f ? 1f : -1f;
+            for (int i = 0; i < 2000 && FlightManager.Instance.IsControllable && (Z - Flown.transform.position.z) * Way > 0f
+                && !(FlightManager.Instance.IsOnGround && Flown.PlaneSpeed < 1f); i++)
+            {
+                Transform Plane = Flown.transform;
+                float Off = Mathf.Clamp((Plane.position.x - Line) * Way / 20f, -45f, 45f);
+                int X = Mathf.RoundToInt(Mathf.Clamp(Bias - 10f * (Mathf.DeltaAngle(Heading, Plane.eulerAngles.y) + Off), -60f, 60f));
+                float Climb = Mathf.Clamp((Height - Plane.position.y) / 15f, -12f, 15f);
+                float Pitch = Mathf.Clamp(Climb + 1.5f * (Climb - Flown.SelfRigidbody.velocity.y), -15f, 15f);
+                int Y = Mathf.RoundToInt(Mathf.Clamp(-15f * (Pitch + Flown.GetPitchDegrees()), -60f, 60f));
+                Said += Run.Do("drag Joystick " + (X - StickX) + " " + (Y - StickY), "wait 0.25");
+                StickX = X;
+                StickY = Y;
+            }
+            return Said + Run.Do("release Joystick");
+        }
+
+        // Waits until the screen shows a text, at most some seconds.
+        private static string Until(GameRun Run, string Text, int Seconds)
+        {
+            string Screen = Run.Look();
+            for (int i = 0; i < Seconds && !Screen.Contains(Text); i++)
+            {
+                Screen = Run.Do("wait 1", "look");
+            }
+            return Screen;
+        }
+
         [Fact]
         public void FreeFlightPlacesItsRingsAndCountsAndSavesTheOnesFlownThrough()
         {
@@ -333,51 +369,62 @@ namespace Game.Tests
             }
         }
 
-        private static Vector3 Parked(Transform Goal)
-        {
-            return Goal.position + new Vector3(0f, 3.2f, 0f);
-        }
-
         [Fact]
         public void SecondDestinationsOfLevels9And12AndTheWrongAirportAndEngineFailureOf39()
         {
+            string[] Land = Touchdown[..^1];
             using (GameRun Run = Veteran())
             {
                 // 9: stopping at the first airport sends the GPS on to the second, where landing completes.
                 Enter(Run, 9, 2);
-                Touch(Run, Parked(Level.GoalPositions[0]), 1f);
+                Fly(Run, TakeOff, Climb(5), new[] { "wait 32" }, Descend, new[] { "wait 43" }, Touchdown);
                 Assert.False(Level.GoalPositions[0].parent.gameObject.activeSelf);
                 Assert.Equal(Level.GoalPositions[1].position, FlightManager.Instance.CurrentTargetDestination);
-                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[1]), 2f));
-                Run.Do("tap CompleteReturnToMenu", "wait 2", "tap Back", "wait 1");
+                Assert.DoesNotContain("screens: Pass", Run.Look());
+                Fly(Run, new[] { "drag Throttle 0 400", "wait 20" }, Climb(3),
+                    new[] { "wait 5", "press Joystick", "drag Joystick 0 60", "wait 3", "release Joystick", "wait 22" }, Touchdown);
+                Assert.Contains("screens: Pass", Run.Look());
             }
             using (GameRun Run = Veteran())
             {
-                // 12: 5000 out the weather turns the plane back to the home runway.
+                // 12: 5000 out the weather turns the plane back to the home runway. It flies out on a line
+                // 2900 left of the runway's (the width of a full-stick turn), so that a right turn back ends on it.
                 Enter(Run, 12, 2);
                 Run.Do("wait 5");
                 Assert.False(Level.GoalPositions[1].gameObject.activeSelf);
-                string Screen = Touch(Run, new Vector3(0f, 300f, 5200f), 0.5f);
-                Assert.Contains("way too dangerous to fly in!", Screen);
+                float Home = Level.GoalPositions[1].position.z;
+                Run.Do(TakeOff);
+                FlyTo(Run, 4300f, 150f, 0f, 0f, -2900f);
+                Assert.Contains("way too dangerous to fly in!", Run.Look());
                 Assert.False(Level.GoalPositions[0].gameObject.activeSelf);
                 Assert.True(Level.GoalPositions[1].gameObject.activeSelf);
                 Assert.Equal(Level.GoalPositions[1].position, FlightManager.Instance.CurrentTargetDestination);
-                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[1]), 2f));
+                Run.Do("press Joystick", "drag Joystick 60 0", "wait 10", "release Joystick");
+                FlyTo(Run, Home + 2600f, 150f, 180f);
+                FlyTo(Run, Home + 800f, 8f, 180f);
+                Run.Do("drag Throttle 0 -400");
+                FlyTo(Run, Home - 900f, 0f, 180f);
+                Assert.Contains("screens: Pass", Run.Look());
             }
             using (GameRun Run = Veteran())
             {
                 // 39: the first airport is the wrong one; near the right one the engine fails, and any landing completes.
                 Enter(Run, 39, 10);
                 Vector3 Right = Level.GoalPositions[1].position;
-                string Screen = Touch(Run, Parked(Level.GoalPositions[0]), 1f);
+                Fly(Run, TakeOff, Climb(5), new[] { "wait 32" }, Descend, new[] { "wait 43" }, Land);
+                string Screen = Until(Run, "wrong airport", 20);
                 Assert.Contains("wrong airport", Screen);
                 Assert.DoesNotContain("screens: Pass", Screen);
                 Assert.Equal(Right, FlightManager.Instance.CurrentTargetDestination);
-                Touch(Run, Right + new Vector3(0f, 300f, -7000f), 0.5f);
                 Assert.False(FlightManager.Instance.IsMalfunctionActive);
-                Assert.Contains("Engine Malfunction!", Touch(Run, Right + new Vector3(0f, 300f, -5000f), 0.5f));
+                // Up again: more than 6000 out the engine still runs, within 6000 it fails.
+                Fly(Run, new[] { "wait 10", "drag Throttle 0 400", "wait 20" }, Climb(2));
+                Assert.False(FlightManager.Instance.IsMalfunctionActive);
+                Assert.Contains("Engine Malfunction!", Until(Run, "Engine Malfunction!", 30));
                 Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.FireAlarm].isPlaying);
-                Assert.Contains("screens: Pass", Touch(Run, Right + new Vector3(0f, 3.2f, -5000f), 2f));
+                // Holding the stick left against the pull of the failing engine, the plane sinks onto the ground.
+                Run.Do("press Joystick", "drag Joystick -50 0");
+                Assert.Contains("screens: Pass", Until(Run, "screens: Pass", 40));
             }
         }
 
@@ -395,7 +442,15 @@ namespace Game.Tests
                 Assert.True(Flight.IsMalfunctionActive);
                 Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.FireAlarm].isPlaying);
                 Assert.Equal(Level.GoalPositions[0].position, Flight.CurrentTargetDestination);
-                Assert.Contains("screens: Pass", Touch(Run, Parked(Level.GoalPositions[0]), 3f));
+
+                // The engine switch's first start has stopped the engine: started again, the plane glides down
+                // to the runway with the stick held left against the smoking engine's pull, and lands.
+                float Runway = Level.GoalPositions[0].position.z;
+                Run.Do("tap EngineToggle", "wait 1");
+                FlyTo(Run, Runway - 1200f, 10f, 0f, -50f);
+                Run.Do("tap LandingGear", "drag Throttle 0 -400");
+                FlyTo(Run, Runway + 1300f, 0f, 0f, -50f);
+                Assert.Contains("screens: Pass", Run.Look());
             }
         }
 
@@ -426,17 +481,28 @@ namespace Game.Tests
             {
                 Enter(Run, 24, 1);
                 Assert.Contains("Not in radar range!", Run.Look());
-                int[] Target = Radar(Hold(Run, new Vector3(0f, 400f, 2000f), 11));
+                // Ten seconds off the ground the radar sets a first target.
+                Fly(Run, TakeOff, Climb(2));
+                int[] Target = Radar(Until(Run, "Target altitude: ", 20));
                 Assert.InRange(Target[0], 1000, 5000);
 
-                // Meeting the target in time earns a new one; missing it gets the plane shot down.
-                int[] Next = Radar(Hold(Run, new Vector3(0f, Target[0] / 4f, 2000f), Target[1] + 1));
-                Assert.True(FlightManager.Instance.IsControllable);
-                Assert.NotEqual(Target[0], Next[0]);
-                Assert.Contains("[33FF33]Reached safe zone![-]", Hold(Run, new Vector3(0f, 2000f, 16000f), 1));
-                Hold(Run, new Vector3(0f, 2000f, 2000f), 60);
-                Assert.Contains("ShotDown", Run.Do("wait 5"));
+                // Climbing to each target in its time earns a new one; dropping low instead misses the third and
+                // gets the plane shot down.
+                for (int i = 0; i < 2; i++)
+                {
+                    FlyTo(Run, Flown.transform.position.z + 56f * (Target[1] + 1), Target[0] / 4f);
+                    int[] Next = Radar(Run.Look());
+                    Assert.True(FlightManager.Instance.IsControllable);
+                    Assert.NotEqual(Target[0], Next[0]);
+                    Target = Next;
+                }
+                string Said = FlyTo(Run, Flown.transform.position.z + 56f * (Target[1] + 2), 30f) + Run.Do("wait 5");
+                Assert.Contains("ShotDown", Said);
                 Assert.Contains("screens: Fail", Run.Look());
+
+                // Within 5000 of the destination the radar leaves the plane alone.
+                Run.Do("tap RetryLevel", "wait 3");
+                Assert.Contains("[33FF33]Reached safe zone![-]", Hold(Run, new Vector3(0f, 2000f, 16000f), 11));
             }
         }
     }
