@@ -50,6 +50,24 @@ namespace Player
             return Go;
         }
 
+        // A ring or star that the plane flies through: a trigger on the trigger layer, as CollectableHandler expects.
+        public static CollectableHandler Collectable(GameObject Go, CollectableHandler.CollectableType Type)
+        {
+            Go.tag = "Collectable";
+            Go.layer = TriggerLayer;
+            BoxCollider Box = Go.AddComponent<BoxCollider>();
+            Box.isTrigger = true;
+            Box.size = new Vector3(40f, 40f, 8f);
+            Rigidbody Body = Go.AddComponent<Rigidbody>();
+            Body.isKinematic = true;
+            Body.useGravity = false;
+            CollectableHandler Handler = Go.AddComponent<CollectableHandler>();
+            Handler.Type = Type;
+            Handler.StarRigidbody = Body;
+            Handler.SelfRenderer = Go.AddComponent<MeshRenderer>();
+            return Handler;
+        }
+
         public static CockpitData Cockpit(GameObject Parent, PlaneManager.CockpitReferences Ref, Camera CockpitCamera)
         {
             GameObject Go = Obj(Ref + "Cockpit", Parent);
@@ -265,20 +283,8 @@ namespace Player
             {
                 // Every mission's bonus star, just above the top of a plain climb and descent (a level-0 flight passes under it).
                 GameObject Star = Obj("BonusStar", Root);
-                Star.tag = "Collectable";
-                Star.layer = TriggerLayer;
                 Star.transform.localPosition = new Vector3(0f, 222f, 2600f);
-                BoxCollider Box = Star.AddComponent<BoxCollider>();
-                Box.isTrigger = true;
-                Box.size = new Vector3(40f, 40f, 8f);
-                Rigidbody Body = Star.AddComponent<Rigidbody>();
-                Body.isKinematic = true;
-                Body.useGravity = false;
-                CollectableHandler Handler = Star.AddComponent<CollectableHandler>();
-                Handler.Type = CollectableHandler.CollectableType.Star;
-                Handler.StarRigidbody = Body;
-                Handler.SelfRenderer = Star.AddComponent<MeshRenderer>();
-                Data.Collectables.Add(Handler);
+                Data.Collectables.Add(Collectable(Star, CollectableHandler.CollectableType.Star));
             }
             FillTree(Root);
             Resources.Register(Name, Root);

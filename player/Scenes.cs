@@ -147,19 +147,7 @@ namespace Player
         private static GameObject RingPrefab()
         {
             GameObject Ring = Prefab("CollectableRing");
-            Ring.tag = "Collectable";
-            Ring.layer = Flights.TriggerLayer;
-            BoxCollider Hoop = Ring.AddComponent<BoxCollider>();
-            Hoop.isTrigger = true;
-            Hoop.size = new Vector3(40f, 40f, 8f);
-            Rigidbody Body = Ring.AddComponent<Rigidbody>();
-            Body.isKinematic = true;
-            Body.useGravity = false;
-            CollectableHandler Handler = Ring.AddComponent<CollectableHandler>();
-            Handler.Type = CollectableHandler.CollectableType.Ring;
-            Handler.StarRigidbody = Body;
-            Handler.SelfRenderer = Ring.AddComponent<MeshRenderer>();
-            FillObject(Handler, Ring);
+            FillObject(Flights.Collectable(Ring, CollectableHandler.CollectableType.Ring), Ring);
             return Seal(Ring);
         }
 
