@@ -51,46 +51,38 @@ namespace Player
             return Result;
         }
 
-        private struct PlaneRow
-        {
-            public string Name, Short, Icon;
-            public PlaneManager.CockpitReferences Cockpit;
-            public int Seats, Price, MinLevel;
-            public float Speed, Handling, Weight, Fuel;
-            public bool Sea, RewardOnly;
-            public string RewardLock, ShortLock;
-        }
-
-        private static PlaneRow Row(string Name, string Short, PlaneManager.CockpitReferences Cockpit, int Seats, int Price, int MinLevel,
+        private static PlaneInternalData Row(string Name, string Short, PlaneManager.CockpitReferences Cockpit, int Seats, int Price, int MinLevel,
             float Speed, float Handling, float Weight, float Fuel, bool Sea = false, string RewardLock = null, string ShortLock = null)
         {
-            PlaneRow R = new PlaneRow();
-            R.Name = Name;
-            R.Short = Short;
-            R.Icon = "Plane_" + Short.Replace(" ", string.Empty);
-            R.Cockpit = Cockpit;
-            R.Seats = Seats;
-            R.Price = Price;
-            R.MinLevel = MinLevel;
-            R.Speed = Speed;
-            R.Handling = Handling;
-            R.Weight = Weight;
-            R.Fuel = Fuel;
-            R.Sea = Sea;
-            R.RewardOnly = RewardLock != null;
-            R.RewardLock = RewardLock ?? string.Empty;
-            R.ShortLock = ShortLock ?? string.Empty;
+            PlaneInternalData Plane = new PlaneInternalData();
+            Plane.PlaneName = Name;
+            Plane.PlaneShortName = Short;
+            Plane.IconSpriteName = "Plane_" + Short.Replace(" ", string.Empty);
+            Plane.CockpitRef = Cockpit;
+            Plane.Seats = Seats;
+            Plane.Price = Price;
+            Plane.MinRequiredLevel = MinLevel;
+            Plane.Speed = Speed;
+            Plane.Handling = Handling;
+            Plane.Weight = Weight;
+            Plane.Fuel = Fuel;
+            Plane.ZoomDistance = 10f + 20f * Weight;
+            Plane.IsSeaPlane = Sea;
+            Plane.IsUnlockedViaRewardOnly = RewardLock != null;
+            Plane.UnlockViaRewardLockMessage = RewardLock ?? string.Empty;
+            Plane.ShortRewardLockMessage = ShortLock ?? string.Empty;
             if (RewardLock == null && MinLevel > 0)
             {
-                R.RewardLock = "Unlock the " + PageNames[MinLevel] + " missions to buy the " + Name + "!";
-                R.ShortLock = PageNames[MinLevel].ToLower() + " to unlock";
+                Plane.UnlockViaRewardLockMessage = "Unlock the " + PageNames[MinLevel] + " missions to buy the " + Name + "!";
+                Plane.ShortRewardLockMessage = PageNames[MinLevel].ToLower() + " to unlock";
             }
-            return R;
+            Plane.PlaneSettings = Config();
+            return Plane;
         }
 
-        private static PlaneRow[] PlaneRows()
+        private static PlaneInternalData[] PlaneRows()
         {
-            return new PlaneRow[]
+            return new PlaneInternalData[]
             {
                 Row("Trainer 152", "Trainer", PlaneManager.CockpitReferences.Cessna, 2, 0, 0, 0.3f, 0.9f, 0.2f, 0.4f),
                 Row("SeaBird Amphibian", "SeaBird", PlaneManager.CockpitReferences.SeaPlane, 8, 40000, 4, 0.4f, 0.7f, 0.3f, 0.5f, true),
@@ -118,28 +110,10 @@ namespace Player
         public static List<PlaneInternalData> Planes(System.Func<int, GameObject> MakeModel)
         {
             List<PlaneInternalData> Result = new List<PlaneInternalData>();
-            PlaneRow[] Rows = PlaneRows();
+            PlaneInternalData[] Rows = PlaneRows();
             for (int i = 0; i < Rows.Length; i++)
             {
-                PlaneRow R = Rows[i];
-                PlaneInternalData Plane = new PlaneInternalData();
-                Plane.PlaneName = R.Name;
-                Plane.PlaneShortName = R.Short;
-                Plane.IconSpriteName = R.Icon;
-                Plane.Speed = R.Speed;
-                Plane.Handling = R.Handling;
-                Plane.Weight = R.Weight;
-                Plane.Fuel = R.Fuel;
-                Plane.ZoomDistance = 10f + 20f * R.Weight;
-                Plane.Seats = R.Seats;
-                Plane.Price = R.Price;
-                Plane.MinRequiredLevel = R.MinLevel;
-                Plane.IsSeaPlane = R.Sea;
-                Plane.IsUnlockedViaRewardOnly = R.RewardOnly;
-                Plane.UnlockViaRewardLockMessage = R.RewardLock;
-                Plane.ShortRewardLockMessage = R.ShortLock;
-                Plane.PlaneSettings = Config(R);
-                Plane.CockpitRef = R.Cockpit;
+                PlaneInternalData Plane = Rows[i];
                 Plane.PlaneSelectModel = MakeModel(i);
                 Result.Add(Plane);
             }
@@ -147,7 +121,7 @@ namespace Player
         }
 
         /// <summary> Values that fly with the physics stand-in (see the physics notes). </summary>
-        private static PlaneConfig Config(PlaneRow R)
+        private static PlaneConfig Config()
         {
             PlaneConfig Config = new PlaneConfig();
             Config.GroundVeloControlDecay = 0.99f;
