@@ -101,11 +101,6 @@ namespace Player
             };
         }
 
-        public static int PlaneCount
-        {
-            get { return PlaneRows().Length; }
-        }
-
         /// <summary> Planes with their select-screen models; the model objects are made by the caller. </summary>
         public static List<PlaneInternalData> Planes(System.Func<int, GameObject> MakeModel)
         {
@@ -120,7 +115,7 @@ namespace Player
             return Result;
         }
 
-        /// <summary> Values that fly with the physics stand-in (see the physics notes). </summary>
+        /// <summary> Values that fly with the physics stand-in (tuned to its box bodies and sprung wheels). </summary>
         private static PlaneConfig Config()
         {
             PlaneConfig Config = new PlaneConfig();

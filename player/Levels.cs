@@ -13,7 +13,7 @@ namespace Player
         public const int TriggerLayer = 11;
         public const int GroundLayerMask = (1 << 0) | (1 << 4) | (1 << 8) | (1 << 9);
 
-        /// <summary> A plane as the physics stand-in expects it (see the physics notes): one body box, three sprung wheels. </summary>
+        /// <summary> A plane as the physics stand-in expects it: one body box, three sprung wheels. </summary>
         public static GameObject Plane(GameObject Parent, int Index)
         {
             GameObject Go = Obj("Plane" + Index, Parent);

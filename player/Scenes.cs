@@ -310,7 +310,10 @@ namespace Player
             JoystickButtonAlpha Alpha = Game.JoystickObject.AddComponent<JoystickButtonAlpha>();
             Alpha.JoystickButton = Stick.JoystickObject.GetComponent<UISprite>();
 
-            Child<UILabel>(Hud, "Speed").gameObject.AddComponent<DisplaySpeed>();
+            foreach (DisplaySpeed.SpeedLabelDigit Digit in Enum.GetValues(typeof(DisplaySpeed.SpeedLabelDigit)))
+            {
+                Child<UILabel>(Hud, "Speed" + Digit).gameObject.AddComponent<DisplaySpeed>().SelfDigit = Digit;
+            }
             Child<UILabel>(Hud, "Altitude").gameObject.AddComponent<DisplayAlt>();
             Child<UILabel>(Hud, "Fuel").gameObject.AddComponent<DisplayCurrentFuel>();
             Child<UILabel>(Hud, "Time").gameObject.AddComponent<DisplayCurrentTime>();
@@ -557,12 +560,14 @@ namespace Player
 
             GameObject TrainingFail = Panel(MenuScreenManager.ScreenNames.TrainingFail);
             Label(TrainingFail, "TrainingFailTitle", "training failed!");
+            Button(TrainingFail, MenuButtonHandler.ButtonAction.RetryLevel);
             BannerPlaceholder(TrainingFail);
 
             GameObject Fail = Panel(MenuScreenManager.ScreenNames.Fail);
             Child<UILabel>(Fail, "ShortFailureReason").gameObject.AddComponent<DisplayShortFailureReason>();
             Child<UILabel>(Fail, "FailTips").gameObject.AddComponent<DisplayFailTips>();
             Button(Fail, MenuButtonHandler.ButtonAction.RetryLevel);
+            Button(Fail, MenuButtonHandler.ButtonAction.QuitLevelToMenu);
             BannerPlaceholder(Fail);
 
             GameObject Pause = Panel(MenuScreenManager.ScreenNames.PauseScreen);

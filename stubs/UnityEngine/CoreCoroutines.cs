@@ -24,10 +24,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -78,8 +74,7 @@ namespace UnityEngine
             Seconds,
             Condition,
             Child,
-            EndOfFrame,
-            FixedUpdate
+            EndOfFrame
         }
 
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
@@ -112,18 +107,6 @@ namespace UnityEngine
                     C.Parent = null;
                 }
             }
-        }
-
-        internal static bool HasCoroutine(MonoBehaviour owner, Predicate<Coroutine> match)
-        {
-            foreach (Coroutine C in Coroutines)
-            {
-                if (!C.Done && ReferenceEquals(C.Owner, owner) && match(C))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         private static void Advance(Coroutine c)
@@ -174,10 +157,6 @@ namespace UnityEngine
             else if (instruction is WaitForEndOfFrame)
             {
                 c.Kind = WaitKind.EndOfFrame;
-            }
-            else if (instruction is WaitForFixedUpdate)
-            {
-                c.Kind = WaitKind.FixedUpdate;
             }
             else if (instruction is Coroutine)
             {
@@ -267,7 +246,7 @@ namespace UnityEngine
                 bool Due;
                 if (phase == WaitKind.Frame)
                 {
-                    Due = C.Kind != WaitKind.EndOfFrame && C.Kind != WaitKind.FixedUpdate && C.LastFrame != Time.frameCount && Ready(C);
+                    Due = C.Kind != WaitKind.EndOfFrame && C.LastFrame != Time.frameCount && Ready(C);
                 }
                 else
                 {

@@ -478,7 +478,6 @@ namespace UnityEngine
                 {
                     Debug.LogException(e);
                 }
-                RunCoroutines(WaitKind.FixedUpdate);
                 Time.EndFixedStep();
             }
             RunStarts();

@@ -248,57 +248,6 @@ namespace UnityEngine
             return Current;
         }
 
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform Current = this; Current != null; Current = Current.ParentTransform)
-            {
-                if (Current == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform Child in Children.ToArray())
-            {
-                Child.SetParent(null, true);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return ParentTransform == null ? 0 : ParentTransform.Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (ParentTransform == null)
-            {
-                return;
-            }
-            List<Transform> Siblings = ParentTransform.Children;
-            Siblings.Remove(this);
-            Siblings.Insert(Mathf.Clamp(index, 0, Siblings.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             if (position.x == 0f && position.y == 0f && position.z == 0f)
@@ -309,11 +258,6 @@ namespace UnityEngine
             return ParentTransform == null ? Result : ParentTransform.TransformPoint(Result);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 Local = ParentTransform == null ? position : ParentTransform.InverseTransformPoint(position);
@@ -321,59 +265,14 @@ namespace UnityEngine
             return new Vector3(Divide(Local.x, LocalScale.x), Divide(Local.y, LocalScale.y), Divide(Local.z, LocalScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
         }
 
-        public Vector3 TransformDirection(float x, float y, float z)
-        {
-            return TransformDirection(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 InverseTransformDirection(float x, float y, float z)
-        {
-            return InverseTransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.World ? translation : TransformDirection(translation));
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position = position + (relativeTo == null ? translation : relativeTo.TransformDirection(translation));
         }
 
         public void Rotate(Vector3 eulerAngles)
@@ -384,11 +283,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulerAngles, Space relativeTo)
         {
             ApplyRotation(Quaternion.Euler(eulerAngles), relativeTo);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
         }
 
         public void Rotate(Vector3 axis, float angle)

@@ -14,7 +14,7 @@ namespace UnityEngine
         }
     }
 
-    // Keys live in one text file under Application.persistentDataPath: key, type (i/f/s) and value per line, tab-separated and escaped.
+    // Keys live in one text file under Application.persistentDataPath: key, type (i/s) and value per line, tab-separated and escaped.
     public static class PlayerPrefs
     {
         public const string FileName = "playerprefs.txt";
@@ -64,8 +64,8 @@ namespace UnityEngine
             StringBuilder Text = new StringBuilder();
             foreach (KeyValuePair<string, object> Pair in Store)
             {
-                string Type = Pair.Value is int ? "i" : Pair.Value is float ? "f" : "s";
-                string Value = Pair.Value is float ? ((float)Pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(Pair.Value, CultureInfo.InvariantCulture);
+                string Type = Pair.Value is int ? "i" : "s";
+                string Value = Convert.ToString(Pair.Value, CultureInfo.InvariantCulture);
                 Text.Append(Escape(Pair.Key)).Append('\t').Append(Type).Append('\t').Append(Escape(Value)).Append('\n');
             }
             try
@@ -98,14 +98,9 @@ namespace UnityEngine
                 string Key = Unescape(Parts[0]);
                 string Value = Unescape(Parts[2]);
                 int IntValue;
-                float FloatValue;
                 if (Parts[1] == "i" && int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out IntValue))
                 {
                     Result[Key] = IntValue;
-                }
-                else if (Parts[1] == "f" && float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out FloatValue))
-                {
-                    Result[Key] = FloatValue;
                 }
                 else if (Parts[1] == "s")
                 {

@@ -45,7 +45,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
         public override bool keepWaiting
         {
@@ -77,10 +76,6 @@ namespace UnityEngine
                     {
                         Response.Content.ReadAsStream().CopyTo(Body);
                         bytes = Body.ToArray();
-                        foreach (KeyValuePair<string, IEnumerable<string>> Header in Response.Headers)
-                        {
-                            responseHeaders[Header.Key.ToUpperInvariant()] = string.Join(", ", Header.Value);
-                        }
                         if (!Response.IsSuccessStatusCode)
                         {
                             error = (int)Response.StatusCode + " " + Response.ReasonPhrase;

@@ -43,10 +43,6 @@ namespace UnityEngine
         // Forces gathered since the last step: accelerations, and velocity changes applied at once.
         internal Vector3 PendingAcceleration;
         internal Vector3 PendingVelocityChange;
-        internal Vector3 PendingAngularAcceleration;
-        internal Vector3 PendingAngularChange;
-        internal bool HasMovePosition;
-        internal Vector3 MovePositionTarget;
         internal bool HasMoveRotation;
         internal Quaternion MoveRotationTarget;
 
@@ -68,11 +64,6 @@ namespace UnityEngine
             set { transform.rotation = value; }
         }
 
-        public Vector3 worldCenterOfMass
-        {
-            get { return transform.TransformPoint(centerOfMass); }
-        }
-
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             switch (mode)
@@ -92,53 +83,6 @@ namespace UnityEngine
             }
         }
 
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(new Vector3(x, y, z), mode);
-        }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(transform.TransformDirection(force), mode);
-        }
-
-        // Torques use the mass as a plain moment of inertia.
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    PendingAngularAcceleration += torque / mass;
-                    break;
-                case ForceMode.Acceleration:
-                    PendingAngularAcceleration += torque;
-                    break;
-                case ForceMode.Impulse:
-                    PendingAngularChange += torque / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    PendingAngularChange += torque;
-                    break;
-            }
-        }
-
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            AddTorque(transform.TransformDirection(torque), mode);
-        }
-
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(force, mode);
-            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            HasMovePosition = true;
-            MovePositionTarget = position;
-        }
-
         public void MoveRotation(Quaternion rot)
         {
             HasMoveRotation = true;
@@ -147,8 +91,8 @@ namespace UnityEngine
 
         internal void ClearPending()
         {
-            PendingAcceleration = PendingVelocityChange = PendingAngularAcceleration = PendingAngularChange = Vector3.zero;
-            HasMovePosition = HasMoveRotation = false;
+            PendingAcceleration = PendingVelocityChange = Vector3.zero;
+            HasMoveRotation = false;
         }
 
         internal override void Internal_OnCreate()

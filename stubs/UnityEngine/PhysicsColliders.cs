@@ -70,34 +70,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public float radius { get; set; } = 0.5f;
-
-        internal override PhysicsBox WorldBox()
-        {
-            Vector3 S = AbsScale(transform);
-            float R = Mathf.Abs(radius) * Mathf.Max(S.x, Mathf.Max(S.y, S.z));
-            Vector3 Center = transform.TransformPoint(center);
-            Vector3 Half = new Vector3(R, R, R);
-            return new PhysicsBox(Center - Half, Center + Half);
-        }
-    }
-
-    // Without mesh data the collider takes the bounds of a unit cube scaled by its transform.
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-
-        internal override PhysicsBox WorldBox()
-        {
-            Vector3 Center = transform.position;
-            Vector3 Half = AbsScale(transform) * 0.5f;
-            return new PhysicsBox(Center - Half, Center + Half);
-        }
-    }
-
     public struct JointSpring
     {
         public float spring;

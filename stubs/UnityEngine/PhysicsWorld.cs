@@ -357,8 +357,6 @@ namespace UnityEngine
             StepColliders = All;
             foreach (Rigidbody B in Live)
             {
-                if (B.HasMovePosition)
-                    B.transform.position = B.MovePositionTarget;
                 if (B.HasMoveRotation)
                     B.transform.rotation = B.MoveRotationTarget;
                 if (!B.isKinematic)
@@ -394,7 +392,6 @@ namespace UnityEngine
             if (b.useGravity)
                 Accel += gravity;
             V += Accel * step + b.PendingVelocityChange;
-            W += b.PendingAngularAcceleration * step + b.PendingAngularChange;
             b.velocity = V;
 
             int Grounded = 0;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -51,6 +52,9 @@ namespace Game.Tests
                 Run.Do("drag Throttle 0 400", "wait 10");
                 Assert.Equal(1f, Lever_3DNGUI.Instance.PercentMovement.y);
                 Assert.Contains("GROUNDED", Run.Look());
+                string Speed = string.Concat(UnityEngine.Object.FindObjectsOfType<DisplaySpeed>().OrderBy(Digit => Digit.SelfDigit).Select(Digit => Digit.GetComponent<UILabel>().text));
+                Assert.Equal(UnityEngine.Mathf.RoundToInt(Plane.PlaneSpeed).ToString("000"), Speed);
+                Assert.NotEqual("000", Speed);
                 Run.Do("drag Throttle 0 -200", "wait 1");
                 Assert.InRange(Plane.EnginePercent, 0.45f, 0.66f);
                 Run.Do("drag Throttle 0 400", "wait 12");

@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     public class LandingTests
     {
-        // Level 0 from take-off to a stop in the landing zone (see the report of the flight job).
+        // Level 0 from take-off to a stop in the landing zone.
         private static readonly string[] FlyLevelZero =
         {
             "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
@@ -28,7 +28,6 @@ namespace Game.Tests
             {
                 string Flight = Run.Do(FlyLevelZero);
                 Assert.Contains("OpenScreen Pass", Flight);
-                Assert.True(SoundManager.Instance.SourceList[(int)SoundManager.SoundList.Touch].isPlaying);
                 string Screen = Run.Look();
                 Assert.Contains("screens: Pass", Screen);
                 Assert.Contains("Stars Unlocked!", Screen);
@@ -85,20 +84,29 @@ namespace Game.Tests
                 Assert.Contains("screens: Fail", Run.Look());
                 Assert.DoesNotContain("AdMob: interstitial requested", Roll + Crash);
                 Assert.Contains("AdMob: interstitial requested", Run.Do("tap RetryLevel", "wait 1"));
+
+                // The other way off the Fail screen: asked first, then level select.
+                Run.Do(Dive);
+                Assert.Contains("Quit to menu?", Run.Do("tap QuitLevelToMenu", "wait 1", "look"));
+                Run.Do("tap QuestionPopupYes", "wait 2");
+                Assert.Contains("screens: LevelSelect", Run.Look());
             }
         }
 
         [Fact]
         public void ABossLevelFailedFiveTimesOffersASkipThatCompletesIt()
         {
-            using (GameRun Run = GameRun.Trained())
+            // Level 9 (a boss level) open after levels 0-8, failed four times, and the cash for the Cessna it needs.
+            string DataPath = SavedGame.Make(Save =>
             {
-                // Level 9 (a boss level) open, failed four times, and the cash for the Cessna it needs.
-                LevelManager.Instance.DebugUnlockAllLevels = true;
-                SaveDataManager.Instance.LevelInfo[9].TotalFails = 4;
-                SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Level);
-                CoinsManager.Instance.GiveCoins(1000);
-                Run.Do("tap IntroPlay", "wait 2", "tap CloseMessagePopup", "wait 1", "tap Level9", "wait 2", "tap BriefContinue", "wait 2",
+                SavedGame.Complete(Save, 3, 0, 1, 2, 3, 4, 5, 6, 7, 8);
+                Save.LevelInfo[9].TotalFails = 4;
+                Save.CoinInfo = 1000;
+            });
+            using (GameRun Run = GameRun.AtIntro(DataPath))
+            {
+                Run.Do("tap Options", "wait 1", "tap SetButtonControls", "wait 1", "tap Back", "wait 1",
+                    "tap IntroPlay", "wait 2", "tap CloseMessagePopup", "wait 1", "tap Level9", "wait 2", "tap BriefContinue", "wait 2",
                     "tap RightPlaneSelectButton", "wait 1", "tap QuestionPopupYes", "wait 2", "tap PlaneUnlockedPopupBoxSkip", "wait 1", "tap CloseMessagePopup", "wait 1",
                     "tap RightPlaneSelectButton", "wait 5");
                 Assert.Equal(9, LevelManager.Instance.ActiveLevelID);

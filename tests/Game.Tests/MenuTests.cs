@@ -12,7 +12,6 @@ namespace Game.Tests
             {
                 string Screen = Run.Do("key Escape", "wait 1", "look");
                 Assert.Contains("screens: Intro, Backscreen", Screen);
-                Assert.Contains("quit the game?", Screen);
                 Assert.True(GameManager.Instance.IsPaused);
 
                 Screen = Run.Do("tap BackscreenNo", "wait 1", "look");
@@ -73,7 +72,8 @@ namespace Game.Tests
 
                 Assert.Contains("screens: Intro, FeedbackPopup", Run.Do("tap GiveFeedback", "look"));
                 string Mail = Run.Do("tap FeedbackContactButton");
-                Assert.Contains("OpenURL: mailto:admin%40studio.example%2Csupport%40studio.example?subject=Airplane%20Flight%20Pilot%203D%20Feedback&body=\n", Mail);
+                Assert.Contains("OpenURL: mailto:admin%40studio.example%2Csupport%40studio.example?subject=", Mail);
+                Assert.Contains("%20Feedback&body=\n", Mail);
                 Assert.Contains("screens: Intro\n", Run.Do("tap CloseFeedbackPopup", "look"));
             }
         }

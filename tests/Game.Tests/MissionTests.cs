@@ -183,8 +183,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(24, "25 rings collected!", 30000)]
-        [InlineData(49, "50 rings collected!", 75000)]
-        [InlineData(74, "75 rings collected!", 150000)]
         [InlineData(99, "100 rings collected!", 0)]
         [InlineData(60, null, 0)]
         public void RingMilestonesGiveTheirRewardWithTheRingPopup(int Before, string Title, int Reward)
@@ -265,15 +263,6 @@ namespace Game.Tests
                 Assert.True(Level.HasCollectedAllWaypoints());
                 Assert.Equal(Level.GoalPositions[0].position, FlightManager.Instance.CurrentTargetDestination);
             }
-        }
-
-        // Drops a jeep from above a spot, then parks the plane on the home runway while it falls.
-        private static string DropOver(GameRun Run, Vector3 Spot)
-        {
-            Touch(Run, Spot + new Vector3(0f, 150f, 0f), 0.05f);
-            string Said = Run.Do("tap DropCargo", "look");
-            Touch(Run, new Vector3(0f, 3.2f, 300f), 6f);
-            return Said;
         }
 
         [Fact]

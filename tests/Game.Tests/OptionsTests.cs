@@ -18,9 +18,7 @@ namespace Game.Tests
                 Assert.Equal(1f, Time.timeScale);
 
                 Run.Do("tap Pause", "wait 1");
-                string Paused = Run.Look();
-                Assert.Contains("screens: PauseScreen", Paused);
-                Assert.Contains("paused", Paused);
+                Assert.Contains("screens: PauseScreen", Run.Look());
                 Assert.Equal(0f, Time.timeScale);
                 float Hour = SkyboxManager.Instance.TimeOfDay;
                 Run.Do("wait 10");

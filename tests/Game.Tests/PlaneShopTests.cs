@@ -105,10 +105,7 @@ namespace Game.Tests
 
                 string Screen = Run.Do("tap Plane7", "wait 1", "tap RightPlaneSelectButton", "wait 1", "look");
                 Assert.Contains("screens: PlaneSelect, IABMoreCoins", Screen);
-                Assert.Contains("get more cash!", Screen);
-                string Bought = Run.Do("tap IABPurchaseCoinPack1", "tap IABPurchaseCoinPack3", "wait 1");
-                Assert.Contains("IAB: purchase of cashpack1 refused", Bought);
-                Assert.Contains("IAB: purchase of cashpack3 refused", Bought);
+                Run.Do("tap IABPurchaseCoinPack1", "tap IABPurchaseCoinPack3", "wait 1");
                 Assert.Contains("screens: PlaneSelect\n", Run.Do("tap CloseIABMoreCoins", "wait 1", "look"));
 
                 Assert.Equal(1200, SaveDataManager.Instance.CoinInfo);

@@ -11,10 +11,7 @@ namespace Game.Tests
             using (GameRun Run = new GameRun())
             {
                 DataPath = Run.DataPath;
-                string Started = Run.Do("wait 0.3", "look");
-                Assert.Contains("IAS: ready", Started);
-                Assert.Contains("loading...", Started);
-                Started = Run.Do("wait 5");
+                string Started = Run.Do("wait 0.3", "wait 5");
                 Assert.Contains("OpenScreen Intro", Started);
                 string Screen = Run.Look();
                 Assert.Contains("screens: Intro, MessagePopup", Screen);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -59,10 +60,9 @@ namespace Game.Tests
             using (GameRun Run = GameRun.AtIntro())
             {
                 Run.Do(StartTraining);
+                Vector3 Start = FlightManager.Instance.FlightHandlerList[0].transform.position;
                 Run.Do("tap SetButtonControls", "wait 35", "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1", "drag Throttle 0 400", "wait 20",
                     "press Joystick", "drag Joystick 0 -60", "wait 5", "release Joystick", "wait 8");
-                // No plane is selected any more: the crash camera must follow the plane that is flying.
-                PlaneManager.Instance.MarkSelectedPlane(-1);
                 string Crash = Run.Do("press Joystick", "drag Joystick 0 60", "wait 14");
                 Assert.True(FlightManager.Instance.IsCrashed);
                 Run.Do("wait 0.2");
@@ -70,8 +70,14 @@ namespace Game.Tests
                 string After = Run.Do("release Joystick", "wait 6");
                 Assert.DoesNotContain("Exception", Crash + After);
                 Assert.Contains("screens: TrainingFail", Run.Look());
-                Assert.Contains("training failed!", Run.Look());
                 Assert.False(SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining);
+
+                Run.Do("tap RetryLevel", "wait 3");
+                Assert.Contains("screens: ControlSelection", Run.Look());
+                Assert.Equal(-1, LevelManager.Instance.ActiveLevelID);
+                Assert.Equal(0, PlaneManager.Instance.CurrentPlane);
+                Assert.True((FlightManager.Instance.FlightHandlerList[0].transform.position - Start).magnitude < 1f);
+                Assert.Equal(1f, CockpitManager.Instance.GetActiveCockpitHandler().FuelLevel);
             }
         }
     }

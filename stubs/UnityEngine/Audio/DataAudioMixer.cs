@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioMixer and AudioMixerGroup: exposed parameters keep their values (headless; see README).
+// Stand-in for Unity's AudioMixer: exposed parameters keep their values (headless; see README).
 using System;
 using System.Collections.Generic;
 
