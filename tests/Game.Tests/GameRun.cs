@@ -49,10 +49,10 @@ namespace Game.Tests
         }
 
         // A player past the plane-0 training (set through the save data) with the given controls
-        // chosen in the options, on the intro screen.
-        public static GameRun Trained(string Controls = "SetButtonControls")
+        // chosen in the options, on the intro screen; DataPath names a saved game to start from.
+        public static GameRun Trained(string Controls = "SetButtonControls", string DataPath = null)
         {
-            GameRun Run = AtIntro();
+            GameRun Run = AtIntro(DataPath);
             SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining = true;
             SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Plane);
             Run.Do("tap Options", "wait 1", "tap " + Controls, "wait 1", "tap Back", "wait 1");

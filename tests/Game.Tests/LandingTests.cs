@@ -103,10 +103,9 @@ namespace Game.Tests
                 Save.LevelInfo[9].TotalFails = 4;
                 Save.CoinInfo = 1000;
             });
-            using (GameRun Run = GameRun.AtIntro(DataPath))
+            using (GameRun Run = GameRun.Trained(DataPath: DataPath))
             {
-                Run.Do("tap Options", "wait 1", "tap SetButtonControls", "wait 1", "tap Back", "wait 1",
-                    "tap IntroPlay", "wait 2", "tap CloseMessagePopup", "wait 1", "tap Level9", "wait 2", "tap BriefContinue", "wait 2",
+                Run.Do("tap IntroPlay", "wait 2", "tap CloseMessagePopup", "wait 1", "tap Level9", "wait 2", "tap BriefContinue", "wait 2",
                     "tap RightPlaneSelectButton", "wait 1", "tap QuestionPopupYes", "wait 2", "tap PlaneUnlockedPopupBoxSkip", "wait 1", "tap CloseMessagePopup", "wait 1",
                     "tap RightPlaneSelectButton", "wait 5");
                 Assert.Equal(9, LevelManager.Instance.ActiveLevelID);

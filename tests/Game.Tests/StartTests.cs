@@ -11,7 +11,7 @@ namespace Game.Tests
             using (GameRun Run = new GameRun())
             {
                 DataPath = Run.DataPath;
-                string Started = Run.Do("wait 0.3", "wait 5");
+                string Started = Run.Do("wait 5.3");
                 Assert.Contains("OpenScreen Intro", Started);
                 string Screen = Run.Look();
                 Assert.Contains("screens: Intro, MessagePopup", Screen);
