@@ -38,14 +38,16 @@ public class AccelerometerManager : MonoBehaviour {
 
 
    }
+   Vector3 UnmappedSmoothedAngle;
    public Vector3 GetAngle (bool DoInstant = false) {
-      Vector3 LastSmoothedAngle = RawSmoothedAngle;
+      Vector3 LastSmoothedAngle = UnmappedSmoothedAngle;
       
 
       Vector3 CurVector = Input.acceleration;
       Vector3 SmoothedAngle = Vector3.Lerp(LastSmoothedAngle, CurVector, DoInstant ? 1f : LerpSpeed * Time.unscaledDeltaTime);
+      UnmappedSmoothedAngle = SmoothedAngle;
       // When z is positive, y is remapped: a negative y becomes exactly -1 and a y of 0.3 becomes
-      // 1.6. The next frame lerps from this remapped value.
+      // 1.6. The next frame lerps from the value before this remap.
       SmoothedAngle.y = (SmoothedAngle.z > 0f) ? (SmoothedAngle.y < 0f) ? SmoothedAngle.y - (1f + SmoothedAngle.y) : SmoothedAngle.y + (1f + SmoothedAngle.y) : SmoothedAngle.y;
       RawSmoothedAngle = SmoothedAngle;
       return CalibrationMatrix.MultiplyVector(RawSmoothedAngle);

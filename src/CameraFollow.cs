@@ -91,10 +91,10 @@ public class CameraFollow : MonoBehaviour {
          
       } else if (this.CachedIsLookingAtPlane) {     
          Vector3 LookDirection = (FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].PlaneCameraLookAtPos.position - this.transform.position).normalized;
-         Vector3 PlaneRot = FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].transform.rotation.eulerAngles;
+         Vector3 PlaneRot = Quaternion.LookRotation(LookDirection).eulerAngles;
 
          if (this.Settings.LerpAngle) {
-            // Only pitch is eased; yaw and roll are copied straight from the plane.
+            // Only pitch is eased; yaw and roll are set straight to face the plane.
             this.transform.rotation = Quaternion.Euler(Mathf.LerpAngle(this.transform.rotation.eulerAngles.x, PlaneRot.x, this.Settings.LerpAngleSpeedX * Time.deltaTime), PlaneRot.y, PlaneRot.z);
          } else {
             this.transform.rotation = Quaternion.Euler(PlaneRot);

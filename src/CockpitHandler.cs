@@ -103,7 +103,7 @@ public class CockpitHandler : MonoBehaviour
             Temp.FlashInterval = FlashInterval;
             Temp.LastFlashTime = 0f;
 
-            Temp.LightRenderer.enabled = !State;
+            Temp.LightRenderer.enabled = State;
         }
     }
 
@@ -572,9 +572,9 @@ public class CockpitHandler : MonoBehaviour
             yield return null;
         }
 
-        if (!State)
+        if (!State && !FlightManager.Instance.IsElectricEnabled)
         {
-            //off
+            //off, unless switched back on meanwhile
             FlightManager.Instance.CockpitCamera.gameObject.SetActive(false);
         }
     }

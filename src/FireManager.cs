@@ -53,7 +53,7 @@ public class FireManager : MonoBehaviour
 
     public void FirePutOut(int ID)
     {
-        if (TotalFiresPutOut > ID)
+        if (TotalFiresPutOut != ID)
             return;
 
         FireList[ID].SetActive(false);

@@ -133,9 +133,9 @@ public class FlightHandler : MonoBehaviour
             CockpitManager.Instance.SetLightState(CockpitManager.CockpitActionRefs.HighAlt);
             CockpitManager.Instance.SetLightState(CockpitManager.CockpitActionRefs.LowAlt);
             CockpitManager.Instance.SetLightState(CockpitManager.CockpitActionRefs.FireWarn);
+            CockpitManager.Instance.SetFireState(false, false);
         }
         IsHighAltitudeAlertActive = IsLowAltitudeAlertActive = false;
-        CockpitManager.Instance.SetFireState(false, false);
     }
     public void StartLevel()
     {
@@ -326,6 +326,8 @@ public class FlightHandler : MonoBehaviour
             IngameNotificationsManager.Instance.RemoveMessage(IngameNotificationsManager.MessagePosition.Bottom, 15);
             IsLosingAltitudeAlertActive = false;
         }
+        else if (FM.FixedAltitude > FM.PrevFixedAltitude)
+            LosingAltitudeWarnTime = 0;
     }
     private void MonitorWheelForce()
     {
@@ -358,6 +360,8 @@ public class FlightHandler : MonoBehaviour
                         WheelCollisionExit(WheelCollisions[i].gameObject);
                         WheelCollisions[i] = null;
                     }
+                    if (OutHit.collider != null)
+                        WheelCollisionEnter(OutHit.collider.gameObject);
                 }
                 else if (WheelCollisions[i] != null)
                     WheelCollisionStay(WheelCollisions[i].gameObject);
@@ -661,7 +665,6 @@ public class FlightHandler : MonoBehaviour
                         NumValidWheels++;
                     }
                 }
-                break;
             }
 
             if (NumValidWheels > 0)

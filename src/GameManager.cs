@@ -413,7 +413,10 @@ public class GameManager : MonoBehaviour
                     break;
 
                 if (DiscountHours > 0)
+                {
                     SaveDataManager.Instance.PlaneInfo[DiscountPlane].DiscountEndTimestamp = (long)(System.DateTime.UtcNow.AddHours(DiscountHours) - EpochStart).TotalSeconds;
+                    SaveDataManager.Instance.PlaneInfo[DiscountPlane].DiscountThisSessionOnly = false;
+                }
                 else
                     SaveDataManager.Instance.PlaneInfo[DiscountPlane].DiscountThisSessionOnly = true;
                 

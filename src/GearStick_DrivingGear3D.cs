@@ -152,7 +152,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
     public void ResetPosition()
     {
-        CurPos = DefaultPercent;
+        CurPos = DefaultPercent * MoveDistance;
         SetPosition(CurPos);
     }
 
@@ -167,6 +167,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
                 SetPosition(new Vector2(0f, PercentMovement.y >= 1f ? 0f : 1f), true);
                 break;
         }
+        CurPos = PercentMovement * MoveDistance;
 
         // Lever changed - Notify it
         NotifyGearChange();

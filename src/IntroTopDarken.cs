@@ -36,8 +36,8 @@ public class IntroTopDarken : MonoBehaviour {
 	}
 
 	void OnApplicationFocus(bool focusState){
-		if(IsActive){
-			// A focus change during an automatic stage skips straight to the next stage without
+		if(IsActive && focusState){
+			// Regaining focus during an automatic stage skips straight to the next stage without
 			// waiting for the tween. Stage 0 is left alone because it waits for a tap.
 			if(CurTweenStage >= 1){
 				EndCurTween();

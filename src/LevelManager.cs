@@ -531,7 +531,7 @@ public class LevelManager : MonoBehaviour
 		SaveDataManager.Instance.LevelInfo[LevelID].TotalAttempts += 1;
 
 		// Is this it?
-		if (IsLevelBossLevel(LevelID) && SaveDataManager.Instance.PlayerAnalytics.FirstFreeFlight < 0)
+		if (IsLevelFreeFlight(LevelID) && SaveDataManager.Instance.PlayerAnalytics.FirstFreeFlight < 0)
 		{
 			SaveDataManager.Instance.PlayerAnalytics.FirstFreeFlight = LevelID;
 			SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Analytics);
@@ -551,7 +551,7 @@ public class LevelManager : MonoBehaviour
 		for (int i = 0; i < CollectableRingPositions.Count; i++)
 		{
 			DebugRingsInScene.Add((GameObject)Instantiate(CollectableRing, CollectableRingPositions[i], Quaternion.identity));
-			DebugRingsInScene[i].transform.parent = RingContainer.transform;	// Makes it easier to find them in scene
+			DebugRingsInScene[DebugRingsInScene.Count - 1].transform.parent = RingContainer.transform;	// Makes it easier to find them in scene
 		}
 	}
 
@@ -857,6 +857,7 @@ public class LevelManager : MonoBehaviour
 			}
 
 			// SaveData level data
+			bool WasCompleted = SaveDataManager.Instance.LevelInfo[CompletedLevelID].HasCompleted;
 			SaveDataManager.Instance.LevelInfo[CompletedLevelID].HasCompleted = true;
 
 			// Used for analytics ...
@@ -875,7 +876,7 @@ public class LevelManager : MonoBehaviour
 				                              NewStars * Levels[CompletedLevelID].RewardPerStar);
 
 				GoogleAnalytics.Instance.LogEvent("Level Completed", "(" + (GameManager.Instance.ActiveControlMode == GameManager.ControlModes.Accelerometer ? "tilt" : "joystick") + ") Level " + CompletedLevelID,
-				                                  "(Total Attempts: " + SaveDataManager.Instance.LevelInfo[CompletedLevelID].TotalAttempts + ") (Already Completed: " + SaveDataManager.Instance.LevelInfo[CompletedLevelID].HasCompleted + ")",
+				                                  "(Total Attempts: " + SaveDataManager.Instance.LevelInfo[CompletedLevelID].TotalAttempts + ") (Already Completed: " + WasCompleted + ")",
 				                                  Reward);
 
 				CoinsManager.Instance.GiveCoins(Reward);

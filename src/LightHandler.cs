@@ -38,7 +38,7 @@ public class LightHandler : MonoBehaviour {
 		FlashCounter = 0f;
 
 		if (SelfRenderer != null) {
-			SelfRenderer.enabled = !State;
+			SelfRenderer.enabled = State;
 		}
 	}
 }

@@ -188,6 +188,7 @@ public class PlaneManager : MonoBehaviour {
 
 		public void FinishedInitialCentering() //after plane icon enter centering has completed
 		{
+			PlaneSelectCenterOnChild.onFinished -= FinishedInitialCentering; //one call per centering
 			PlaneSelectCenterOnChild.enabled = false; //disable the component
 			AutoScroller.Activate(); //start auto scrolling
 		}

@@ -33,7 +33,7 @@ public class RingPopupHandler : MonoBehaviour
         int TotalRings = SaveDataManager.Instance.PlayerAnalytics.TotalRingsCollected;
         int TotalCheckpointsEarned = Mathf.FloorToInt(TotalRings / 25);
 
-        ProgressBarInner.rightAnchor.relative = TotalRings / 100.0f;
+        ProgressBarInner.rightAnchor.relative = Mathf.Clamp01(TotalRings / 100.0f);
         ProgressBarInner.ResetAndUpdateAnchors();
 
         for (int i = 0; i < 4; i++)

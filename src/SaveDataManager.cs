@@ -80,7 +80,7 @@ public class SaveDataManager : MonoBehaviour
         POSTRequest.AddField("bundleid", "com.i6.AirplanePilotSimulator3D");
         POSTRequest.AddField("deviceuid", EncryptData(string.Empty));
 
-        WWW SendRequest = new WWW("http://data.example/datatransfer.php", POSTRequest);
+        WWW SendRequest = new WWW("https://data.example/datatransfer.php", POSTRequest);
         yield return SendRequest;
 
         JSONNode RequestNode = JSON.Parse(SendRequest.text);
@@ -127,7 +127,16 @@ public class SaveDataManager : MonoBehaviour
                         PlayerPrefs.SetString("DeviceID", DecryptString((string)RequestNode["analyticsdeviceid"], string.Empty).ToString());
                     }
 
-                    LoadData();
+                    // Cloud data that can't be read waits for the player to clear it, as on startup
+                    try
+                    {
+                        LoadData();
+                    }
+                    catch (Exception)
+                    {
+                        GameManager.Instance.DisplayInvalidSaveScreen();
+                        break;
+                    }
 
                     PlayerAnalytics.HasTransferredSave = true;
                     SaveData();
@@ -261,7 +270,7 @@ public class SaveDataManager : MonoBehaviour
         string CurrentEncryptVersionNumber = EncryptData(CurrentAppVersion);
         SaveVersionNumber(CurrentEncryptVersionNumber);
 
-        return (SavedAppVersion == 0.0f || SavedAppVersion > CurrentAppVersion);
+        return (SavedAppVersion == 0.0f || SavedAppVersion < CurrentAppVersion);
     }
 
     /// <summary>
@@ -412,7 +421,7 @@ public class SaveDataManager : MonoBehaviour
                 {
                     if(PlaneInfo != null && PlaneInfo.Count > i)
                     {
-                        NewPlaneData.Add(new PlaneDataStore(PlaneInfo[i].IsOwned));
+                        NewPlaneData.Add(PlaneInfo[i]);
                     }
                     else
                     {
@@ -532,6 +541,7 @@ public class SaveDataManager : MonoBehaviour
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveDataBinder();
                 MemoryStream ms = null;
 
                 try
@@ -554,5 +564,28 @@ public class SaveDataManager : MonoBehaviour
         }
 
         return DefaultReturnVal;
+    }
+
+    /// <summary>
+    /// Lets the deserializer build only the types that the save data holds.
+    /// </summary>
+    sealed class SaveDataBinder : SerializationBinder
+    {
+        static readonly Type[] SavedTypes =
+        {
+            typeof(List<PlaneDataStore>), typeof(PlaneDataStore), typeof(List<LevelDataStore>), typeof(LevelDataStore),
+            typeof(SettingsStore), typeof(GameManager.ControlModes), typeof(GameManager.QualityLevels), typeof(AnalyticsStore),
+            typeof(List<CachedIABInventory>), typeof(CachedIABInventory), typeof(int), typeof(float), typeof(string)
+        };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type Found = Type.GetType(typeName + ", " + assemblyName);
+            if (Array.IndexOf(SavedTypes, Found) < 0)
+            {
+                throw new SerializationException("Unexpected type in save data: " + typeName);
+            }
+            return Found;
+        }
     }
 }

@@ -65,7 +65,7 @@ public class ScoreJudgement : MonoBehaviour {
             }
 
             if (!FlightManager.Instance.IsLandingGearDown && FlightManager.Instance.IsOnGround) {
-                PlaneDamage -= (playerSpeed / (maxSpeed * 1f)) * 0.01f;
+                PlaneDamage -= (playerSpeed / (maxSpeed * 1f)) * 0.6f * Time.deltaTime;
 
                 if (FlightManager.Instance.IsInLandingZone)
                     DidHitGroundNoWheels = true;
@@ -84,9 +84,7 @@ public class ScoreJudgement : MonoBehaviour {
                 TurnWithoutSeatbelt += Time.deltaTime;
         }
         else {
-            if (rollDegrees <= 5 && rollDegrees >= -5)
-                NoTurnWithSeatbelt += Time.deltaTime;
-            else if (pitchDegrees <= 2 && pitchDegrees >= -2)
+            if (rollDegrees <= 5 && rollDegrees >= -5 && pitchDegrees <= 2 && pitchDegrees >= -2)
                 NoTurnWithSeatbelt += Time.deltaTime;
         }
 

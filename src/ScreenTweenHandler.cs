@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public class ScreenTweenHandler : MonoBehaviour {
@@ -30,6 +31,10 @@ public class ScreenTweenHandler : MonoBehaviour {
                 TotalActiveTweens--;
             }
         }
+
+        if (TotalActiveTweens <= 0) {
+            OnTweenFinished();
+        }
     }
 
     public void TweenOut(GameObject CallbackScreen) {
@@ -52,12 +57,23 @@ public class ScreenTweenHandler : MonoBehaviour {
                 TotalActiveTweens--;
             }
         }
+
+        // With no tween to wait for, the screen closes on the next frame, after its caller has counted it.
+        if (TotalActiveTweens <= 0) {
+            TotalActiveTweens = 1;
+            StartCoroutine(FinishWithoutTweens(CallbackScreen));
+        }
+    }
+
+    IEnumerator FinishWithoutTweens(GameObject CallbackScreen) {
+        yield return null;
+        OnTweenFinished(CallbackScreen);
     }
 
     void OnTweenFinished(GameObject CallbackScreen = null) {
         TotalActiveTweens--;
 
-        if (UITweener.current.onFinished.Count >= 0)
+        if (UITweener.current != null && UITweener.current.onFinished.Count >= 0)
             UITweener.current.RemoveOnFinished(TweenFinishCallback);
 
         if (TotalActiveTweens <= 0) {

@@ -11,7 +11,7 @@ public class SetWindscreenWipers : MonoBehaviour {
     }
 
     void OnDisable () {
-        Instance = this;
+        Instance = null;
         CurMode = 0;
         UpdateKnobPos();
         UpdateWiperSpeed();

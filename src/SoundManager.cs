@@ -186,7 +186,9 @@ public class SoundManager : MonoBehaviour {
     {
         AudioSource targetSource = SourceList[(int)RequestedSound];
 
+        targetSource.pitch = Pitch;
         targetSource.volume = Volume;
+        targetSource.loop = Loop;
     }
 
     public void FadeOutAudio(SoundList RequestedSound, bool StopWhenDone = false)

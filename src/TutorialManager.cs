@@ -706,14 +706,14 @@ public class TutorialManager : MonoBehaviour {
 							}
 							break;
 						case 9:
-							if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
+							if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
 							{
 								INM.RemoveMessage(IngameNotificationsManager.MessagePosition.Left, int.MaxValue, true);
 								INM.StopTweenGroup(IngameNotificationsManager.TweenGroupNames.DefaultSlideLandingGearDown);
 							}else{
 								if (!IsTutorialActive)
 								{
-									if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
+									if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
 									{
 										INM.DisplayMessage("Approaching the island! [c][FF0000]Lower your landing gear[-][/c] now!\n\n[c][337733][i]The landing gear will absorb hard ground landings[-] [FF0000](within reason)[-][/i][/c]", IngameNotificationsManager.MessagePosition.Left, 0, int.MaxValue, true);
 										INM.PlayTweenGroup(IngameNotificationsManager.TweenGroupNames.DefaultSlideLandingGearDown);
@@ -1047,14 +1047,14 @@ public class TutorialManager : MonoBehaviour {
 							}
 							break;
 						case 13:
-							if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
+							if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
 							{
 								INM.RemoveMessage(IngameNotificationsManager.MessagePosition.Left, int.MaxValue, true);
 								INM.StopTweenGroup(IngameNotificationsManager.TweenGroupNames.BelugaTapLandingGear);
 							}else{
 								if (!IsTutorialActive)
 								{
-									if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
+									if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
 									{
 										INM.DisplayMessage("You're approaching the island, lower your landing gear now!", IngameNotificationsManager.MessagePosition.Left, 0, int.MaxValue, true);
 										INM.PlayTweenGroup(IngameNotificationsManager.TweenGroupNames.BelugaTapLandingGear);
@@ -1332,14 +1332,14 @@ public class TutorialManager : MonoBehaviour {
 							}
 							break;
 						case 9:
-							if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
+							if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
 							{
 								INM.RemoveMessage(IngameNotificationsManager.MessagePosition.Left, int.MaxValue, true);
 								INM.StopTweenGroup(IngameNotificationsManager.TweenGroupNames.AirbusSlideLandingGearDown);
 							}else{
 								if (!IsTutorialActive)
 								{
-									if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
+									if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
 									{
 										INM.DisplayMessage("You're approaching the island, lower your landing gear now!", IngameNotificationsManager.MessagePosition.Left, 0, int.MaxValue, true);
 										INM.PlayTweenGroup(IngameNotificationsManager.TweenGroupNames.AirbusSlideLandingGearDown);
@@ -1714,14 +1714,14 @@ public class TutorialManager : MonoBehaviour {
 							}
 							break;
 						case 17:
-							if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
+							if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
 							{
 								INM.RemoveMessage(IngameNotificationsManager.MessagePosition.Left, int.MaxValue, true);
 								INM.StopTweenGroup(IngameNotificationsManager.TweenGroupNames.SeaPlaneSlideLandingGearDown);
 							}else{
 								if (!IsTutorialActive)
 								{
-									if (DistanceFromDest.Instance.PlaneDistanceNoY < 2250f)
+									if (DistanceFromDest.Instance.PlaneDistanceNoY < 3000f)
 									{
 										INM.DisplayMessage("You're approaching the island, lower your landing gear now!", IngameNotificationsManager.MessagePosition.Left, 0, int.MaxValue, true);
 										INM.PlayTweenGroup(IngameNotificationsManager.TweenGroupNames.SeaPlaneSlideLandingGearDown);

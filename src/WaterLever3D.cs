@@ -61,6 +61,7 @@ public class WaterLever3D : MonoBehaviour
 		// Only a lever exactly at 1 counts as open, so a click on a partly moved lever opens it
 		// fully.
 		SetPosition (new Vector2 (0, (PercentMovement.y == 1) ? 0 : 1), true);
+		CurPos = PercentMovement * MoveDistance;
 		NotifyGearChange ();
 
 		TouchCooldown = 0.2f;
@@ -97,8 +98,8 @@ public class WaterLever3D : MonoBehaviour
 
 	public void ResetPosition ()
 	{
-		CurPos = DefaultPercent;
-		SetPosition (DefaultPercent);
+		CurPos = DefaultPercent * MoveDistance;
+		SetPosition (CurPos);
 	}
 
 	public void SetPosition (Vector2 Position, bool IsPercentage = false)

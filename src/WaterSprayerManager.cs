@@ -64,7 +64,7 @@ public class WaterSprayerManager : MonoBehaviour
 	public void SetWaterSpray (bool DoSpraying)
 	{
 		//Change the camera view
-		FlightManager.Instance.CockpitCamera.GetComponent<CameraFollow> ().SetCameraView (DoSpraying ? 2 : 0);
+		FlightManager.Instance.CockpitCamera.GetComponent<CameraFollow> ().SetCameraView (DoSpraying && WaterLevel > 0 ? 2 : 0);
 		//Set the water spray accordingly
 		int CurPlaneID = GetWaterIDByPlane (PlaneManager.Instance.CurrentPlane);
 		if (CurPlaneID < 0 || CurPlaneID >= WaterData.Count)

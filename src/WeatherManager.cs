@@ -1,8 +1,8 @@
 /*
  * Sets daylight, skybox and rain through SetWeather, and while rain strength is at least 0.6 it
  * fires random lightning flashes with thunder. Each flash resets the shared lightning fields and
- * starts a coroutine. That coroutine raises the UnlitManager light level from its current value to
- * full and back, repeating until two peaks are done or play leaves the in-game state, then stops
+ * starts a coroutine. That coroutine raises the UnlitManager light level from its level before the
+ * flash to full and back, repeating until two peaks are done or play leaves the in-game state, then stops
  * the lightning particles. Thunder has its own cooldown, so a flash can happen without sound.
  */
 using UnityEngine;
@@ -39,15 +39,14 @@ public class WeatherManager : MonoBehaviour
 
 	IEnumerator DoLightningStrike (float UpSpeed, float DownSpeed)
 	{
-		LightLevelStartOfThunder = UnlitManager.Instance.CurLightLevel;
 		// The loop keeps running while rising, while above zero, or until two peaks have been
 		// reached. A new flash resets these shared fields even if an earlier strike is still
 		// running.
 		while ((LightningStage > 0 || LightningUpwards || NumCompleted < 2) && LevelManager.Instance.ActiveLevelState == LevelManager.PlayerLevelStates.Ingame) {
 			LightningStage += (LightningUpwards ? UpSpeed : -DownSpeed) * Time.deltaTime;
 			LightningStage = Mathf.Clamp (LightningStage, 0, 1);
-			// When the stage falls back to 0, the light returns to the level it had when the
-			// strike began.
+			// When the stage falls back to 0, the light returns to the level it had before the
+			// flash.
 			UnlitManager.Instance.SetLightLevels (Mathf.Lerp (LightLevelStartOfThunder, 1, LightningStage));
 			if (LightningStage >= 1) {
 				LightningUpwards = false;
@@ -81,6 +80,9 @@ public class WeatherManager : MonoBehaviour
 					}
 				}
 
+				// The light level is kept as the baseline only while no earlier flash has it raised.
+				if (LightningStage <= 0)
+					LightLevelStartOfThunder = UnlitManager.Instance.CurLightLevel;
 				LightningStage = 0;
 				LightningUpwards = true;
 				NumCompleted = 0;

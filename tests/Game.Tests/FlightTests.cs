@@ -38,12 +38,20 @@ namespace Game.Tests
                 Assert.Contains("Cabin door locked", Run.Do("tap DoorSwitch", "look"));
                 Run.Do("tap SeatbeltsSwitch", "tap ComsSwitch", "tap BacklightsSwitch", "tap ElectricSwitch");
                 Assert.True(Flight.IsSeatbeltActive && Flight.IsComsActive && Flight.IsBacklightEnabled);
+                CockpitHandler Cockpit = CockpitManager.Instance.GetActiveCockpitHandler();
+                Assert.True(Cockpit.Lights[Cockpit.GetLightIDByRef(CockpitManager.CockpitActionRefs.Seatbelts)].LightRenderer.enabled);
+                Assert.False(Cockpit.Lights[Cockpit.GetLightIDByRef(CockpitManager.CockpitActionRefs.HighAlt)].LightRenderer.enabled);
                 Assert.False(Flight.IsElectricEnabled);
                 Assert.Contains("Voice comms radio", Run.Do("tap ElectricSwitch", "wait 4", "tap ChatterToggleSwitch", "look"));
-                Assert.True(Flight.IsElectricEnabled);
+                Assert.True(Flight.IsElectricEnabled && Flight.CockpitCamera.gameObject.activeSelf);
                 Run.Do("tap SwitchCam2");
                 Assert.Equal(1, Flight.CockpitCamera.GetComponent<CameraFollow>().ActiveCameraID);
-                Run.Do("tap SwitchCam1", "tap DrivingGearLever", "wait 1");
+                // The side view turns the camera to face the plane.
+                Run.Do("tap SwitchCam3", "wait 1");
+                UnityEngine.Transform Camera = Flight.CockpitCamera.transform;
+                Assert.True(UnityEngine.Vector3.Dot(Camera.forward, (Plane.PlaneCameraLookAtPos.position - Camera.position).normalized) > 0.95f);
+                // A drag after a tap starts from where the tap left the lever.
+                Run.Do("tap SwitchCam1", "tap DrivingGearLever", "wait 1", "drag DrivingGearLever 5 0");
                 Assert.False(Flight.IsDrivingGearForward);
                 Run.Do("tap DrivingGearLever", "wait 1");
                 Assert.True(Flight.IsDrivingGearForward);

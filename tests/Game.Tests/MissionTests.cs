@@ -485,7 +485,7 @@ namespace Game.Tests
                     Assert.NotEqual(Target[0], Next[0]);
                     Target = Next;
                 }
-                string Said = FlyTo(Run, Flown.transform.position.z + 56f * (Target[1] + 2), 30f) + Run.Do("wait 5");
+                string Said = FlyTo(Run, Flown.transform.position.z + 56f * (Target[1] + 30), 30f) + Run.Do("wait 5");
                 Assert.Contains("ShotDown", Said);
                 Assert.Contains("screens: Fail", Run.Look());
 
