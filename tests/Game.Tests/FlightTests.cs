@@ -132,11 +132,19 @@ namespace Game.Tests
                 Assert.Contains("Low Altitude! (Pull up or lower landing gear now)", Screen);
                 Assert.True(ScoreJudgement.Instance.TotalLowFlightTime > 0f);
 
-                // Gear down, then tilt right toward the ridge along the route.
+                // Gear down, then tilt right toward the ridge along the route; a steep bank with the
+                // seatbelts on is not steady flight.
+                Run.Do("tap SeatbeltsSwitch", "wait 1");
+                float Steady = ScoreJudgement.Instance.NoTurnWithSeatbelt;
                 Run.Do("tap LandingGear", "tilt 0.5 0 -0.9", "wait 8");
                 Assert.True(Plane.GetRollDegrees() < -10f);
                 Assert.True(Plane.transform.eulerAngles.y > 15f);
                 Assert.Contains("Terrain collision warning!", Run.Do("look"));
+                Assert.True(ScoreJudgement.Instance.NoTurnWithSeatbelt - Steady < 2f);
+
+                // A device held face down for a while reads normally again once it is level.
+                Run.Do("tilt 0 0.3 0.5", "wait 3", "tilt 0 0 -1", "wait 1");
+                Assert.InRange(AccelerometerManager.Instance.RawSmoothedAngle.y, -0.1f, 0.1f);
 
                 // Out of fuel: the engine stops and the priority-15 message stays for its time.
                 CockpitManager.Instance.SetFuelLevel(0.0001f);

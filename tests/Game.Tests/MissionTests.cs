@@ -338,12 +338,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WaterTankDrainsWhileSprayingStopsWhenEmptyAndRefillsOnWater()
+        public void WaterTankDrainsStopsWhenEmptyRefillsOnWaterAndPutsOutOnlyTheNextFire()
         {
             using (GameRun Run = Veteran())
             {
                 Enter(Run, 4, 7);
-                Run.Do("tap WaterLever", "wait 5", "tap WaterLever", "wait 2");
+                // A drag after the tap starts from the open lever and keeps it open.
+                Run.Do("tap WaterLever", "wait 1", "drag WaterLever 0 5", "wait 3.8");
+                Assert.True(WaterSprayerManager.Instance.IsSpraying);
+                Run.Do("tap WaterLever", "wait 2");
                 Assert.False(WaterSprayerManager.Instance.IsSpraying);
                 Assert.Contains("WATER - 75%", Run.Look());
                 Run.Do("tap WaterLever", "wait 16");
@@ -355,6 +358,17 @@ namespace Game.Tests
                 Touch(Run, Water.transform.position + new Vector3(0f, 3.5f, 0f), 4f);
                 Assert.False(FlightManager.Instance.IsCrashed);
                 Assert.InRange(WaterSprayerManager.Instance.WaterLevel, 0.15f, 0.25f);
+
+                // Water on the second fire before the first leaves it burning; the first goes out.
+                FireManager Fires = FireManager.Instance;
+                Run.Do("tap WaterLever", "tap WaterLever");
+                Assert.True(WaterSprayerManager.Instance.IsSpraying);
+                Touch(Run, Fires.FireList[1].transform.position + new Vector3(0f, 150f, 0f), 0.5f);
+                Assert.True(Fires.FireList[1].activeSelf);
+                Assert.Equal(0, Fires.TotalFiresPutOut);
+                Touch(Run, Fires.FireList[0].transform.position + new Vector3(0f, 150f, 0f), 0.5f);
+                Assert.False(Fires.FireList[0].activeSelf);
+                Assert.Equal(1, Fires.TotalFiresPutOut);
             }
         }
 

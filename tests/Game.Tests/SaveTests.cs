@@ -17,7 +17,10 @@ namespace Game.Tests
                 SaveDataManager.Instance.PlaneInfo[2].IsOwned = true;
                 SaveDataManager.Instance.LevelInfo[0].HasCompleted = true;
                 SaveDataManager.Instance.LevelInfo[0].StarsUnlocked = 3;
-                Run.Do("tap Options", "wait 1", "tap ToggleSoundMusic", "tap SetQualityLow", "tap SetButtonControls", "drag SFXVolume -100 0", "wait 1", "quit");
+                Run.Do("tap Options", "wait 1", "tap ToggleSoundMusic", "tap SetQualityLow", "tap SetButtonControls", "drag SFXVolume -100 0", "wait 1");
+                // Saved as by a version with one plane fewer: an update keeps each plane's progress.
+                SaveDataManager.Instance.PlaneInfo.RemoveAt(11);
+                Run.Do("quit");
             }
             using (GameRun Again = new GameRun(DataPath))
             {
@@ -33,6 +36,7 @@ namespace Game.Tests
                 Assert.Equal(-10f, GameRun.Mixer("EffectVolume"), 3);
                 Assert.Equal(0.5f, SaveDataManager.Instance.PlayerSettings.SoundEffectsVolume, 3);
                 Assert.Equal(2, SaveDataManager.Instance.PlayerAnalytics.TotalLaunches);
+                Assert.Equal(12, SaveDataManager.Instance.PlaneInfo.Count);
                 Assert.True(SaveDataManager.Instance.PlaneInfo[0].HasCompletedTraining);
                 Assert.True(SaveDataManager.Instance.PlaneInfo[2].IsOwned);
                 Assert.Equal(3, SaveDataManager.Instance.LevelInfo[0].StarsUnlocked);

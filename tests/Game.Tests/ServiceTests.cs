@@ -115,6 +115,13 @@ namespace Game.Tests
                     Assert.Contains("progress transferred!", Shown);
                     Assert.Equal(7000, SaveDataManager.Instance.CoinInfo);
                     Assert.True(SaveDataManager.Instance.PlayerAnalytics.HasTransferredSave);
+
+                    // Cloud data that can't be read asks to clear the save, as on startup.
+                    string Coins = (string)OldSave["coindata"];
+                    OldSave["coindata"] = Coins.Substring(0, Coins.Length / 2);
+                    File.WriteAllText(SavesFile, new JsonObject { [BundleID] = OldSave.DeepClone() }.ToJsonString());
+                    Run.Do("tap CloseMessagePopup", "wait 1", "key Escape", "wait 1");
+                    Assert.Contains("screens: Intro, Options, InvalidSaveScreen", Run.Do(AskAndSayYes));
                 }
             }
             finally
