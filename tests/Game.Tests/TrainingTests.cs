@@ -55,6 +55,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnotherCockpitsTrainingAsksForTheLandingGearOnTheApproach()
+        {
+            using (GameRun Run = GameRun.Trained())
+            {
+                // Plane 3 has the default cockpit; an owned plane's training starts from its unlocked popup.
+                SaveDataManager.Instance.PlaneInfo[3].IsOwned = true;
+                Run.Do("tap IntroPlay", "wait 2", "tap Level0", "wait 2", "tap BriefContinue", "wait 2", "tap Plane3", "wait 1",
+                    "tap RightPlaneSelectButton", "wait 2", "tap PlaneUnlockedPopupBox", "wait 35", "tap EngineToggle", "wait 1", "tap DoorSwitch", "wait 1",
+                    "drag Throttle 0 400", "wait 22", "press Joystick", "drag Joystick 0 -60", "wait 8", "release Joystick", "wait 26", "tap LandingGear", "wait 125");
+                string Screen = Run.Look();
+                for (int i = 0; i < 60 && DistanceFromDest.Instance.PlaneDistanceNoY >= 3000f; i++)
+                {
+                    Screen = Run.Do("wait 1", "look");
+                }
+                Assert.Contains("Approaching the island! [c][FF0000]Lower your landing gear", Screen);
+                Assert.DoesNotContain("Lower your landing gear", Run.Do("tap LandingGear", "wait 1", "look"));
+            }
+        }
+
+        [Fact]
         public void CrashingTheTrainingFlightShowsTheTrainingFailScreenWhileTheCrashCameraOrbitsTheTrainer()
         {
             using (GameRun Run = GameRun.AtIntro())
