@@ -923,7 +923,7 @@ public class FlightManager : MonoBehaviour
         switch (CrashReason)
         {
             case CrashTypes.Other:
-                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3));
+                SoundManager.Instance.PlaySound(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3);
                 break;
 
             case CrashTypes.OutOfTime:
@@ -935,7 +935,7 @@ public class FlightManager : MonoBehaviour
                 break;
 
             case CrashTypes.ShotDown:
-                SoundManager.Instance.PlaySound((SoundManager.SoundList)(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3));
+                SoundManager.Instance.PlaySound(RandVal == 0 ? SoundManager.SoundList.Explosion1 : RandVal == 1 ? SoundManager.SoundList.Crash2 : SoundManager.SoundList.Explosion3);
                 break;
         }
 
