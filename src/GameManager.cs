@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
         EpochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 
         // Enable screen to never go auto off
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep; 
+        Screen.sleepTimeout = SleepTimeout.NeverSleep; 
     }
 
     public void OnEnterIntroScreen()
