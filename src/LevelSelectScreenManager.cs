@@ -35,9 +35,9 @@ public class LevelSelectScreenManager : MonoBehaviour {
 	}
 
 	public void ScreenScrollMoved() {
-		int Number = Mathf.FloorToInt(PanelScrollProgress.value * IndicatorPositions.Count);
-		if (Number >= 0 && Number < IndicatorPositions.Count) {
-			SetCurrentPage(Number);
+		int PageID = Mathf.FloorToInt(PanelScrollProgress.value * IndicatorPositions.Count);
+		if (PageID >= 0 && PageID < IndicatorPositions.Count) {
+			SetCurrentPage(PageID);
 		}
 	}
 
