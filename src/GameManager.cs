@@ -376,7 +376,7 @@ public class GameManager : MonoBehaviour
         // Check if multiple notifications are being displayed at once
         if (AdditionalData.ContainsKey("stacked_notifications"))
         {
-            List<object> NotifList = (List<object>)AdditionalData["stacked_notifications"] as List<object>;
+            List<object> NotifList = (List<object>)AdditionalData["stacked_notifications"];
             foreach (Dictionary<string, object> Notif in NotifList)
             {
                 foreach (KeyValuePair<string, object> Notificaton in Notif)
@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour
                 int RewardAmount = 0; int.TryParse(Value, out RewardAmount);
 
                 RewardNotifyManager.Instance.SetValues(RewardNotifyManager.RewardType.Coins, "[459F49]$[-] [FFCA28]" + RewardAmount.ToString() + "[-]\nhas been added to your total coins!","","");
-                CoinsManager.Instance.GiveCoins((int)RewardAmount);
+                CoinsManager.Instance.GiveCoins(RewardAmount);
                 break;
         }
 
