@@ -212,11 +212,11 @@ public class SkyboxManager : MonoBehaviour {
 
         for (int i = 0; i < RainSplashControllersEmission.Count; i++)
         {
-            ParticleSystem.EmissionModule split = RainSplashControllersEmission[i];
-            split.enabled = CurRainStrength > 0f;
+            ParticleSystem.EmissionModule SplashEmission = RainSplashControllersEmission[i];
+            SplashEmission.enabled = CurRainStrength > 0f;
 
             if (CurRainStrength > 0f)
-                split.rate = new ParticleSystem.MinMaxCurve(CurRainStrength * 50f);
+                SplashEmission.rate = new ParticleSystem.MinMaxCurve(CurRainStrength * 50f);
         }
     }
 
