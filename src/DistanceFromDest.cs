@@ -36,14 +36,14 @@ public class DistanceFromDest : MonoBehaviour
             return;
         }
 
-        float Planes = LevelManager.Instance.Levels[LevelManager.Instance.ActiveLevelID].FuelValue;
-        float My = PlaneManager.Instance.Planes[PlaneManager.Instance.CurrentPlane].Fuel;
+        float LevelFuel = LevelManager.Instance.Levels[LevelManager.Instance.ActiveLevelID].FuelValue;
+        float PlaneFuel = PlaneManager.Instance.Planes[PlaneManager.Instance.CurrentPlane].Fuel;
 
         float Distance = (FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].transform.position - FlightManager.Instance.CurrentTargetDestination).magnitude;
 
         float FuelRemaining = (
-                                (Distance / 20000) * My 
-                                + Planes 
+                                (Distance / 20000) * PlaneFuel 
+                                + LevelFuel 
                                 + 0.2f);
 
         CockpitManager.Instance.SetFuelLevel(FuelRemaining);
