@@ -441,7 +441,7 @@ public class CockpitHandler : MonoBehaviour
                 break;
 
             case CockpitManager.CockpitActionRefs.Door:
-                if (((FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].PlaneSpeed <= 10f && FlightManager.Instance.IsOnGround && Lever_3DNGUI.Instance.PercentMovement.y <= 0f) || WasChangedByScript) || (int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID)  == (int)PlaneManager.CockpitReferences.Beluga) //cargo door can be opened while the plane is moving
+                if (((FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].PlaneSpeed <= 10f && FlightManager.Instance.IsOnGround && Lever_3DNGUI.Instance.PercentMovement.y <= 0f) || WasChangedByScript) || CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID)  == PlaneManager.CockpitReferences.Beluga) //cargo door can be opened while the plane is moving
                 {
                     //Lights for both
                     SetLightState(SwitchRef, State, false, 1f);
@@ -451,7 +451,7 @@ public class CockpitHandler : MonoBehaviour
 
                     if (!WasChangedByScript)
                     {
-                        if ((int)CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == (int)PlaneManager.CockpitReferences.Beluga)
+                        if (CockpitManager.Instance.GetCockpitByID(CockpitManager.Instance.ActiveCockpitID) == PlaneManager.CockpitReferences.Beluga)
                         {
                             IngameNotificationsManager.Instance.DisplayMessage("Cargo door " + (State ? "closed" : "opened"), IngameNotificationsManager.MessagePosition.Bottom, 3f, 3);
                         }
@@ -663,16 +663,16 @@ public class CockpitHandler : MonoBehaviour
     void PlaneCalculations()
     {
         //Get pitch
-        PlaneXRotation = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].GetPitchDegrees(), -25f, 25f);
+        PlaneXRotation = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].GetPitchDegrees(), -25f, 25f);
 
         //Get roll
-        PlaneZRotation = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].GetRollDegrees(), -40f, 40f);
+        PlaneZRotation = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].GetRollDegrees(), -40f, 40f);
 
         //Get the correct altitude
         Altitude = Mathf.Clamp((float)FlightManager.Instance.GetPublicAltitude(), 0f, FlightManager.Instance.PlaneSettings.MaxLimitAltitude);
 
         //Get the speed
-        Speed = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].EnginePercent, 0f, 1f);
+        Speed = Mathf.Clamp(FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].EnginePercent, 0f, 1f);
 
         if (Speed >= 0.99f)
         {
@@ -779,7 +779,7 @@ public class CockpitHandler : MonoBehaviour
 
         if (Compass != null)
         {
-            Compass.transform.localRotation = Quaternion.Euler(new Vector3(Compass.transform.localRotation.x, Compass.transform.localRotation.y, -FlightManager.Instance.FlightHandlerList[(int)PlaneManager.Instance.CurrentPlane].transform.eulerAngles.y));
+            Compass.transform.localRotation = Quaternion.Euler(new Vector3(Compass.transform.localRotation.x, Compass.transform.localRotation.y, -FlightManager.Instance.FlightHandlerList[PlaneManager.Instance.CurrentPlane].transform.eulerAngles.y));
         }
     }
 
