@@ -450,7 +450,7 @@ public class FlightHandler : MonoBehaviour
         }
         else
         {
-            float PlaneRollPercentValue = FM.GetRollPercent(transform.localRotation.eulerAngles.z, PlaneIsRollingRight ? 2 : PlaneIsRollingLeft ? 1 : 1);
+            float PlaneRollPercentValue = FM.GetRollPercent(transform.localRotation.eulerAngles.z, PlaneIsRollingRight ? 2 : 1);
 
             if (PlaneIsRollingRight || PlaneIsRollingLeft)
             {
@@ -550,7 +550,7 @@ public class FlightHandler : MonoBehaviour
                     ? Mathf.Clamp(Lever_3DNGUI.Instance.PercentMovement.y, 0, 1)
                     : -(Lever_3DNGUI.Instance.PercentMovement.y * 0.1f);
             else
-                EngineTarget = FM.IsOnGround ? 0 : 0;
+                EngineTarget = 0;
             if (FM.GetPublicAltitude() >= 50 && !FM.IsOnGround)
             {
                 float Helper = 0;
