@@ -65,13 +65,13 @@ public class ScoreJudgement : MonoBehaviour {
             }
 
             if (!FlightManager.Instance.IsLandingGearDown && FlightManager.Instance.IsOnGround) {
-                PlaneDamage -= (playerSpeed / (maxSpeed * 1f)) * 0.6f * Time.deltaTime;
+                PlaneDamage -= (playerSpeed / maxSpeed) * 0.6f * Time.deltaTime;
 
                 if (FlightManager.Instance.IsInLandingZone)
                     DidHitGroundNoWheels = true;
             }
 
-            if (FlightManager.Instance.IsLandingGearDown && (playerSpeed / (maxSpeed * 1f)) >= 0.6f) {
+            if (FlightManager.Instance.IsLandingGearDown && (playerSpeed / maxSpeed) >= 0.6f) {
                 if (!FlightManager.Instance.IsOnGround)
                     TimeWithLandingGearLoweredMaxSpeed += Time.deltaTime;
             }
