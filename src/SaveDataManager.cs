@@ -290,9 +290,9 @@ public class SaveDataManager : MonoBehaviour
         string ConcatenatedData = string.Empty;
         if(EncryptedTokenData.Count > 0)
         {
-            foreach(string Keys in EncryptedTokenData.Values)
+            foreach(string EncryptedValue in EncryptedTokenData.Values)
             {
-                ConcatenatedData += Keys;
+                ConcatenatedData += EncryptedValue;
             }
         }
         else

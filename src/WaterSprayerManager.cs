@@ -66,16 +66,16 @@ public class WaterSprayerManager : MonoBehaviour
 		//Change the camera view
 		FlightManager.Instance.CockpitCamera.GetComponent<CameraFollow> ().SetCameraView (DoSpraying && WaterLevel > 0 ? 2 : 0);
 		//Set the water spray accordingly
-		int CurPlaneID = GetWaterIDByPlane (PlaneManager.Instance.CurrentPlane);
-		if (CurPlaneID < 0 || CurPlaneID >= WaterData.Count)
+		int CurWaterID = GetWaterIDByPlane (PlaneManager.Instance.CurrentPlane);
+		if (CurWaterID < 0 || CurWaterID >= WaterData.Count)
 			return;
 
 		if (WaterLevel > 0) {
 			IsSpraying = DoSpraying;
-			WaterData [CurPlaneID].WaterSprayEmission.enabled = DoSpraying;
+			WaterData [CurWaterID].WaterSprayEmission.enabled = DoSpraying;
 		} else {
 			IsSpraying = false;
-			WaterData [CurPlaneID].WaterSprayEmission.enabled = false;
+			WaterData [CurWaterID].WaterSprayEmission.enabled = false;
 
 			if (LevelManager.Instance.ActiveLevelID == 3 || LevelManager.Instance.ActiveLevelID == 29) {
 				IngameNotificationsManager.Instance.DisplayMessage ("Out of water! Skim or land on water to refill.", IngameNotificationsManager.MessagePosition.Bottom, 8f, 10);
